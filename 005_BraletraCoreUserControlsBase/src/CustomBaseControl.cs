@@ -1,0 +1,48 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using Braletra.Core.Win32APIWrapper;
+
+namespace Braletra.Core.UserControls.Base
+{
+    public class CustomBaseControl : UserControl
+    {
+        private Color _borderColor;
+        private bool _useSpecificBorderColor;
+
+        public CustomBaseControl()
+        {
+            Paint += CustomUserControl_OnPaint;
+        }
+
+        public void SetBorderColor(Color borderColor)
+        {
+            _useSpecificBorderColor = true;
+            _borderColor = borderColor;
+        }
+
+        #region private
+
+        private void CustomUserControl_OnPaint(object sender, PaintEventArgs e)
+        {
+            // Only FixedSingle with an explicit colour is repainted; other styles keep the default
+            // frame.
+            if (!(_useSpecificBorderColor && BorderStyle == BorderStyle.FixedSingle)) return;
+
+            var hdc = Handle;
+            var reservedNull = IntPtr.Zero;
+            // The window DC covers the non-client area, so the border is drawn over the standard
+            // FixedSingle frame instead of inside the client area.
+            using (var g = Graphics.FromHdc(Win32APICalls.GetDCEx(hdc, reservedNull, (DCExFlag.DCX_WINDOW | DCExFlag.DCX_CACHE | DCExFlag.DCX_CLIPSIBLINGS))))
+            {
+                // Width-1 and Height-1 keep the right and bottom edges inside the window, since
+                // DrawRectangle spans one pixel past the rectangle's width and height.
+                var r = new Rectangle(0, 0, (Width - 1), (Height - 1));
+                var p = new Pen(_borderColor, 1);
+                g.DrawRectangle(p, r);
+            }
+        }
+
+        #endregion
+    }
+}
