@@ -41,7 +41,7 @@ namespace Braletra.Core.UserControls.Base
 
                 // Only "none" and variable Q read Q from the text box. The fixed alignments take
                 // the factor from BiQuadCalculator and ignore the text.
-                if (data.qSelection == DataSingleBiQuad.QSelection.none ||
+                if (data.qSelection == DataSingleBiQuad.QSelection.Undefined ||
                     data.qSelection == DataSingleBiQuad.QSelection.VariableQ)
                 {
                     double Q = 0;
@@ -73,7 +73,7 @@ namespace Braletra.Core.UserControls.Base
                 data.filterType = DataSingleBiQuad.FilterType.None;
                 data.dQ = 0;
                 data.iFrequence = 0;
-                data.slewRate = DataSingleBiQuad.SlewRate.None;
+                data.slewRate = DataSingleBiQuad.SlewRate.SRUndefined;
             }
         }
         /// <summary>
@@ -186,11 +186,11 @@ namespace Braletra.Core.UserControls.Base
             }
             switch ((DataSingleBiQuad.QSelection)i)
             {
-                case DataSingleBiQuad.QSelection.none:
+                case DataSingleBiQuad.QSelection.Undefined:
                     this.txtFC.Enabled = false;
                     this.txtQ.Enabled = false;
                     break;
-                case DataSingleBiQuad.QSelection.LinkwitzRiley:
+                case DataSingleBiQuad.QSelection.Linkwitz:
                 case DataSingleBiQuad.QSelection.Bessel:
                 case DataSingleBiQuad.QSelection.Butterworth:
                 case DataSingleBiQuad.QSelection.Tschebyscheff:

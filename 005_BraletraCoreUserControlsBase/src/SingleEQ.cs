@@ -31,7 +31,7 @@ namespace Braletra.Core.UserControls.Base
         private OnMove2NextControl _OnMove2NextControl = null;
         private OnMove2NextArea _OnMove2NextArea = null;
         private OnEQChanged _OnDataChanged = null;
-        private ControlPosition _pos = ControlPosition.none;
+        private ControlPosition _pos = ControlPosition.None;
         #endregion
 
 
@@ -109,10 +109,10 @@ namespace Braletra.Core.UserControls.Base
             switch (keyData)
             {
                 case Keys.Tab:
-                    this._OnMove2NextArea(Direction.forward, _index, _pos);
+                    this._OnMove2NextArea(Direction.Forward, _index, _pos);
                     break;
                 case Keys.Shift | Keys.Tab:
-                    this._OnMove2NextArea(Direction.back, _index, _pos);
+                    this._OnMove2NextArea(Direction.Back, _index, _pos);
                     break;
                 default:
                     break;
@@ -129,7 +129,7 @@ namespace Braletra.Core.UserControls.Base
             int max = _ZeroValue * 2;
             int min = scrollBar.Minimum;
 
-            if (vSet == ValueSet.value_default)  // +
+            if (vSet == ValueSet.Down)
             {
                 // Raising Value by one SmallChange lowers the gain by SmallChange/100. With a step
                 // of 100 that is 1.0 dB.
@@ -139,7 +139,7 @@ namespace Braletra.Core.UserControls.Base
                     scrollBar.Value = value;
                 }
             }
-            else if (vSet == ValueSet.value_min) // -
+            else if (vSet == ValueSet.Up)
             {
                 if ((value - steps) >= min)
                 {
@@ -272,7 +272,7 @@ namespace Braletra.Core.UserControls.Base
         #region Events
         private void scrollBar_KeyDown(object sender, KeyEventArgs e)
         {
-            Direction dir = Direction.none;
+            Direction dir = Direction.None;
 
             if (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
             {
@@ -282,9 +282,9 @@ namespace Braletra.Core.UserControls.Base
                 if (_OnMove2NextControl != null)
                 {
                     if (e.KeyCode == Keys.Left)
-                        dir = Direction.back;
+                        dir = Direction.Back;
                     else
-                        dir = Direction.forward;
+                        dir = Direction.Forward;
                 }
             }
 
@@ -342,9 +342,9 @@ namespace Braletra.Core.UserControls.Base
 
         private void scrollBar_Enter(object sender, EventArgs e)
         {
-            // Direction.none tells the owner that this band received focus without a move.
+            // Direction.None tells the owner that this band received focus without a move.
             if (_OnMove2NextControl != null)
-                _OnMove2NextControl(Direction.none, _index, _pos);
+                _OnMove2NextControl(Direction.None, _index, _pos);
         }
         #endregion
     }
