@@ -148,11 +148,15 @@ namespace Braletra.Six2Eight.UserControls
         }
 
         /// <summary>
-        /// _timeDelayControls is filled in Level, Phase, Delay order, which differs from their tab
-        /// order.
+        /// _timeDelayControls is filled in Delay, Level, Phase order, the order of their tabs, so
+        /// PreSelectTab finds tab n's control at n - 1.
         /// </summary>
         private void CreateChildControls()
         {
+            TimeDelay AbsDelayControl = new TimeDelay(CustomUserControls.OutControl, SingleTimeDelay.DisplayMode.Delay);
+            tabSettings.TabPages[_tabIndexDelay].Controls.Add(AbsDelayControl);
+            _timeDelayControls.Add(AbsDelayControl);
+
             // TimeDelay
             TimeDelay delayControl = new TimeDelay(CustomUserControls.OutControl, SingleTimeDelay.DisplayMode.Level);
             tabSettings.TabPages[_tabIndexLevel].Controls.Add(delayControl);
@@ -161,11 +165,6 @@ namespace Braletra.Six2Eight.UserControls
             TimeDelay PhaseControl = new TimeDelay(CustomUserControls.OutControl, SingleTimeDelay.DisplayMode.Phase);
             tabSettings.TabPages[_tabIndexPhase].Controls.Add(PhaseControl);
             _timeDelayControls.Add(PhaseControl);
-
-            
-            TimeDelay AbsDelayControl = new TimeDelay(CustomUserControls.OutControl, SingleTimeDelay.DisplayMode.Delay);
-            tabSettings.TabPages[_tabIndexDelay].Controls.Add(AbsDelayControl);
-            _timeDelayControls.Add(AbsDelayControl);
 
             // The count is read once, so removing pages inside the loop does not shorten it.
             int tabPagesCount = tabParaEQChannels.TabCount;
