@@ -46,8 +46,8 @@ namespace Telerik.Windows.Controls
             buttons.Children.Add(new Button { Content = "Cancel", IsCancel = true, MinWidth = 80 });
             operations.Children.Add(buttons);
             Grid.SetRow(operations, 2);
+            // found by its Name in the visual tree (no name scope exists while this constructor runs)
             root.Children.Add(operations);
-            RegisterName(operations.Name, operations);
 
             Content = root;
             Loaded += (s, e) => { _folder.Text = InitialDirectory ?? Directory.GetCurrentDirectory(); ListFiles(); };
@@ -86,9 +86,11 @@ namespace Telerik.Windows.Controls
 
         private void Accept()
         {
-            if (File.Exists(_fileName.Text))
+            // a typed name is taken relative to the listed folder
+            string file = Path.Combine(_folder.Text, _fileName.Text);
+            if (File.Exists(file))
             {
-                FileName = _fileName.Text;
+                FileName = file;
                 DialogResult = true;
             }
         }
