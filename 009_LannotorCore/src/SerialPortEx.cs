@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading;
 
 namespace Lannotor.Core
 {
@@ -167,6 +168,97 @@ namespace Lannotor.Core
             base.Dispose(disposing);
         }
 
+
+        #region data received event
+
+        /// <summary>True when running on Mono, whose SerialPort never raises DataReceived.</summary>
+        private static readonly bool _isMono = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>The handlers of DataReceived when it is raised by the polling thread (Mono).</summary>
+        private SerialDataReceivedEventHandler _dataReceived;
+
+        /// <summary>Counts the calls of Open; a polling thread ends when the port is reopened.</summary>
+        private int _openCount;
+
+        /// <summary>
+        /// Hides SerialPort.DataReceived. On Mono the base event is never raised, so the handlers are
+        /// raised by a polling thread while the port is open (see Open); elsewhere they are attached
+        /// to the base event. Only code holding a SerialPortEx reference subscribes here.
+        /// </summary>
+        public new event SerialDataReceivedEventHandler DataReceived
+        {
+            add
+            {
+                if (_isMono)
+                {
+                    _dataReceived += value;
+                }
+                else
+                {
+                    base.DataReceived += value;
+                }
+            }
+            remove
+            {
+                if (_isMono)
+                {
+                    _dataReceived -= value;
+                }
+                else
+                {
+                    base.DataReceived -= value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Opens the port; on Mono it also starts the thread that raises DataReceived.
+        /// </summary>
+        public new void Open()
+        {
+            base.Open();
+
+            if (_isMono)
+            {
+                int openCount = Interlocked.Increment(ref _openCount);
+                Thread pollThread = new Thread(() => PollReceivedData(openCount));
+                pollThread.IsBackground = true;
+                pollThread.Name = "DataReceived " + base.PortName;
+                pollThread.Start();
+            }
+        }
+
+        /// <summary>
+        /// Raises DataReceived every 10 ms while bytes are waiting, until the port is closed or
+        /// opened again. The handlers are expected to read the waiting bytes.
+        /// </summary>
+        private void PollReceivedData(int openCount)
+        {
+            // The constructor of the event arguments is not public.
+            SerialDataReceivedEventArgs args = (SerialDataReceivedEventArgs)Activator.CreateInstance(typeof(SerialDataReceivedEventArgs),
+                BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { SerialData.Chars }, null);
+
+            while (openCount == _openCount && base.IsOpen)
+            {
+                try
+                {
+                    SerialDataReceivedEventHandler handler = _dataReceived;
+                    if (handler != null && base.BytesToRead > 0)
+                    {
+                        handler(this, args);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // the port may have been closed meanwhile; the loop condition ends the thread then
+                    Log.DebugFormat("Polling port {0} failed: {1}", base.PortName, ex.Message);
+                }
+
+                Thread.Sleep(10);
+            }
+        }
+
+        #endregion
 
         #region methods to be overwritten
 
