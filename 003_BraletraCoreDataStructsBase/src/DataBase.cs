@@ -142,6 +142,10 @@ namespace Braletra.Core.DataStructs.Base
 			/// Mapping for channel 12, related to LaPlace.Input input name.
 			/// </summary>
 			Ch12 = 11,
+			/// <summary>
+			/// Mapping for all channels.
+			/// </summary>
+			All = 12,
 		}
 		/// <summary>
 		/// The component index used for storing it within XML formats.

@@ -110,7 +110,11 @@ namespace Braletra.Core.DataStructs.Base
 			/// <summary>
 			/// All pass double filter.
 			/// </summary>
-			AllPassDouble = 8
+			AllPassDouble = 8,
+			/// <summary>
+			/// Band stop filter.
+			/// </summary>
+			BandStop = 9
 		}
 		/// <summary>
 		/// If the Biquad filter is enable.

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using Braletra.Core.DataStructs.Base;
 using Braletra.Core.Helper;
 using Braletra.Six2Eight.Communication;
 using Braletra.Six2Eight.DataExchangeHelper;
@@ -31,6 +32,10 @@ namespace Braletra.Six2Eight
         /// preset.
         /// </summary>
         public static bool DSPMuted = false;
+        /// <summary>
+        /// Number of mixer inputs, one per row of the mixer matrix.
+        /// </summary>
+        public const int NoOfInputs = 10;
         #endregion
 
         #region ComConfigStuff
@@ -922,16 +927,16 @@ namespace Braletra.Six2Eight
             switch (biQuadDefinition.filterType)
             {
                 case DataSingleBiQuad.FilterType.LowPass:
-                    if (biQuadDefinition.slewRate == DataSingleBiQuad.SlewRate.Slope24dB)
+                    if (biQuadDefinition.slewRate == DataSingleBiQuad.SlewRate.SR24DB)
                         filterType = BiQuadCalculator.FilterType.LowPass48;
-                    if (biQuadDefinition.slewRate == DataSingleBiQuad.SlewRate.Slope12dB)
+                    if (biQuadDefinition.slewRate == DataSingleBiQuad.SlewRate.SR12DB)
                         filterType = BiQuadCalculator.FilterType.LowPass12;
                     break;
 
                 case DataSingleBiQuad.FilterType.HighPass:
-                    if (biQuadDefinition.slewRate == DataSingleBiQuad.SlewRate.Slope24dB)
+                    if (biQuadDefinition.slewRate == DataSingleBiQuad.SlewRate.SR24DB)
                         filterType = BiQuadCalculator.FilterType.HighPass48;
-                    if (biQuadDefinition.slewRate == DataSingleBiQuad.SlewRate.Slope12dB)
+                    if (biQuadDefinition.slewRate == DataSingleBiQuad.SlewRate.SR12DB)
                         filterType = BiQuadCalculator.FilterType.HighPass24;
                     break;
 

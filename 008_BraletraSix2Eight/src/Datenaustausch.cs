@@ -9,16 +9,8 @@ using Braletra.Six2Eight.UserControls;
 using Braletra.Six2Eight.DataStructs;
 using Braletra.Core.DataStructs.Base;
 using Braletra.Core.Helper;
-using Braletra.Six2Eight.Common.Data;
-using Braletra.Core.DataStructs.Base.Data;
 
-using Braletra.Core.DataStructs.Base.POI3;
-using Braletra.Core.DataStructs.Base.POI3.Observer;
-using Braletra.Six2Eight.Common.InterprocessCommunication;
 using Braletra.Core.Helper.Delegates;
-using Braletra.InterprocessCommunication.Interface.InterprocessMessages.Response;
-using Braletra.Six2Eight.Common.InterprocessCommunication.Data.UserControl;
-using Braletra.Six2Eight.UserControls.ZPA_Manual;
 
 namespace Braletra.Six2Eight
 {

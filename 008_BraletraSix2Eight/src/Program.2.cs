@@ -8,7 +8,6 @@ using Braletra.Six2Eight.DataStructs;
 using Braletra.Six2Eight.Helper;
 using Braletra.Six2Eight.Localization;
 using Braletra.Six2Eight.Modal_Forms;
-using Braletra.Six2Eight.Observers;
 using Braletra.Six2Eight.WCFServer;
 using Braletra.Core.Win32APIWrapper;
 using IniParser.Model;
@@ -55,6 +54,16 @@ namespace Braletra.Six2Eight
         public static Braletra.Six2Eight.UserControls.ChannelMemberShipChanged ChannelMemberShipChanged;
         public static bool RunAutomated;
         internal static ThreadedServiceHost<CommunicationServerImplementation, IDSPAutomation> WCFHost;
+
+        /// <summary>
+        /// Mixer input indexes of the main input pair, which keeps its gain when the other
+        /// inputs get their start gain.
+        /// </summary>
+        public static class Mixer
+        {
+            public const int MainInputL = 0;
+            public const int MainInputR = 1;
+        }
         #endregion
         #region Functions
 
@@ -450,7 +459,7 @@ namespace Braletra.Six2Eight
         {
             _runningMode = mode;
         }
-        public static void SetDevicePWD(string pwd, bool modifyDevice)
+        public static void SetDevicePWD(string pwd, bool modifyDevice = false)
         {
             _devicePWD = pwd;
         }

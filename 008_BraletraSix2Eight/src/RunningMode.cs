@@ -15,6 +15,17 @@ namespace Braletra.Six2Eight
         ModeD24 = 30,
         ModeD26 = 40,
 		ModeD21304 = 50,
-		ModeD608 = 51
+		ModeD608 = 51,
+		SLBMode = 52,
+		SLB1 = 53,
+		SLB1_Level = 54,
+		SLB2 = 55,
+		SLB3 = 56,
+		SLB3_Level = 57,
+		Mode8 = 58,
+		Mode6to7 = 59,
+		T102000Duo = 60,
+		T103000 = 61,
+		T104000 = 62
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Braletra.Six2Eight.Localization;
-using Braletra.Six2Eight.Common.VideoData;
 
 namespace Braletra.Six2Eight
 {

@@ -202,7 +202,7 @@ namespace Braletra.Six2Eight
                     }
                     break;
 
-                case Direction.Left:
+                case Direction.Back:
                     switch (currentPosition)
                     {
                         case ControlPosition.LeftGain:

@@ -10,14 +10,13 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Braletra.Core.CustomControls;
+using Braletra.Core.DataStructs.Base;
 using Braletra.Core.Helper;
 using Braletra.Core.Helper.Delegates;
 using Braletra.Core.UserControls.Base;
 using Braletra.InterprocessCommunication.Interface;
-using Braletra.Six2Eight.Common.VideoData;
 using Braletra.Six2Eight.Communication;
 using Braletra.Six2Eight.DataStructs;
-using Braletra.Six2Eight.Hardware_Dependend_Components;
 using Braletra.Six2Eight.Localization;
 using Braletra.Six2Eight.Modal_Forms;
 using Braletra.Six2Eight.UserControls;
@@ -86,7 +85,7 @@ namespace Braletra.Six2Eight
             CreateChildControls();
             LocalizeControls();
             SetCultureComboBoxIndex();
-            ShowControl(CustomUserControls.ControlStatic);
+            ShowControl(CustomUserControls.StartPanel);
             ChangeMuteStateOnButtons();
 
             // From here on SerialCom can call UpdateConnectionStatusBar and
@@ -183,7 +182,7 @@ namespace Braletra.Six2Eight
             }
             else
             {
-                _lastControl = CustomUserControls.ControlStatic;
+                _lastControl = CustomUserControls.StartPanel;
             }
 
             _currentControl = controlType;
@@ -1010,15 +1009,15 @@ namespace Braletra.Six2Eight
         /// </summary>
         private void LoadCustomControls()
         {
-            _usercontrols[(int)CustomUserControls.ControlStatic] = new StartControl();
-            _usercontrols[(int)CustomUserControls.SettingsOverviewPreset1] = new SettingsOverviewControl(this.CallChildWindowDelegate, this.GetSpecificUserControl, CustomUserControls.ControlStatic, this.frmMain_KeyDown);
-            _usercontrols[(int)CustomUserControls.Mixer] = new Mixer(this.CallChildWindowDelegate, CustomUserControls.SettingsOverviewPreset1);
+            _usercontrols[(int)CustomUserControls.StartPanel] = new StartControl();
+            _usercontrols[(int)CustomUserControls.OverviewSettingsControl] = new SettingsOverviewControl(this.CallChildWindowDelegate, this.GetSpecificUserControl, CustomUserControls.StartPanel, this.frmMain_KeyDown);
+            _usercontrols[(int)CustomUserControls.Mixer] = new Mixer(this.CallChildWindowDelegate, CustomUserControls.OverviewSettingsControl);
             // The Out control's gain control calls back ChangeMuteStateOnButton, which keeps the
             // mute buttons in step with mute changes made there.
-            var outControl = new OutControl(CallChildWindowDelegate, CustomUserControls.SettingsOverviewPreset1);
+            var outControl = new OutControl(CallChildWindowDelegate, CustomUserControls.OverviewSettingsControl);
             ((OutControl)outControl).GetGainControl().RegisterMuteDelegate(this.ChangeMuteStateOnButton);
-            _usercontrols[(int)CustomUserControls.SettingsOverviewPreset1Out] = outControl;
-            _usercontrols[(int)CustomUserControls.GraphicEQ] = new MainControl(this.CallChildWindowDelegate, CustomUserControls.SettingsOverviewPreset1);
+            _usercontrols[(int)CustomUserControls.OutControl] = outControl;
+            _usercontrols[(int)CustomUserControls.MainControl] = new MainControl(this.CallChildWindowDelegate, CustomUserControls.OverviewSettingsControl);
         }
 
         private void InitializeStatusBar()
@@ -1034,7 +1033,7 @@ namespace Braletra.Six2Eight
         /// </summary>
         private void HandleGoBackEvent()
         {
-            if (_currentControl == CustomUserControls.ControlStatic)
+            if (_currentControl == CustomUserControls.StartPanel)
             {
                 string question = Resources.ResourceManager.GetString("CloseApp");
                 string caption = Resources.ResourceManager.GetString("Question");
@@ -1046,7 +1045,7 @@ namespace Braletra.Six2Eight
             }
             else if (_currentControl != CustomUserControls.Undefined)
             {
-                if (_currentControl != CustomUserControls.ControlStatic)
+                if (_currentControl != CustomUserControls.StartPanel)
                 {
                     var currentControl = _usercontrols[(int)_currentControl];
 
@@ -1065,7 +1064,7 @@ namespace Braletra.Six2Eight
 
         public void RestoreLastWindows(CustomUserControl sender)
         {
-            this.ShowControl(_lastControl == CustomUserControls.Undefined ? CustomUserControls.ControlStatic : _lastControl);
+            this.ShowControl(_lastControl == CustomUserControls.Undefined ? CustomUserControls.StartPanel : _lastControl);
         }
 
         /// <summary>
@@ -1075,7 +1074,7 @@ namespace Braletra.Six2Eight
         /// </summary>
         public CustomUserControl CallChildWindowDelegate(CustomUserControl sender, CustomUserControls control)
         {
-            if (control == CustomUserControls.ControlStatic)
+            if (control == CustomUserControls.StartPanel)
             {
                 this.btnPresent1.BackColor = _oldColor;
                 this.btnPresent2.BackColor = _oldColor;
@@ -1254,9 +1253,9 @@ namespace Braletra.Six2Eight
         {
             Program.SetPreset4AllControls(PresetDefinition.Preset1, this);
 
-            if (_currentControl == CustomUserControls.ControlStatic)
+            if (_currentControl == CustomUserControls.StartPanel)
             {
-                this.ShowControl(CustomUserControls.SettingsOverviewPreset1);
+                this.ShowControl(CustomUserControls.OverviewSettingsControl);
             }
 
             EnableButtons();
@@ -1265,9 +1264,9 @@ namespace Braletra.Six2Eight
         private void btnPresent2_Click(object sender, EventArgs e)
         {
             Program.SetPreset4AllControls(PresetDefinition.Preset2, this);
-            if (_currentControl == CustomUserControls.ControlStatic)
+            if (_currentControl == CustomUserControls.StartPanel)
             {
-                this.ShowControl(CustomUserControls.SettingsOverviewPreset1);
+                this.ShowControl(CustomUserControls.OverviewSettingsControl);
             }
 
             EnableButtons();
@@ -1276,9 +1275,9 @@ namespace Braletra.Six2Eight
         private void btnPresent3_Click(object sender, EventArgs e)
         {
             Program.SetPreset4AllControls(PresetDefinition.Preset3, this);
-            if (_currentControl == CustomUserControls.ControlStatic)
+            if (_currentControl == CustomUserControls.StartPanel)
             {
-                this.ShowControl(CustomUserControls.SettingsOverviewPreset1);
+                this.ShowControl(CustomUserControls.OverviewSettingsControl);
             }
 
             EnableButtons();
@@ -1287,9 +1286,9 @@ namespace Braletra.Six2Eight
         private void btnPresent4_Click(object sender, EventArgs e)
         {
             Program.SetPreset4AllControls(PresetDefinition.Preset4, this);
-            if (_currentControl == CustomUserControls.ControlStatic)
+            if (_currentControl == CustomUserControls.StartPanel)
             {
-                this.ShowControl(CustomUserControls.SettingsOverviewPreset1);
+                this.ShowControl(CustomUserControls.OverviewSettingsControl);
             }
 
             EnableButtons();
@@ -1320,7 +1319,7 @@ namespace Braletra.Six2Eight
             if (preset != PresetDefinition.Undefined)
             {
                 bool state = !Program._dataSettingsOverview[(int)preset].gainLevel.IsMuted(index);
-                var currentControl = this._usercontrols[(int)CustomUserControls.SettingsOverviewPreset1Out];
+                var currentControl = this._usercontrols[(int)CustomUserControls.OutControl];
 
                 if (currentControl.GetType() == typeof(OutControl))
                 {
@@ -1511,7 +1510,7 @@ namespace Braletra.Six2Eight
                             // shown.
                             if (_currentControl == CustomUserControls.Mixer)
                             {
-                                ((Mixer)_usercontrols[(int)_currentControl]).ChangeTabSelection(e.KeyCode == Keys.N ? Direction.Next : Direction.Prev);
+                                ((Mixer)_usercontrols[(int)_currentControl]).ChangeTabSelection(e.KeyCode == Keys.N ? Direction.Forward : Direction.Back);
                                 e.Handled = true;
                             }
 
@@ -1690,9 +1689,9 @@ namespace Braletra.Six2Eight
 
                 if (selectionData.InputEQ)
                 {
-                    CopyEQ(source, target, DataBase.ChannelSelection.Level1, 0);
-                    CopyEQ(source, target, DataBase.ChannelSelection.Level2, 0);
-                    CopyEQ(source, target, DataBase.ChannelSelection.Level3, 0);
+                    CopyEQ(source, target, DataBase.ChannelSelection.ChEQIn12, 0);
+                    CopyEQ(source, target, DataBase.ChannelSelection.ChEQIn34, 0);
+                    CopyEQ(source, target, DataBase.ChannelSelection.ChEQIn56, 0);
                 }
 
                 if (selectionData.InputDelay)
@@ -1709,7 +1708,7 @@ namespace Braletra.Six2Eight
                 {
                     // Every channel selection below Level1 is copied for both pair members (0 and
                     // 1). Level1 to Level3 belong to the input EQ above and use only member 0.
-                    for (int index = 0; index < (int)DataBase.ChannelSelection.Level1; index++)
+                    for (int index = 0; index < (int)DataBase.ChannelSelection.ChEQIn12; index++)
                     {
                         CopyEQ(source, target, (DataBase.ChannelSelection)index, 0);
                         CopyEQ(source, target, (DataBase.ChannelSelection)index, 1);
@@ -2117,13 +2116,13 @@ namespace Braletra.Six2Eight
         private void btnGraphicEQ_Click(object sender, EventArgs e)
         {
             CallChildWindowDelegate(_lastControl == CustomUserControls.Undefined ? null : _usercontrols[(int)_lastControl],
-                CustomUserControls.GraphicEQ);
+                CustomUserControls.MainControl);
         }
 
         private void btnOut_Click(object sender, EventArgs e)
         {
             CallChildWindowDelegate(_lastControl == CustomUserControls.Undefined ? null : _usercontrols[(int)_lastControl],
-                CustomUserControls.SettingsOverviewPreset1Out);
+                CustomUserControls.OutControl);
         }
 
         private void btnInformation_Click(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 using Braletra.Core.DataStructs.Base;
 using Braletra.Core.Helper;
+using Delegates = Braletra.Core.Helper.Delegates;
 using Braletra.Six2Eight.DataExchangeHelper;
 using Braletra.Six2Eight.DataStructs;
 using Braletra.Six2Eight.UserControls;
@@ -1422,7 +1423,7 @@ namespace Braletra.Six2Eight.Communication
                 if (causesStatusChange)
                 {
                     _isInitialized = false;
-                    SendConnectionStatusUpdate(Delegates.ConnectionStatus.INACTIVE);
+                    SendConnectionStatusUpdate(Delegates.ConnectionStatus.Unconnected);
                     Program.LogComm.Error("Exception occured while sending data. Port gets back to uninitialzed!");
                 }
                 Program.LogComm.Info(exc);
@@ -1942,7 +1943,7 @@ namespace Braletra.Six2Eight.Communication
                             biquads._componentIndex = componentID;
                         }
 
-                        if (biquads.filterType == DataSingleBiQuad.FilterType.Bessel)
+                        if (biquads.filterType == DataSingleBiQuad.FilterType.BandStop)
                         {
                             biquads.dQ = biquads.dQ * 1000;
                         }
@@ -2300,7 +2301,7 @@ namespace Braletra.Six2Eight.Communication
                         // HandleReceivedData4Identification.
                         if (SendIdentification())
                         {
-                            SendConnectionStatusUpdate(Delegates.ConnectionStatus.THRU);
+                            SendConnectionStatusUpdate(Delegates.ConnectionStatus.Connected);
                             _isInitialized = true;
                             Program.RequestDataExchange();
                         }
@@ -2330,7 +2331,7 @@ namespace Braletra.Six2Eight.Communication
             catch (Exception)
             { }
             SendPresetChangeUpdate(PresetDefinition.Undefined);
-            SendConnectionStatusUpdate(Delegates.ConnectionStatus.INACTIVE);
+            SendConnectionStatusUpdate(Delegates.ConnectionStatus.Unconnected);
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace Braletra.Six2Eight.DataStructs
     {
         public DataTimeDelay()
         {
-            _componentType = ComponentType.Deduction;
+            _componentType = ComponentType.Delay;
             for (int i = 0; i < channels.Length; i++)
             {
                 channels[i] = 0;

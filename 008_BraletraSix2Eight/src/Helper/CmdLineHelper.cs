@@ -31,6 +31,7 @@ namespace Braletra.Six2Eight.Helper
         /// <param name="cmdline">The command line passed to the application.</param>
         public CmdLineHelper(string[] cmdline)
         {
+            Mode = RunningMode.Undefined;
             // Matching is case-insensitive and by substring, so any argument containing the word
             // counts, e.g. "-RunAutomated" or "/runautomated=1".
             RunAutomated = cmdline.Where(x => x.ToUpper().Contains("RUNAUTOMATED")).FirstOrDefault() != null;
@@ -40,7 +41,7 @@ namespace Braletra.Six2Eight.Helper
             if (!string.IsNullOrEmpty(strRunningMode))
             {
                 string[] split = strRunningMode.Split(':');
-                // Without a colon Mode keeps its default value instead of Undefined.
+                // Without a colon Mode stays Undefined.
                 if (split.Length > 1)
                 {
                     RunningMode mode;

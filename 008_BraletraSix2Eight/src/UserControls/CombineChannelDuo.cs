@@ -22,7 +22,7 @@ namespace Braletra.Six2Eight.UserControls
         private SingleTimeDelay.DisplayMode _displayMode;
         private IContainer components;
         private Label lblCaption;
-        private ControlPosition _lastControlActivated = ControlPosition.Unknown;
+        private ControlPosition _lastControlActivated = ControlPosition.None;
        
         public CombineChannelDuo(TimeDelay ourParent, SingleTimeDelay.DisplayMode mode)
         {
@@ -291,7 +291,7 @@ namespace Braletra.Six2Eight.UserControls
             switch (currentPosition)
             {
                 case ControlPosition.GroupSmallBox1:
-                    if (dir == Direction.Right)
+                    if (dir == Direction.Forward)
                     {
                         this._combinedChangeRightSmall.Activate();
                     }
@@ -304,7 +304,7 @@ namespace Braletra.Six2Eight.UserControls
                     }
                     break;
                 case ControlPosition.GroupSmallBox2:
-                    if (dir == Direction.Right)
+                    if (dir == Direction.Forward)
                     {
                         this._ourParent.OnMove2NextArea(dir, currentIndex, GetCalculatedControlPosition());
                     }
@@ -403,7 +403,7 @@ namespace Braletra.Six2Eight.UserControls
         {
             // Entering the panel forgets the previous position, so a later exit falls back to the
             // default target unless SetLastControlActivated is called again.
-            this._lastControlActivated = ControlPosition.Unknown;
+            this._lastControlActivated = ControlPosition.None;
         }
 
         private void CombineChannelDuo_Paint(object sender, PaintEventArgs e)

@@ -96,7 +96,7 @@ namespace Braletra.Six2Eight.UserControls
         /// </summary>
         public virtual void LocalizeControls()
         {
-            Braletra.Core.LocalizationHelper.LocalizeControls(this);
+            Braletra.Six2Eight.LocalizationHelper.LocalizeControls(this);
         }
 
         #endregion

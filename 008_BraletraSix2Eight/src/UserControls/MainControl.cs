@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using Braletra.Six2Eight.Localization;
 using Braletra.Core.Helper;
-using Braletra.Core.Communication;
 using Braletra.Core.CustomControls;
 using Braletra.Core.DataStructs.Base;
 using Braletra.Six2Eight.Interfaces;

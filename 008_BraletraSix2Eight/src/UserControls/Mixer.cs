@@ -8,8 +8,6 @@ using Braletra.Core.Helper;
 using Braletra.Core.CustomControls;
 using Braletra.Six2Eight.Helper;
 using Braletra.Six2Eight.UserControls;
-using Braletra.Six2Eight.Dialogs;
-using Braletra.Six2Eight.Common.VideoData;
 
 namespace Braletra.Six2Eight.UserControls
 {
@@ -241,13 +239,13 @@ namespace Braletra.Six2Eight.UserControls
             UInt32 newIndex = 0;
             switch (dir)
             {
-                case Direction.Next:
+                case Direction.Forward:
                     if (currentIndex < _EQChannel.Length - 1)
                     {
                         newIndex = currentIndex + 1;
                     }
                     break;
-                case Direction.Prev:
+                case Direction.Back:
                     if (currentIndex > 0)
                     {
                         newIndex = currentIndex - 1;
@@ -278,7 +276,7 @@ namespace Braletra.Six2Eight.UserControls
             int newTab = tabMixer.SelectedIndex;
             // Prev from the first tab wraps to the last. Next from the delay tab, which is the
             // last one, wraps to the first.
-            if (dir == Direction.Prev)
+            if (dir == Direction.Back)
             {
                 if (newTab == 0)
                 {
@@ -709,12 +707,12 @@ namespace Braletra.Six2Eight.UserControls
 
         private void btnPrev_Click(object sender, EventArgs e)
         {
-            ChangeTabSelection(Direction.Prev);
+            ChangeTabSelection(Direction.Back);
         }
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            ChangeTabSelection(Direction.Next);
+            ChangeTabSelection(Direction.Forward);
         }
 
 

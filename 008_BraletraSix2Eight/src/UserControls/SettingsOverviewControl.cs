@@ -112,12 +112,12 @@ namespace Braletra.Six2Eight.UserControls
 
         private void InChannelButtonClicked(int index)
         {
-            ShowNextDialog(CustomUserControls.INPUT_CHANNEL, index);
+            ShowNextDialog(CustomUserControls.Mixer, index);
         }
 
         private void OutChannelButtonClicked(int index)
         {
-            ShowNextDialog(CustomUserControls.OUTPUT_CHANNEL, index);
+            ShowNextDialog(CustomUserControls.OutControl, index);
         }
 
         private void ShowNextDialog(CustomUserControls nextControl, int index)
@@ -160,7 +160,7 @@ namespace Braletra.Six2Eight.UserControls
 
         private void MainButtonClicked(int index)
         {
-            ShowNextDialog(CustomUserControls.MAIN, index);
+            ShowNextDialog(CustomUserControls.MainControl, index);
         }
 
         protected override void Dispose(bool disposing)

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Braletra.Core.CustomControls;
-using Braletra.Six2Eight.UserControls.UIHandler;
 using Braletra.Six2Eight.Helper;
 using System.Drawing;
-using Braletra.Six2Eight.UserControls.UIHandler.HandlingImplementations;
 using randz.CustomControls;
 using Braletra.Six2Eight.Localization;
 
@@ -531,12 +529,12 @@ namespace Braletra.Six2Eight.UserControls
 
         private void btnPrev_Click(object sender, EventArgs e)
         {
-            ChangeTab(Direction.prev);
+            ChangeTab(Direction.Back);
         }
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            ChangeTab(Direction.next);
+            ChangeTab(Direction.Forward);
         }
 
 

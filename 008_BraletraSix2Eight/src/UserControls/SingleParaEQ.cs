@@ -183,7 +183,7 @@ namespace Braletra.Six2Eight.UserControls
             {
                 // filter present
                 data.enabled = true;
-                data.qSelection = DataSingleBiQuad.QSelection.FromTextBox;
+                data.qSelection = DataSingleBiQuad.QSelection.VariableQ;
 
                 // Raw positions: subtype 5 is VariableQ, -1 is no subtype, type 6 is EQ and type 7
                 // is Allpass, so both all-pass subtypes also land here. These take Q from txtQ, or
@@ -229,18 +229,18 @@ namespace Braletra.Six2Eight.UserControls
                 {
                     case TypeIndex.HighShelf:
                         data.filterType = DataSingleBiQuad.FilterType.HighShelf;
-                        data.slewRate = DataSingleBiQuad.SlewRate.NotImportant;
+                        data.slewRate = DataSingleBiQuad.SlewRate.SRUndefined;
                         // Shelves always use the Butterworth Q, whatever txtQ holds.
-                        data.dQ = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.QForButterworth);
+                        data.dQ = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.Butterworth);
                         break;
                     case TypeIndex.LowShelf:
                         data.filterType = DataSingleBiQuad.FilterType.LowShelf;
-                        data.slewRate = DataSingleBiQuad.SlewRate.NotImportant;
-                        data.dQ = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.QForButterworth);
+                        data.slewRate = DataSingleBiQuad.SlewRate.SRUndefined;
+                        data.dQ = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.Butterworth);
                         break;
                     case TypeIndex.Notch:
                         data.filterType = DataSingleBiQuad.FilterType.Notch;
-                        data.slewRate = DataSingleBiQuad.SlewRate.NotImportant;
+                        data.slewRate = DataSingleBiQuad.SlewRate.SRUndefined;
                         if (bw != 0)
                             data.dQ = Math.Round(((double)data.iFrequence / (double)bw), 3);
                         break;
@@ -249,9 +249,9 @@ namespace Braletra.Six2Eight.UserControls
 
                         // algorithm works by accident the other way round
                         if (cmbSubType.SelectedIndex == (int)TypeSubTypeIndex.Butterworth6)
-                            data.slewRate = DataSingleBiQuad.SlewRate.AN12dBPerOctave;
+                            data.slewRate = DataSingleBiQuad.SlewRate.SR12DB;
                         else
-                            data.slewRate = DataSingleBiQuad.SlewRate.AN24dBPerOctave;
+                            data.slewRate = DataSingleBiQuad.SlewRate.SR24DB;
                         data.qSelection = Convert2QSelection((TypeSubTypeIndex)cmbSubType.SelectedIndex);
                         break;
                     case TypeIndex.LP:
@@ -259,23 +259,23 @@ namespace Braletra.Six2Eight.UserControls
 
                         // algorithm works by accident the other way round
                         if (cmbSubType.SelectedIndex == (int)TypeSubTypeIndex.Butterworth6)
-                            data.slewRate = DataSingleBiQuad.SlewRate.AN12dBPerOctave;
+                            data.slewRate = DataSingleBiQuad.SlewRate.SR12DB;
                         else
-                            data.slewRate = DataSingleBiQuad.SlewRate.AN24dBPerOctave;
+                            data.slewRate = DataSingleBiQuad.SlewRate.SR24DB;
                         data.qSelection = Convert2QSelection((TypeSubTypeIndex)cmbSubType.SelectedIndex);
                         break;
                     case TypeIndex.EQ:
                         data.filterType = DataSingleBiQuad.FilterType.EQ;
-                        data.slewRate = DataSingleBiQuad.SlewRate.NotImportant;
+                        data.slewRate = DataSingleBiQuad.SlewRate.SRUndefined;
                         break;
                     case TypeIndex.Allpass:
                         if (cmbSubType.SelectedIndex == (int)TypeSubTypeIndex.AllPass2nd)
                         {
-                            data.filterType = DataSingleBiQuad.FilterType.AllPass2nd;
+                            data.filterType = DataSingleBiQuad.FilterType.AllPassDouble;
                         }
                         else
                         {
-                            data.filterType = DataSingleBiQuad.FilterType.AllPass1st;
+                            data.filterType = DataSingleBiQuad.FilterType.AllPassSingle;
                         }
                         break;
                 }
@@ -290,7 +290,7 @@ namespace Braletra.Six2Eight.UserControls
             data.dQ = 0;
             data.iFrequence = 0;
             data.fGain = 0;
-            data.slewRate = DataSingleBiQuad.SlewRate.NotImportant;
+            data.slewRate = DataSingleBiQuad.SlewRate.SRUndefined;
         }
 
 
@@ -320,10 +320,10 @@ namespace Braletra.Six2Eight.UserControls
                 // Q enabled only used for HighPass, LowPass, AllPass1st, Allpass2nd
                 if (data.filterType == DataSingleBiQuad.FilterType.HighPass
                     || data.filterType == DataSingleBiQuad.FilterType.LowPass
-                    || data.filterType == DataSingleBiQuad.FilterType.AllPass1st
-                    || data.filterType == DataSingleBiQuad.FilterType.AllPass2nd)
+                    || data.filterType == DataSingleBiQuad.FilterType.AllPassSingle
+                    || data.filterType == DataSingleBiQuad.FilterType.AllPassDouble)
                 {
-                    if (data.qSelection != DataSingleBiQuad.QSelection.FromTextBox)
+                    if (data.qSelection != DataSingleBiQuad.QSelection.VariableQ)
                     {
                         BiQuadCalculator.GetQFactor(data.qSelection);
                     }
@@ -333,9 +333,9 @@ namespace Braletra.Six2Eight.UserControls
                     FillCombos(Convert2TypeIndex(data));
 
                     // allpass
-                    if (data.filterType == DataSingleBiQuad.FilterType.AllPass1st)
+                    if (data.filterType == DataSingleBiQuad.FilterType.AllPassSingle)
                         cmbSubType.SelectedIndex = (int)TypeSubTypeIndex.AllPass1st;
-                    else if (data.filterType == DataSingleBiQuad.FilterType.AllPass2nd)
+                    else if (data.filterType == DataSingleBiQuad.FilterType.AllPassDouble)
                         cmbSubType.SelectedIndex = (int)TypeSubTypeIndex.AllPass2nd;
                     else
                         cmbSubType.SelectedIndex = (int)Convert2SubTypeIndex(data.qSelection, data.slewRate);
@@ -495,42 +495,42 @@ namespace Braletra.Six2Eight.UserControls
             switch (currentType)
             {
                 case TypeSubTypeIndex.Bessel:
-                    return DataSingleBiQuad.QSelection.QForBessel;
+                    return DataSingleBiQuad.QSelection.Bessel;
                 case TypeSubTypeIndex.Butterworth12:
-                    return DataSingleBiQuad.QSelection.QForButterworth;
+                    return DataSingleBiQuad.QSelection.Butterworth;
                 case TypeSubTypeIndex.Butterworth6:
-                    return DataSingleBiQuad.QSelection.QForButterworth;
+                    return DataSingleBiQuad.QSelection.Butterworth;
                 case TypeSubTypeIndex.Linkwitz:
-                    return DataSingleBiQuad.QSelection.QForLinkwitz;
+                    return DataSingleBiQuad.QSelection.Linkwitz;
                 case TypeSubTypeIndex.Tschebyscheff:
-                    return DataSingleBiQuad.QSelection.QForTschebyscheff;
+                    return DataSingleBiQuad.QSelection.Tschebyscheff;
                 case TypeSubTypeIndex.VariableQ:
-                    return DataSingleBiQuad.QSelection.FromTextBox;
+                    return DataSingleBiQuad.QSelection.VariableQ;
                 default:
                     break;
             }
 
-            return DataSingleBiQuad.QSelection.None;
+            return DataSingleBiQuad.QSelection.Undefined;
         }
 
         private TypeSubTypeIndex Convert2SubTypeIndex(DataSingleBiQuad.QSelection qSelection, DataSingleBiQuad.SlewRate rate)
         {
             switch (qSelection)
             {
-                case DataSingleBiQuad.QSelection.None:
+                case DataSingleBiQuad.QSelection.Undefined:
                     return TypeSubTypeIndex.None;
-                case DataSingleBiQuad.QSelection.QForLinkwitz:
+                case DataSingleBiQuad.QSelection.Linkwitz:
                     return TypeSubTypeIndex.Linkwitz;
-                case DataSingleBiQuad.QSelection.QForBessel:
+                case DataSingleBiQuad.QSelection.Bessel:
                     return TypeSubTypeIndex.Bessel;
-                case DataSingleBiQuad.QSelection.QForButterworth:
-                    if (rate == DataSingleBiQuad.SlewRate.AN12dBPerOctave)
+                case DataSingleBiQuad.QSelection.Butterworth:
+                    if (rate == DataSingleBiQuad.SlewRate.SR12DB)
                         return TypeSubTypeIndex.Butterworth6;
                     else
                         return TypeSubTypeIndex.Butterworth12;
-                case DataSingleBiQuad.QSelection.QForTschebyscheff:
+                case DataSingleBiQuad.QSelection.Tschebyscheff:
                     return TypeSubTypeIndex.Tschebyscheff;
-                case DataSingleBiQuad.QSelection.FromTextBox:
+                case DataSingleBiQuad.QSelection.VariableQ:
                     return TypeSubTypeIndex.VariableQ;
                 default:
                     break;
@@ -563,8 +563,8 @@ namespace Braletra.Six2Eight.UserControls
                 case DataSingleBiQuad.FilterType.EQ:
                     result = TypeIndex.EQ;
                     break;
-                case DataSingleBiQuad.FilterType.AllPass1st:
-                case DataSingleBiQuad.FilterType.AllPass2nd:
+                case DataSingleBiQuad.FilterType.AllPassSingle:
+                case DataSingleBiQuad.FilterType.AllPassDouble:
                     result = TypeIndex.Allpass;
                     break;
             }
@@ -763,26 +763,26 @@ namespace Braletra.Six2Eight.UserControls
                         break;
                     case TypeSubTypeIndex.Bessel:
                         SetAccess4SubType();
-                        this.txtQ.Text = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.QForBessel).ToString("0.000");
+                        this.txtQ.Text = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.Bessel).ToString("0.000");
 
                         DataHasChanged();
                         break;
                     case TypeSubTypeIndex.Butterworth6:
                     case TypeSubTypeIndex.Butterworth12:
                         SetAccess4SubType();
-                        this.txtQ.Text = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.QForButterworth).ToString("0.000");
+                        this.txtQ.Text = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.Butterworth).ToString("0.000");
 
                         DataHasChanged();
                         break;
                     case TypeSubTypeIndex.Linkwitz:
                         SetAccess4SubType();
-                        this.txtQ.Text = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.QForLinkwitz).ToString("0.000");
+                        this.txtQ.Text = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.Linkwitz).ToString("0.000");
 
                         DataHasChanged();
                         break;
                     case TypeSubTypeIndex.Tschebyscheff:
                         SetAccess4SubType();
-                        this.txtQ.Text = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.QForTschebyscheff).ToString("0.000");
+                        this.txtQ.Text = BiQuadCalculator.GetQFactor(DataSingleBiQuad.QSelection.Tschebyscheff).ToString("0.000");
 
                         DataHasChanged();
                         break;

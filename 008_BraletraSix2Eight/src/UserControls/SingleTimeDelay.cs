@@ -17,7 +17,7 @@ namespace Braletra.Six2Eight.UserControls
         /// indiacter control for boxValue and ButtonText
         /// </summary>  
         /// 
-        private ControlPosition _pos = ControlPosition.Undefined;
+        private ControlPosition _pos = ControlPosition.None;
 
         /// <summary>
         /// the actual box value
@@ -121,7 +121,7 @@ namespace Braletra.Six2Eight.UserControls
 
         private DisplayMode _DisplayMode;
 
-        private DataBase.ChannelSelection _currentChannel = DataBase.ChannelSelection.Invalid;
+        private DataBase.ChannelSelection _currentChannel = DataBase.ChannelSelection.None;
         private ButtonClicked _muteStateUpdater;
 
         /// <summary>
@@ -385,13 +385,13 @@ namespace Braletra.Six2Eight.UserControls
                         break;
 
                     case Keys.Tab:
-                        this.Move2NextArea(Direction.Right);
+                        this.Move2NextArea(Direction.Forward);
                         break;
 
                     // Keys.Back | Keys.LButton has the same value as Keys.Tab (8 | 1 = 9), so this
                     // case matches Shift+Tab and moves to the previous area.
                     case Keys.Shift | Keys.Back | Keys.LButton:
-                        this.Move2NextArea(Direction.Left);
+                        this.Move2NextArea(Direction.Back);
                         break;
 
                     case Keys.Escape:
@@ -411,12 +411,12 @@ namespace Braletra.Six2Eight.UserControls
 
                     case Keys.Tab:
                     case Keys.Right:
-                        this.Move2NextArea(Direction.Right);
+                        this.Move2NextArea(Direction.Forward);
                         break;
 
                     // As above, this combination is Shift+Tab.
                     case Keys.Shift | Keys.Back | Keys.LButton:
-                        this.Move2NextArea(Direction.Left);
+                        this.Move2NextArea(Direction.Back);
                         break;
 
                     case Keys.Escape:
@@ -557,7 +557,7 @@ namespace Braletra.Six2Eight.UserControls
             int max;
             int changeIteration = isLargeChangeRequired ? vScrollBar1.LargeChange : vScrollBar1.SmallChange;
 
-            if (vSet == ValueSet.Minus)
+            if (vSet == ValueSet.Down)
             {
                 // The lower of Maximum and _MaxValue, so the +9 padding in the delay modes is
                 // never reached.
@@ -588,7 +588,7 @@ namespace Braletra.Six2Eight.UserControls
 
                 }
             }
-            if (vSet == ValueSet.Plus)
+            if (vSet == ValueSet.Up)
             {
                 if (vScrollBar1.Maximum > _MaxValue)
                 {

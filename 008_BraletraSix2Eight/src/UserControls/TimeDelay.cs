@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Braletra.Six2Eight.DataStructs;
 using Braletra.Core.CustomControls;
 using Braletra.Core.DataStructs.Base;
-using Braletra.Six2Eight.DiaglogForms;
 using Braletra.Six2Eight.Helper;
 
 namespace Braletra.Six2Eight.UserControls
@@ -155,7 +154,7 @@ namespace Braletra.Six2Eight.UserControls
             switch (currentIndex)
             {
                 case 0:
-                    if (dir == Direction.Right)
+                    if (dir == Direction.Forward)
                     {
                         _delays[currentIndex + 1].Activate();
                     }
@@ -166,7 +165,7 @@ namespace Braletra.Six2Eight.UserControls
                     _delays[currentIndex - 1].Activate();
                     break;
                 default:
-                    if (dir == Direction.Right)
+                    if (dir == Direction.Forward)
                     {
                         _delays[currentIndex + 1].Activate();
                     }

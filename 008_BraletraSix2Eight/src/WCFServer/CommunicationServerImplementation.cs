@@ -30,7 +30,7 @@ namespace Braletra.Six2Eight.WCFServer
                 Program._dataSettingsOverview[(int)Program.GetCurrentPreset()].timeDelay.channels[(channelNumber - 1) + (isOut ? 0 : 12)] = delay;
                 // The value is written into the preset's settings first because the send takes
                 // only the preset and mode, not the delay itself.
-                return DataExchanger.SendChanges4DelayOrGain(Program.GetCurrentPreset(), (isOut ? SingleTimeDelay.DisplayMode.Delay_Output : SingleTimeDelay.DisplayMode.Delay_Input));
+                return DataExchanger.SendChanges4DelayOrGain(Program.GetCurrentPreset(), (isOut ? SingleTimeDelay.DisplayMode.Delay : SingleTimeDelay.DisplayMode.InDelay));
             }
             catch (Exception e)
             {
@@ -141,9 +141,9 @@ namespace Braletra.Six2Eight.WCFServer
                 filter.filterType = filterType;
                 filter.slewRate = slewRate;
                 filter.qSelection = qSelection;
-                // Only the Butterworth_Q selection keeps the caller's Q. Any other selection
+                // Only the VariableQ selection keeps the caller's Q. Any other selection
                 // stores 0.
-                if (qSelection == DataSingleBiQuad.QSelection.Butterworth_Q)
+                if (qSelection == DataSingleBiQuad.QSelection.VariableQ)
                 {
                     filter.dQ = qFactor;
                 }
@@ -181,7 +181,7 @@ namespace Braletra.Six2Eight.WCFServer
                 }
                 else
                 {
-                    level.UnMute(channelNumber);
+                    level.UnMute(channelNumber - 1);
                 }
                 // Mute state is kept in the gain model, so it is sent together with the level
                 // data.
