@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Braletra.Core.CustomControls;
 using Braletra.Core.Helper;
-using Braletra.Six2Eight.Common.VideoData.SetupData;
 using Resources = Braletra.Six2Eight.Localization.Resources;
 using Braletra.Six2Eight.Interfaces;
 
