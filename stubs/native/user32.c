@@ -10,9 +10,14 @@
  * GetDCEx: a Windows DC is, for Mono's System.Drawing on X11, the GpGraphics* that libgdiplus
  *   makes for an X drawable (Graphics.FromHdc clones it). This returns that handle for the
  *   window hwnd, or for the window around it (its X parent, which holds the border) when
- *   DCX_WINDOW is asked for. Drawing on it is sent to the X server at once. The handle of the
- *   previous call is released at the next call (callers use it only to create a Graphics).
+ *   DCX_WINDOW is asked for. It is made on the X connection Mono's System.Drawing paints with
+ *   (System.Drawing.GDIPlus.Display, read through Mono's embedding API), so that drawing on it
+ *   comes after the control's own painting; without Mono it uses a connection of its own.
+ *   The handle of the previous call is released at the next call (callers use it only to
+ *   create a Graphics).
  */
+#define _GNU_SOURCE
+#include <dlfcn.h>
 #include <pthread.h>
 #include <stddef.h>
 #include <stdint.h>
@@ -32,6 +37,36 @@ static Atom _postAtom;
 static pthread_mutex_t _dcLock = PTHREAD_MUTEX_INITIALIZER;
 static Display *_dcDisplay;
 static void *_lastGraphics;
+
+/* The X connection of Mono's System.Drawing (static field GDIPlus.Display), NULL without Mono. */
+static Display *MonoDrawingDisplay(void)
+{
+    void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+    void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+    void *(*get_field)(void *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
+    void *(*domain_get)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
+    void *(*class_vtable)(void *, void *) = dlsym(RTLD_DEFAULT, "mono_class_vtable");
+    void (*static_get_value)(void *, void *, void *) = dlsym(RTLD_DEFAULT, "mono_field_static_get_value");
+    void *image, *klass, *field, *vtable;
+    Display *display = NULL;
+
+    if (image_loaded == NULL || class_from_name == NULL || get_field == NULL || domain_get == NULL
+        || class_vtable == NULL || static_get_value == NULL)
+    {
+        return NULL;
+    }
+
+    image = image_loaded("System.Drawing");
+    klass = image != NULL ? class_from_name(image, "System.Drawing", "GDIPlus") : NULL;
+    field = klass != NULL ? get_field(klass, "Display") : NULL;
+    vtable = field != NULL ? class_vtable(domain_get(), klass) : NULL;
+    if (vtable != NULL)
+    {
+        static_get_value(vtable, field, &display);
+    }
+
+    return display;
+}
 
 int PostMessage(intptr_t hWnd, unsigned int msg, int wParam, int lParam)
 {
@@ -80,10 +115,14 @@ void *GetDCEx(intptr_t hWnd, void *hrgnClip, unsigned int flags)
     pthread_mutex_lock(&_dcLock);
     if (_dcDisplay == NULL)
     {
-        _dcDisplay = XOpenDisplay(NULL);
-        if (_dcDisplay != NULL)
+        _dcDisplay = MonoDrawingDisplay();
+        if (_dcDisplay == NULL)
         {
-            XSynchronize(_dcDisplay, True);
+            _dcDisplay = XOpenDisplay(NULL);
+            if (_dcDisplay != NULL)
+            {
+                XSynchronize(_dcDisplay, True);
+            }
         }
     }
 
