@@ -229,32 +229,32 @@ namespace Lannotor.Core
         }
 
         /// <summary>
-        /// Raises DataReceived every 10 ms while bytes are waiting, until the port is closed or
-        /// opened again. The handlers are expected to read the waiting bytes.
+        /// Raises DataReceived every 10 ms while bytes are waiting, until the port is closed, opened
+        /// again or fails (e.g. the device is gone). The handlers are expected to read the waiting
+        /// bytes.
         /// </summary>
         private void PollReceivedData(int openCount)
         {
-            // The constructor of the event arguments is not public.
-            SerialDataReceivedEventArgs args = (SerialDataReceivedEventArgs)Activator.CreateInstance(typeof(SerialDataReceivedEventArgs),
-                BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { SerialData.Chars }, null);
-
-            while (openCount == _openCount && base.IsOpen)
+            try
             {
-                try
+                // The constructor of the event arguments is not public.
+                SerialDataReceivedEventArgs args = (SerialDataReceivedEventArgs)Activator.CreateInstance(typeof(SerialDataReceivedEventArgs),
+                    BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { SerialData.Chars }, null);
+
+                while (openCount == _openCount && base.IsOpen)
                 {
                     SerialDataReceivedEventHandler handler = _dataReceived;
                     if (handler != null && base.BytesToRead > 0)
                     {
                         handler(this, args);
                     }
-                }
-                catch (Exception ex)
-                {
-                    // the port may have been closed meanwhile; the loop condition ends the thread then
-                    Log.DebugFormat("Polling port {0} failed: {1}", base.PortName, ex.Message);
-                }
 
-                Thread.Sleep(10);
+                    Thread.Sleep(10);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.DebugFormat("Stopped raising DataReceived for port {0}: {1}", base.PortName, ex.Message);
             }
         }
 
