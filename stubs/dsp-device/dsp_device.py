@@ -369,8 +369,14 @@ def serve(device, master, log, running):
 
 
 def create_link(path):
-    """the given link, or the first free /dev/ttyUSB<n>"""
+    """the given link, or the first free /dev/ttyUSB<n>; a link left dangling by a stand-in
+    that was killed (SIGKILL) is taken over"""
     def link(name):
+        if os.path.islink(name) and not os.path.exists(name):
+            try:
+                os.unlink(name)
+            except OSError:
+                pass
         try:
             os.symlink(slave_name, name)
             return True
