@@ -67,6 +67,15 @@ namespace Braletra.Six2Eight
         #endregion
         #region Functions
 
+        /// <summary>
+        /// Configures log4net from the log4net section of the application configuration file.
+        /// Runs after the field initializers, but the loggers created there are log4net loggers
+        /// of the same repository and log with this configuration from then on.
+        /// </summary>
+        static Program()
+        {
+            log4net.Config.XmlConfigurator.Configure();
+        }
 
         /// <summary>
         /// The main entry point for the application.
