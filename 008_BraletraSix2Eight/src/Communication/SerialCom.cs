@@ -813,7 +813,7 @@ namespace Braletra.Six2Eight.Communication
                         dataBytes[1] = receivedData[1];
                         dataBytes[2] = receivedData[2];
                         dataBytes[3] = receivedData[3];
-                        CRC8Calc crcCalc = new CRC8Calc(CRC8_POLY.CRC8);
+                        CRC8Calc crcCalc = new CRC8Calc(CRC8_POLY.HEX_D5);
                         byte checksum = crcCalc.Checksum(dataBytes);
                         Program.LogComm.DebugFormat("Expected CRC checksum {0} for the password and we got {1}", checksum.ToString("X2"), receivedData[4].ToString("X2"));
                         if (receivedData[4] != checksum)
