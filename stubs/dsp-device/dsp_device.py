@@ -10,7 +10,8 @@ frames 07 cmd component status data.. 0D sum, where sum is the byte sum of all b
 It keeps the state of a device: model, firmware version, sample frequency, active preset and
 mute, and per preset every block the program writes (gain, delay, phase, the four mixers,
 the PIN block, mixer thresholds, volume adaption, each EQ/filter payload), and answers reads
-from that state. Factory defaults reset a preset. Firmware lines (Intel HEX text) are checked
+from that state (an EQ/filter read answers the settings part of the payload; never written:
+zeros). Factory defaults reset a preset. Firmware lines (Intel HEX text) are checked
 and collected; an image for this model carries its version, which the device reports after
 the upload. DSP info and VU meters are derived from the state; other raw text is answered as
 a small console.
@@ -65,6 +66,7 @@ THRESHOLD_SIZE = 4
 MIXER_SIZE = 90
 PIN_SIZE = 16
 BIQUAD_SIZE = 12   # data bytes of an EQ/filter read reply (18-byte frame)
+REAL_VALUES_SIZE = 9   # the settings bytes of an EQ/filter (BiQuadCalculator.RealValuesLength)
 INFO_SIZE = 20
 VU_INPUTS = 10
 VU_OUTPUTS = 12
@@ -190,9 +192,12 @@ class Device:
                 return self.ack(request)
             return self.ack(request, 3)   # no such mixer
 
-        # EQ bands, filters and any other component store: the payload is kept as written
+        # EQ bands, filters and any other component store: the payload is kept as written. A
+        # write carries the biquad coefficients followed by the filter's settings (SerialCom
+        # appends rawValue to value); a read answers the settings, the last REAL_VALUES_SIZE bytes.
         if reading:
-            return self.frame(request, fit(preset.biquads.get((command, component), b""), BIQUAD_SIZE))
+            payload = preset.biquads.get((command, component), b"")
+            return self.frame(request, fit(payload[-REAL_VALUES_SIZE:], BIQUAD_SIZE))
         preset.biquads[(command, component)] = bytes(data)
         return self.ack(request)
 
