@@ -142,6 +142,29 @@ namespace Braletra.Six2Eight.UserControls
             RaiseChangeValue(ValueSet.Down);
         }
 
+        /// <summary>
+        /// The buttons are too small for a text glyph, so each draws a triangle pointing its way.
+        /// </summary>
+        private void btn_Paint(object sender, PaintEventArgs e)
+        {
+            Button btn = (Button)sender;
+            int cx = btn.Width / 2;
+            int cy = btn.Height / 2;
+            Point[] triangle;
+            if (btn == btnUp)
+            {
+                triangle = new Point[] { new Point(cx - 5, cy + 3), new Point(cx + 5, cy + 3), new Point(cx, cy - 3) };
+            }
+            else
+            {
+                triangle = new Point[] { new Point(cx - 5, cy - 3), new Point(cx + 5, cy - 3), new Point(cx, cy + 3) };
+            }
+            using (SolidBrush brush = new SolidBrush(btn.Enabled ? btn.ForeColor : SystemColors.GrayText))
+            {
+                e.Graphics.FillPolygon(brush, triangle);
+            }
+        }
+
         private void btn_Leave(object sender, EventArgs e)
         {
             // Only when the focus leaves both buttons.
@@ -161,27 +184,25 @@ namespace Braletra.Six2Eight.UserControls
             // 
             this.btnUp.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnUp.FlatAppearance.BorderSize = 0;
-            this.btnUp.Font = new System.Drawing.Font(this.Font.FontFamily, 8.25F, System.Drawing.FontStyle.Bold);
             this.btnUp.Location = new System.Drawing.Point(0, 0);
             this.btnUp.Name = "btnUp";
             this.btnUp.Size = new System.Drawing.Size(24, 18);
             this.btnUp.TabIndex = 0;
-            this.btnUp.Text = "+";
             this.btnUp.Click += new System.EventHandler(this.btnUp_Click);
             this.btnUp.Leave += new System.EventHandler(this.btn_Leave);
+            this.btnUp.Paint += new System.Windows.Forms.PaintEventHandler(this.btn_Paint);
             // 
             // btnDown
             // 
             this.btnDown.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnDown.FlatAppearance.BorderSize = 0;
-            this.btnDown.Font = new System.Drawing.Font(this.Font.FontFamily, 8.25F, System.Drawing.FontStyle.Bold);
             this.btnDown.Location = new System.Drawing.Point(0, 18);
             this.btnDown.Name = "btnDown";
             this.btnDown.Size = new System.Drawing.Size(24, 18);
             this.btnDown.TabIndex = 1;
-            this.btnDown.Text = "-";
             this.btnDown.Click += new System.EventHandler(this.btnDown_Click);
             this.btnDown.Leave += new System.EventHandler(this.btn_Leave);
+            this.btnDown.Paint += new System.Windows.Forms.PaintEventHandler(this.btn_Paint);
             // 
             // ControlAll
             // 
