@@ -1,0 +1,64 @@
+#!/usr/bin/env bash
+# The start command for this machine: builds Rensazo (part 008), starts what it needs from
+# stubs/, and runs Rensazo.exe under Mono on a display (xvfb-run when there is no DISPLAY).
+# Arguments go to the program, e.g.
+#   ./start.sh                               (asks for the device type)
+#   ./start.sh RunningMode:Mode8to12AS
+#   ./start.sh RunningMode:Mode6to8AS RunAutomated
+# Environment:
+#   RENSAZO_UPDATE_OFFER=9.0.0.0  version the update-server stand-in lists (default 0.9.0.0:
+#                                 older than the program, so no update is offered)
+#   RENSAZO_NO_BUILD=1            run the last build without building
+set -euo pipefail
+ROOT="$(cd "$(dirname "$0")" && pwd)"
+ARTIFACTS="$ROOT/artifacts"
+EXE_DIR="$ARTIFACTS/bin/Rensazo/debug"
+
+# --- build ---------------------------------------------------------------------------------
+if [ -z "${RENSAZO_NO_BUILD:-}" ]; then
+    dotnet build "$ROOT/008_BraletraSix2Eight/src/Rensazo.csproj" --artifacts-path "$ARTIFACTS" -nologo -v q
+fi
+
+# --- stand-ins from stubs/ -------------------------------------------------------------------
+STARTED_PIDS=()
+stop_standins() {
+    for pid in "${STARTED_PIDS[@]}"; do
+        kill "$pid" 2>/dev/null || true
+    done
+}
+trap stop_standins EXIT
+
+# update server (App.config: VersionsFileURL http://127.0.0.1:18471/versions.xml)
+python3 "$ROOT/stubs/update-server/server.py" --port 18471 --offer "${RENSAZO_UPDATE_OFFER:-0.9.0.0}" &
+STARTED_PIDS+=($!)
+for _ in $(seq 1 50); do   # until it listens (it compiles its setup program first)
+    (exec 3<>/dev/tcp/127.0.0.1/18471) 2>/dev/null && break
+    sleep 0.2
+done
+
+# >>> native stand-ins (stubs/native: pty shim, libuser32.so, libshell32.so): to be filled in
+# >>> (build them, then LD_PRELOAD / LD_LIBRARY_PATH for the mono process below)
+# <<<
+
+# >>> DSP device stand-in (stubs/dsp-device): to be filled in (start it, add its pid to
+# >>> STARTED_PIDS, wait until it reports its serial link)
+# <<<
+
+# --- what Windows would supply ------------------------------------------------------------------
+# Alt+L opens %CommonProgramFiles%\BRINENOR BRALETRA DSP (Mono has no such folder); log4net writes
+# into LocalApplicationData/BRINENOR BRALETRA DSP (App.config), so both name the same folder.
+export CommonProgramFiles="${XDG_DATA_HOME:-$HOME/.local/share}"
+# explorer.exe stand-in
+export PATH="$ROOT/stubs/explorer:$PATH"
+export MONO_IOMAP=all
+
+# --- run -------------------------------------------------------------------------------------
+# MixerFix.csv is read from the working directory
+cd "$EXE_DIR"
+status=0
+if [ -n "${DISPLAY:-}" ]; then
+    mono Rensazo.exe "$@" || status=$?
+else
+    xvfb-run -a -s "-screen 0 1280x1024x24" mono Rensazo.exe "$@" || status=$?
+fi
+exit $status
