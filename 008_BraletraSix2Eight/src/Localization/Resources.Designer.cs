@@ -243,7 +243,7 @@ namespace Braletra.Six2Eight.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Left;Right;Mono;Sub.
+        ///   Looks up a localized string similar to CH 1+2;CH 3+4;CH 5+6;CH 7+8.
         /// </summary>
         public static string cmbOutput_11_values {
             get {
@@ -252,7 +252,7 @@ namespace Braletra.Six2Eight.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Left;Right;Mono;Sub.
+        ///   Looks up a localized string similar to CH 1+2;CH 3+4;CH 5+6;CH 7+8.
         /// </summary>
         public static string cmbOutput_12_values {
             get {
