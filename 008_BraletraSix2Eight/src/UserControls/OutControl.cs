@@ -39,7 +39,7 @@ namespace Braletra.Six2Eight.UserControls
         public override void LocalizeControls()
         {
             AdaptControlText();
-            AdjustControls((int)_presetDefinition);
+            AdjustControls((int)_presetDefinition + 1);
 
             foreach (var delayControl in _timeDelayControls)
             {
