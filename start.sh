@@ -51,6 +51,10 @@ export CommonProgramFiles="${XDG_DATA_HOME:-$HOME/.local/share}"
 # explorer.exe stand-in
 export PATH="$ROOT/stubs/explorer:$PATH"
 export MONO_IOMAP=all
+# a culture, as Windows always has one (frmMain reads the first two letters of its name)
+case "${LC_ALL:-${LANG:-}}" in
+    ""|C|C.*|POSIX) export LANG=en_US.UTF-8; unset LC_ALL ;;
+esac
 
 # --- run -------------------------------------------------------------------------------------
 # MixerFix.csv is read from the working directory
