@@ -414,7 +414,7 @@ def main():
 
     def log(message):
         if args.verbose:
-            print("dsp_device: " + message, file=sys.stderr, flush=True)
+            print("dsp_device %.3f: %s" % (time.time(), message), file=sys.stderr, flush=True)
 
     device = Device(args.model, firmware, SAMPLE_FREQUENCIES[args.sample_frequency], args.preset - 1, log)
 
