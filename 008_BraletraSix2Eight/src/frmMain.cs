@@ -161,7 +161,7 @@ namespace Braletra.Six2Eight
         /// <summary>
         /// Swaps the control shown in splitContainer2.Panel1 and records the previous one in
         /// _lastControl for RestoreLastWindows. Asking for the control already shown returns it
-        /// without centring, DePopulateData or Activate. The first call records ControlStatic as
+        /// without centring, DePopulateData or Activate. The first call records StartPanel as
         /// the previous control. LoadCustomControls must have filled the slot for controlType.
         /// </summary>
         public CustomUserControl ShowControl(CustomUserControls controlType)
@@ -1706,8 +1706,8 @@ namespace Braletra.Six2Eight
 
                 if (selectionData.MainEQ)
                 {
-                    // Every channel selection below Level1 is copied for both pair members (0 and
-                    // 1). Level1 to Level3 belong to the input EQ above and use only member 0.
+                    // Every channel selection below ChEQIn12 is copied for both pair members (0 and
+                    // 1). ChEQIn12 to ChEQIn56 belong to the input EQ above and use only member 0.
                     for (int index = 0; index < (int)DataBase.ChannelSelection.ChEQIn12; index++)
                     {
                         CopyEQ(source, target, (DataBase.ChannelSelection)index, 0);

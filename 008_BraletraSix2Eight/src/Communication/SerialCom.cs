@@ -2296,7 +2296,7 @@ namespace Braletra.Six2Eight.Communication
                     Program.LogComm.DebugFormat("Found port {0}, configuring it...", portName);
                     if (InitializePort(portName))
                     {
-                        // THRU is reported and a data exchange requested only for the port that
+                        // Connected is reported and a data exchange requested only for the port that
                         // answered. _isInitialized is already set by
                         // HandleReceivedData4Identification.
                         if (SendIdentification())
@@ -2318,7 +2318,7 @@ namespace Braletra.Six2Eight.Communication
 
         /// <summary>
         /// Close errors are ignored so listeners always receive the Undefined preset and the
-        /// INACTIVE status.
+        /// Unconnected status.
         /// </summary>
         public void UnconnectDevice()
         {

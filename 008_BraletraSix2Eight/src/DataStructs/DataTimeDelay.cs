@@ -4,7 +4,7 @@ using Braletra.Core.DataStructs.Base;
 namespace Braletra.Six2Eight.DataStructs
 {
     /// <summary>
-    /// Delay value per channel, all 18 starting at 0. Its component type is Deduction.
+    /// Delay value per channel, all 18 starting at 0. Its component type is Delay.
     /// </summary>
     public class DataTimeDelay : DataChannelBase
     {

@@ -317,7 +317,7 @@ namespace Braletra.Six2Eight.UserControls
         }
 
         /// <summary>
-        /// Any position not listed, including Unknown after Enter, maps to GroupSmallBox1.
+        /// Any position not listed, including None after Enter, maps to GroupSmallBox1.
         /// </summary>
         private ControlPosition GetCalculatedControlPosition()
         {

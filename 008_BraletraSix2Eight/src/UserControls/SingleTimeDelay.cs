@@ -550,7 +550,7 @@ namespace Braletra.Six2Eight.UserControls
         {
             Program.Log.DebugFormat("ChangeValue at position={0} as been called with parameter {1}", _pos.ToString(), vSet.ToString());
 
-            // Because the bar is inverted, Minus raises Value and Plus lowers it. A step that
+            // Because the bar is inverted, Down raises Value and Up lowers it. A step that
             // would pass an end is refused whole rather than clamped. In Level at Value 253, a
             // large step of 4 would reach 257, so a message is shown and Value stays at 253. Phase
             // refuses without a message.
