@@ -291,6 +291,12 @@ namespace Braletra.Six2Eight
         /// </summary>
         public void UpdatePresetChangeStatus(PresetDefinition preset)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(() => { UpdatePresetChangeStatus(preset); }));
+                return;
+            }
+
             this._lastPreset = preset;
             string presetText;
             if (preset == PresetDefinition.Undefined)
@@ -314,6 +320,12 @@ namespace Braletra.Six2Eight
         /// </summary>
         public void UpdateConnectionStatusBar(ConnectionStatus status)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(() => { UpdateConnectionStatusBar(status); }));
+                return;
+            }
+
             String connectText = "";
             _lastConnectionStatus = status;
 

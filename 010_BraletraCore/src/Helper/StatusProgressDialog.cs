@@ -52,6 +52,17 @@ namespace Braletra.Core.Helper
             dialogThread.IsBackground = true;
             dialogThread.SetApartmentState(ApartmentState.STA);
             dialogThread.Start();
+
+            // The end does not wait for the dialog's message loop: under Mono a second thread's
+            // loop is held up while the caller's thread runs a message filter and waits here.
+            Thread endThread = new Thread(() =>
+            {
+                Thread.Sleep(_maxProgress * StepInterval + DoneInterval);
+                if (_endEvent != null)
+                    _endEvent.Set();
+            });
+            endThread.IsBackground = true;
+            endThread.Start();
         }
 
         private void RunDialog()
