@@ -84,13 +84,13 @@ namespace Braletra.Six2Eight.Modal_Forms
 			this.btnOK = new System.Windows.Forms.Button();
 			this.SuspendLayout();
 			//
-			//rtbInformation
+			//rtbInformation (last in the tab order, so Enter reaches the buttons)
 			//
 			this.rtbInformation.Location = new System.Drawing.Point(12, 12);
 			this.rtbInformation.Name = "rtbInformation";
 			this.rtbInformation.ReadOnly = true;
 			this.rtbInformation.Size = new System.Drawing.Size(576, 290);
-			this.rtbInformation.TabIndex = 0;
+			this.rtbInformation.TabIndex = 5;
 			this.rtbInformation.Text = "";
 			//
 			//lblQuestion
@@ -98,7 +98,7 @@ namespace Braletra.Six2Eight.Modal_Forms
 			this.lblQuestion.Location = new System.Drawing.Point(12, 308);
 			this.lblQuestion.Name = "lblQuestion";
 			this.lblQuestion.Size = new System.Drawing.Size(576, 20);
-			this.lblQuestion.TabIndex = 1;
+			this.lblQuestion.TabIndex = 0;
 			this.lblQuestion.Text = "lblQuestion";
 			//
 			//btnYes
@@ -107,7 +107,7 @@ namespace Braletra.Six2Eight.Modal_Forms
 			this.btnYes.Location = new System.Drawing.Point(206, 334);
 			this.btnYes.Name = "btnYes";
 			this.btnYes.Size = new System.Drawing.Size(85, 29);
-			this.btnYes.TabIndex = 2;
+			this.btnYes.TabIndex = 1;
 			this.btnYes.Text = "&Yes";
 			this.btnYes.UseVisualStyleBackColor = true;
 			//
@@ -117,7 +117,7 @@ namespace Braletra.Six2Eight.Modal_Forms
 			this.btnNo.Location = new System.Drawing.Point(309, 334);
 			this.btnNo.Name = "btnNo";
 			this.btnNo.Size = new System.Drawing.Size(85, 29);
-			this.btnNo.TabIndex = 3;
+			this.btnNo.TabIndex = 2;
 			this.btnNo.Text = "&No";
 			this.btnNo.UseVisualStyleBackColor = true;
 			//
@@ -127,7 +127,7 @@ namespace Braletra.Six2Eight.Modal_Forms
 			this.btnOK.Location = new System.Drawing.Point(258, 334);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(85, 29);
-			this.btnOK.TabIndex = 4;
+			this.btnOK.TabIndex = 3;
 			this.btnOK.Text = "&Ok";
 			this.btnOK.UseVisualStyleBackColor = true;
 			//
