@@ -1147,6 +1147,10 @@ namespace Braletra.Six2Eight
                         {
                             selectionData = copyDlg.GetCopySelection();
                         }
+                        else
+                        {
+                            return;
+                        }
                     }
                     else
                     {
