@@ -9,6 +9,7 @@
 #   RENSAZO_UPDATE_OFFER=9.0.0.0  version the update-server stand-in lists (default 0.9.0.0:
 #                                 older than the program, so no update is offered)
 #   RENSAZO_NO_BUILD=1            run the last build without building
+#   RENSAZO_NO_DEVICE=1           start without the DSP device stand-in
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")" && pwd)"
 ARTIFACTS="$ROOT/artifacts"
@@ -36,13 +37,26 @@ for _ in $(seq 1 50); do   # until it listens (it compiles its setup program fir
     sleep 0.2
 done
 
-# >>> native stand-ins (stubs/native: pty shim, libuser32.so, libshell32.so): to be filled in
-# >>> (build them, then LD_PRELOAD / LD_LIBRARY_PATH for the mono process below)
-# <<<
+# native stand-ins (stubs/native): pty shim, libuser32.so, libshell32.so, for the mono process below
+make -s -C "$ROOT/stubs/native"
+NATIVE="$ROOT/stubs/native/build"
 
-# >>> DSP device stand-in (stubs/dsp-device): to be filled in (start it, add its pid to
-# >>> STARTED_PIDS, wait until it reports its serial link)
-# <<<
+# DSP device stand-in (stubs/dsp-device), of the model named by RunningMode:Mode<model>;
+# RENSAZO_NO_DEVICE=1 starts without it
+if [ -z "${RENSAZO_NO_DEVICE:-}" ]; then
+    model=8to12AS
+    for arg in "$@"; do
+        case "$arg" in RunningMode:Mode*) model="${arg#RunningMode:Mode}" ;; esac
+    done
+    DSP_OUT="$(mktemp)"
+    python3 "$ROOT/stubs/dsp-device/dsp_device.py" --model "$model" > "$DSP_OUT" &
+    STARTED_PIDS+=($!)
+    for _ in $(seq 1 50); do   # until it reports its serial link
+        [ -s "$DSP_OUT" ] && break
+        sleep 0.1
+    done
+    echo "DSP stand-in ($model) on $(head -n 1 "$DSP_OUT")"
+fi
 
 # --- what Windows would supply ------------------------------------------------------------------
 # Alt+L opens %CommonProgramFiles%\BRINENOR BRALETRA DSP (Mono has no such folder); log4net writes
@@ -61,8 +75,8 @@ esac
 cd "$EXE_DIR"
 status=0
 if [ -n "${DISPLAY:-}" ]; then
-    mono Rensazo.exe "$@" || status=$?
+    env LD_PRELOAD="$NATIVE/ptyshim.so" LD_LIBRARY_PATH="$NATIVE" mono Rensazo.exe "$@" || status=$?
 else
-    xvfb-run -a -s "-screen 0 1280x1024x24" mono Rensazo.exe "$@" || status=$?
+    xvfb-run -a -s "-screen 0 1280x1024x24" env LD_PRELOAD="$NATIVE/ptyshim.so" LD_LIBRARY_PATH="$NATIVE" mono Rensazo.exe "$@" || status=$?
 fi
 exit $status
