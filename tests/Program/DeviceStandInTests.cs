@@ -252,7 +252,7 @@ namespace Braletra.Tests
                 bool accepted = true;
 
                 oldPin.Text = "2486";
-                StartupTestsDialogs.CloseDialogsWhile(() => accepted = (bool)checkPwd.Invoke(question, null));
+                ModalDialogs.CloseDialogsWhile(() => accepted = (bool)checkPwd.Invoke(question, null));
                 Assert.False(accepted);
 
                 oldPin.Text = "2468";
@@ -309,7 +309,7 @@ namespace Braletra.Tests
     /// <summary>
     /// Closes every form an action opens modally (message boxes included) after a moment.
     /// </summary>
-    internal static class StartupTestsDialogs
+    internal static class ModalDialogs
     {
         public static void CloseDialogsWhile(Action action)
         {
