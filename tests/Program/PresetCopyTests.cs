@@ -14,8 +14,8 @@ namespace Braletra.Tests
     /// <summary>
     /// The logic under the WPF jobs: loading a preset file (J19) and copying presets (J20) go
     /// through frmMain's private CopyData, called here on a frmMain without window (the WPF
-    /// dialogs in front of it do not run under Mono); the device information window (J23) decodes
-    /// the device's replies in DeviceInformationData.
+    /// dialogs in front of it do not run under Mono); the device information window (J23) is tested
+    /// against the device stand-in (ScreensDeviceTests).
     /// </summary>
     [Collection("Program")]
     public class PresetCopyTests
@@ -110,62 +110,6 @@ namespace Braletra.Tests
             Prog._dataSettingsOverview[0].mixer.Delay = 99;
             Assert.Equal(0, target.EQs.ChannelPairSelection[1].PairChannels[1].EQList[4].fGain);
             Assert.Equal(10, target.mixer.Delay);
-        }
-
-        [Fact]
-        public void DeviceInformationDecodesTheInfoReply()
-        {
-            FreshPresets();
-            // 26-byte reply to 0x69: 07 E9 ?? status, 20 data bytes, 13, check
-            byte[] reply = new byte[26];
-            reply[0] = 7;
-            reply[1] = 0xE9;
-            byte[] data = { 0x83, 2, 4, 0x85, 2, 31, 0x88, 21, 5, 6, 7, 0x45, 40 };
-            Array.Copy(data, 0, reply, 4, data.Length);
-            reply[24] = 13;
-            // as SerialCom.HandleReceivedData4DSPInfo hands it on
-            byte[] payload = new byte[20];
-            Array.Copy(reply, 4, payload, 0, payload.Length);
-
-            var info = new DeviceInformationData();
-            info.SetRawInfoData(payload);
-
-            Assert.True(info.FadeLockActive);
-            Assert.True(info.TriggerDigitalEnabled);
-            Assert.False(info.MainMixerEnabled || info.TriggerCh5Enabled || info.TriggerCh6Enabled);
-            Assert.Equal(3, info.MainEQPreset);
-            Assert.Equal(5, info.FilterPreset);
-            Assert.Equal(6, info.DelayPreset);
-            Assert.True(info.DelayPresetActive);
-            Assert.Equal(ConnectionType.Optical, info.ConnectionType);
-            Assert.Equal(48f, info.Speed);
-            Assert.True(info.IsNoiseGateOn);
-            Assert.Equal(-4f, info.NoiseGateLevel);
-            Assert.Equal(24f, info.LevelVolume);
-            Assert.Equal(5, info.LevelBalance);
-            Assert.Equal(6, info.LevelFader);
-            Assert.Equal(7, info.SubLevel);
-            Assert.True(info.DeviceInformation.CanBusActive && info.DeviceInformation.CanBusPdc && info.DeviceInformation.CanBusAux);
-            Assert.False(info.DeviceInformation.CanBusFse);
-            Assert.Equal(-20f, info.DeviceInformation.CanBusVolume);
-        }
-
-        [Fact]
-        public void DeviceInformationDecodesTheVUMeterReply()
-        {
-            FreshPresets();
-            // 28-byte reply: 4 header bytes, 10 input and 12 output meters, 13, check
-            byte[] reply = new byte[28];
-            for (int i = 0; i < 22; i++)
-                reply[4 + i] = (byte)(87 + i);
-            byte[] meters = new byte[22];
-            Array.Copy(reply, 4, meters, 0, meters.Length);
-
-            var info = new DeviceInformationData();
-            info.SetRawVUMeterData(meters);
-
-            Assert.Equal(Enumerable.Range(0, 10).Select(i => -80 + i), info.InChannels);
-            Assert.Equal(Enumerable.Range(10, 12).Select(i => -80 + i), info.OutChannels);
         }
     }
 }
