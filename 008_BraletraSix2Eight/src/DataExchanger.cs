@@ -921,7 +921,7 @@ namespace Braletra.Six2Eight
             return success;
         }
 
-        private static BiQuadCalculator.FilterType Convert2FilterType(DataSingleBiQuad biQuadDefinition)
+        internal static BiQuadCalculator.FilterType Convert2FilterType(DataSingleBiQuad biQuadDefinition)
         {
             BiQuadCalculator.FilterType filterType = BiQuadCalculator.FilterType.LowPass24; // LowPass24 == None :-S
             switch (biQuadDefinition.filterType)
@@ -953,6 +953,7 @@ namespace Braletra.Six2Eight
                     break;
 
                 case DataSingleBiQuad.FilterType.None:
+                case DataSingleBiQuad.FilterType.EQ:
                     filterType = BiQuadCalculator.FilterType.Notch;
                     break;
 

@@ -126,42 +126,10 @@ namespace Braletra.Six2Eight.DataExchangeHelper
         /// </summary>
         public static BiQuadCalculator.FilterType ConvertFilterTypes(DataSingleBiQuad.FilterType filterType, DataSingleBiQuad.SlewRate slewRate)
         {
-            BiQuadCalculator.FilterType result = BiQuadCalculator.FilterType.LowPass24; // LowPass24 == None :-S
-            switch (filterType)
-            {
-                case DataSingleBiQuad.FilterType.LowPass:
-                    if (slewRate == DataSingleBiQuad.SlewRate.SR24DB)
-                        result = BiQuadCalculator.FilterType.LowPass48;
-                    if (slewRate == DataSingleBiQuad.SlewRate.SR12DB)
-                        result = BiQuadCalculator.FilterType.LowPass12;
-                    break;
-
-                case DataSingleBiQuad.FilterType.HighPass:
-                    if (slewRate == DataSingleBiQuad.SlewRate.SR24DB)
-                        result = BiQuadCalculator.FilterType.HighPass48;
-                    if (slewRate == DataSingleBiQuad.SlewRate.SR12DB)
-                        result = BiQuadCalculator.FilterType.HighPass24;
-                    break;
-
-                case DataSingleBiQuad.FilterType.Notch:
-                    result = BiQuadCalculator.FilterType.Parametric;
-                    break;
-
-                case DataSingleBiQuad.FilterType.LowShelf:
-                    result = BiQuadCalculator.FilterType.LowShelf;
-                    break;
-
-                case DataSingleBiQuad.FilterType.BandStop:
-                    result = BiQuadCalculator.FilterType.BandStop;
-                    break;
-
-                case DataSingleBiQuad.FilterType.None:
-                case DataSingleBiQuad.FilterType.EQ:
-                    result = BiQuadCalculator.FilterType.Notch;
-                    break;
-            }
-
-            return result;
+            DataSingleBiQuad data = new DataSingleBiQuad();
+            data.filterType = filterType;
+            data.slewRate = slewRate;
+            return DataExchanger.Convert2FilterType(data);
         }
 
         /// <summary>
