@@ -17,7 +17,7 @@ the upload. DSP info and VU meters are derived from the state; other raw text is
 a small console.
 
 Use:  dsp_device.py [--model 8to12AS|6to8AS|8to12Pro|PIC8] [--firmware 1.7]
-                    [--sample-frequency 192] [--preset 1] [--link /dev/ttyUSB<n>] [-v]
+                    [--sample-frequency 48] [--preset 1] [--link /dev/ttyUSB<n>] [-v]
 It prints the link name once the device is ready. SIGTERM/SIGINT stop it (the link is
 removed; the program then loses the device). The program must run with the pty shim
 (stubs/native, LD_PRELOAD) to open a pty as a serial port.
@@ -42,6 +42,9 @@ MODELS = {
 
 # sample frequency codes of the identification reply
 SAMPLE_FREQUENCIES = {48: 1, 96: 2, 144: 3, 192: 4}
+# the rate reported by default: the one the program assumes for every model above before it
+# finds a device (DataExchanger.GetSampleFrequence), which sizes its delay controls
+DEFAULT_SAMPLE_FREQUENCY = 48
 
 FLAG_READ = 0x10
 TERMINATOR = 0x0D
@@ -403,7 +406,7 @@ def main():
     parser = argparse.ArgumentParser(description="DSP device stand-in on a pty")
     parser.add_argument("--model", choices=sorted(MODELS), default="8to12AS")
     parser.add_argument("--firmware", default="1.7", help="version major.minor, e.g. 1.7")
-    parser.add_argument("--sample-frequency", type=int, choices=sorted(SAMPLE_FREQUENCIES), default=192, help="kHz")
+    parser.add_argument("--sample-frequency", type=int, choices=sorted(SAMPLE_FREQUENCIES), default=DEFAULT_SAMPLE_FREQUENCY, help="kHz")
     parser.add_argument("--preset", type=int, choices=[1, 2, 3, 4], default=1, help="active preset at start")
     parser.add_argument("--link", help="link name for the program's end (default: first free /dev/ttyUSB<n>)")
     parser.add_argument("-v", "--verbose", action="store_true", help="log every exchange to stderr")

@@ -69,7 +69,7 @@ namespace Braletra.Tests
                 Assert.NotEqual(PresetDefinition.Undefined, preset);
                 DataSettingsOverview s = Prog._dataSettingsOverview[(int)preset];
 
-                // 2.5 ms at 192 kHz = 480 samples; input channel 2 lies in slot 13
+                // 2.5 ms at 48 kHz = 120 samples; input channel 2 lies in slot 13
                 Assert.True(dsp.SetTimeDelay(2.5f, 3, true));
                 Assert.True(dsp.SetTimeDelay(1f, 2, false));
                 Assert.True(dsp.SetGainLevel(-6.5f, 4));
@@ -77,8 +77,8 @@ namespace Braletra.Tests
                 Assert.True(dsp.SetEQ(1, 0, 4, 2f, -4.5f, 800));
                 Assert.True(dsp.SetFilter(2, 1, 0, true, DataSingleBiQuad.FilterType.LowPass, DataSingleBiQuad.SlewRate.SR12DB,
                     DataSingleBiQuad.QSelection.Butterworth, 0.9f, 0, 1200));
-                Assert.Equal(480, s.timeDelay.channels[2]);
-                Assert.Equal(192, s.timeDelay.channels[13]);
+                Assert.Equal(120, s.timeDelay.channels[2]);
+                Assert.Equal(48, s.timeDelay.channels[13]);
                 Assert.Equal(13, s.gainLevel.channels[3]);
                 Assert.Equal(1, s.phaseShift.channels[4]);
                 DataSingleBiQuad filter = s.Filters.ChannelPairSelection[2].PairChannels[1].filterList[0];
@@ -103,8 +103,8 @@ namespace Braletra.Tests
                 Assert.True(DataExchanger.SendEQ(preset, 1, 0, 4, true));
                 Assert.True(DataExchanger.SendFilters(preset, null, true));
 
-                Assert.Equal(480, s.timeDelay.channels[2]);
-                Assert.Equal(192, s.timeDelay.channels[13]);
+                Assert.Equal(120, s.timeDelay.channels[2]);
+                Assert.Equal(48, s.timeDelay.channels[13]);
                 Assert.Equal(13, s.gainLevel.GetValue(3) & 0xFF);
                 Assert.True(!s.gainLevel.IsMuted(2) && s.gainLevel.IsMuted(3) && !s.gainLevel.IsMuted(11));
                 Assert.Equal(1, s.phaseShift.channels[4]);

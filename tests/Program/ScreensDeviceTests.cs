@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -21,8 +22,11 @@ namespace Braletra.Tests
     [Collection("DeviceStandIn")]
     public class ScreensDeviceTests
     {
+        private readonly DeviceStandInFixture _fixture;
+
         public ScreensDeviceTests(DeviceStandInFixture fixture)
         {
+            _fixture = fixture;
             DeviceStandInFixture.PrepareEditor();
         }
 
@@ -201,6 +205,41 @@ namespace Braletra.Tests
             Assert.Equal(delays, s.timeDelay.channels);
             Assert.Equal(levels, Enumerable.Range(0, 12).Select(i => s.gainLevel.GetValue(i) & 0xFF));
             Assert.Equal(phases, s.phaseShift.channels);
+        }
+
+        [Fact]
+        public void DelaysTypedIntoScreensBuiltBeforeTheDeviceIsFoundReachTheDevice()
+        {
+            // as at the start: the main window sizes its delay bars before GetComConfig finds the
+            // device, whose rate then converts the typed milliseconds
+            DataExchanger.UnconnectDevice();
+            var window = new frmMain(null);
+            try
+            {
+                _fixture.Connect();
+                window.SetPresetDefinition4AllControls(PresetDefinition.Preset2);
+                var input = Field<TimeDelay>(window.GetSpecificUserControl(CustomUserControls.Mixer), "_TimeDelay");
+                var output = (TimeDelay)Field<List<CustomUserControl>>(window.GetSpecificUserControl(CustomUserControls.OutControl), "_timeDelayControls")[0];
+                foreach (var typed in new[] { Tuple.Create(input, 1, "1.5"), Tuple.Create(output, 6, "5") })
+                {
+                    SingleTimeDelay slot = Field<SingleTimeDelay[]>(typed.Item1, "_delays")[typed.Item2];
+                    Field<CustomFloatTextBox>(slot, "txtMS").Text = typed.Item3;
+                    Call(slot, "txtMS_Leave", null, EventArgs.Empty);
+                }
+
+                double samplesPerMs = DataExchanger.GetSampleFrequence() / 1000;
+                DataSettingsOverview s = FreshEditor(PresetDefinition.Preset2);
+                Assert.True(DataExchanger.SendChanges4DelayOrGain(PresetDefinition.Preset2, SingleTimeDelay.DisplayMode.Delay, true));
+                Assert.Equal(1.5 * samplesPerMs, s.timeDelay.channels[13]);
+                Assert.Equal(5 * samplesPerMs, s.timeDelay.channels[6]);
+            }
+            finally
+            {
+                Prog._mainForm = null;
+                window.Dispose();
+                Prog.ChannelMemberShipChanged = null;
+                DeviceStandInFixture.DropStatusHandlers();
+            }
         }
 
         [Fact]
