@@ -64,6 +64,9 @@ fi
 export CommonProgramFiles="${XDG_DATA_HOME:-$HOME/.local/share}"
 # explorer.exe stand-in
 export PATH="$ROOT/stubs/explorer:$PATH"
+# the forms' font (Microsoft Sans Serif) as the metric-compatible Liberation Sans, so that
+# AutoScaleMode.Font keeps the screens at their designed size
+export FONTCONFIG_FILE="$ROOT/stubs/fonts/fonts.conf"
 export MONO_IOMAP=all
 # a culture, as Windows always has one (frmMain reads the first two letters of its name)
 case "${LC_ALL:-${LANG:-}}" in
