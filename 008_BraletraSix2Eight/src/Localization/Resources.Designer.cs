@@ -261,11 +261,371 @@ namespace Braletra.Six2Eight.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Shows what each part holds.
+        /// </summary>
+        public static string CopyPartHelp {
+            get {
+                return ResourceManager.GetString("CopyPartHelp", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Preset links of the main mixer (EQ, filter, delay).
+        /// </summary>
+        public static string CopyPartIndependantSettings {
+            get {
+                return ResourceManager.GetString("CopyPartIndependantSettings", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Input delays.
+        /// </summary>
+        public static string CopyPartInputDelay {
+            get {
+                return ResourceManager.GetString("CopyPartInputDelay", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Input EQs.
+        /// </summary>
+        public static string CopyPartInputEQ {
+            get {
+                return ResourceManager.GetString("CopyPartInputEQ", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Main EQs.
+        /// </summary>
+        public static string CopyPartMainEQ {
+            get {
+                return ResourceManager.GetString("CopyPartMainEQ", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mixer settings.
+        /// </summary>
+        public static string CopyPartMixerSettings {
+            get {
+                return ResourceManager.GetString("CopyPartMixerSettings", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Out: filters, output EQs, delays, levels and phase.
+        /// </summary>
+        public static string CopyPartOut {
+            get {
+                return ResourceManager.GetString("CopyPartOut", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Take these parts of the preset:.
+        /// </summary>
+        public static string CopyPartsCaption {
+            get {
+                return ResourceManager.GetString("CopyPartsCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Deutsch;English;Español;Italiano;日本語;Nederlands;Norsk;Português;Русский;Svenska;Türkçe;中文.
         /// </summary>
         public static string Cultures {
             get {
                 return ResourceManager.GetString("Cultures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Active mixer.
+        /// </summary>
+        public static string DeviceInfoActiveMixer {
+            get {
+                return ResourceManager.GetString("DeviceInfoActiveMixer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Balance: {0}.
+        /// </summary>
+        public static string DeviceInfoBalance {
+            get {
+                return ResourceManager.GetString("DeviceInfoBalance", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CAN bus.
+        /// </summary>
+        public static string DeviceInfoCanBus {
+            get {
+                return ResourceManager.GetString("DeviceInfoCanBus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Active.
+        /// </summary>
+        public static string DeviceInfoCanBusActive {
+            get {
+                return ResourceManager.GetString("DeviceInfoCanBusActive", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to AUX.
+        /// </summary>
+        public static string DeviceInfoCanBusAux {
+            get {
+                return ResourceManager.GetString("DeviceInfoCanBusAux", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to FSE.
+        /// </summary>
+        public static string DeviceInfoCanBusFse {
+            get {
+                return ResourceManager.GetString("DeviceInfoCanBusFse", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PDC.
+        /// </summary>
+        public static string DeviceInfoCanBusPdc {
+            get {
+                return ResourceManager.GetString("DeviceInfoCanBusPdc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Volume: {0} dB.
+        /// </summary>
+        public static string DeviceInfoCanBusVolume {
+            get {
+                return ResourceManager.GetString("DeviceInfoCanBusVolume", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection: {0}.
+        /// </summary>
+        public static string DeviceInfoConnectionType {
+            get {
+                return ResourceManager.GetString("DeviceInfoConnectionType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delay: preset {0}.
+        /// </summary>
+        public static string DeviceInfoDelayPreset {
+            get {
+                return ResourceManager.GetString("DeviceInfoDelayPreset", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delay preset on.
+        /// </summary>
+        public static string DeviceInfoDelayPresetActive {
+            get {
+                return ResourceManager.GetString("DeviceInfoDelayPresetActive", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fade lock.
+        /// </summary>
+        public static string DeviceInfoFadeLock {
+            get {
+                return ResourceManager.GetString("DeviceInfoFadeLock", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fader: {0}.
+        /// </summary>
+        public static string DeviceInfoFader {
+            get {
+                return ResourceManager.GetString("DeviceInfoFader", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Filter: preset {0}.
+        /// </summary>
+        public static string DeviceInfoFilterPreset {
+            get {
+                return ResourceManager.GetString("DeviceInfoFilterPreset", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Input signal.
+        /// </summary>
+        public static string DeviceInfoInput {
+            get {
+                return ResourceManager.GetString("DeviceInfoInput", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Main EQ: preset {0}.
+        /// </summary>
+        public static string DeviceInfoMainEQPreset {
+            get {
+                return ResourceManager.GetString("DeviceInfoMainEQPreset", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Main mixer.
+        /// </summary>
+        public static string DeviceInfoMainMixer {
+            get {
+                return ResourceManager.GetString("DeviceInfoMainMixer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Noise gate: {0} dB.
+        /// </summary>
+        public static string DeviceInfoNoiseGateLevel {
+            get {
+                return ResourceManager.GetString("DeviceInfoNoiseGateLevel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Noise gate on.
+        /// </summary>
+        public static string DeviceInfoNoiseGateOn {
+            get {
+                return ResourceManager.GetString("DeviceInfoNoiseGateOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Presets in use.
+        /// </summary>
+        public static string DeviceInfoPresets {
+            get {
+                return ResourceManager.GetString("DeviceInfoPresets", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remote control.
+        /// </summary>
+        public static string DeviceInfoRemote {
+            get {
+                return ResourceManager.GetString("DeviceInfoRemote", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sample rate: {0} kHz.
+        /// </summary>
+        public static string DeviceInfoSpeed {
+            get {
+                return ResourceManager.GetString("DeviceInfoSpeed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sub level: {0}.
+        /// </summary>
+        public static string DeviceInfoSubLevel {
+            get {
+                return ResourceManager.GetString("DeviceInfoSubLevel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Trigger 5.
+        /// </summary>
+        public static string DeviceInfoTriggerCh5 {
+            get {
+                return ResourceManager.GetString("DeviceInfoTriggerCh5", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Trigger 6.
+        /// </summary>
+        public static string DeviceInfoTriggerCh6 {
+            get {
+                return ResourceManager.GetString("DeviceInfoTriggerCh6", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Digital input.
+        /// </summary>
+        public static string DeviceInfoTriggerDigital {
+            get {
+                return ResourceManager.GetString("DeviceInfoTriggerDigital", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Trigger input: {0}.
+        /// </summary>
+        public static string DeviceInfoTriggerInput {
+            get {
+                return ResourceManager.GetString("DeviceInfoTriggerInput", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Volume: {0}.
+        /// </summary>
+        public static string DeviceInfoVolume {
+            get {
+                return ResourceManager.GetString("DeviceInfoVolume", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to In 1-8, digital L/R (dB).
+        /// </summary>
+        public static string DeviceInfoVUInputs {
+            get {
+                return ResourceManager.GetString("DeviceInfoVUInputs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Show the VU meters.
+        /// </summary>
+        public static string DeviceInfoVUMeterActivation {
+            get {
+                return ResourceManager.GetString("DeviceInfoVUMeterActivation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VU meters.
+        /// </summary>
+        public static string DeviceInfoVUMeters {
+            get {
+                return ResourceManager.GetString("DeviceInfoVUMeters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Out 1-12 (dB).
+        /// </summary>
+        public static string DeviceInfoVUOutputs {
+            get {
+                return ResourceManager.GetString("DeviceInfoVUOutputs", resourceCulture);
             }
         }
         
@@ -645,6 +1005,15 @@ namespace Braletra.Six2Eight.Localization {
         public static string OfflineMode {
             get {
                 return ResourceManager.GetString("OfflineMode", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ok.
+        /// </summary>
+        public static string Ok {
+            get {
+                return ResourceManager.GetString("Ok", resourceCulture);
             }
         }
         
