@@ -123,11 +123,7 @@ namespace Braletra.Tests
                 ((ICommunicationObject)dsp).Abort();
                 factory.Abort();
                 hostType.GetMethod("Stop").Invoke(host, null);
-                Prog._mainForm = null;
-                if (window != null)
-                    window.Dispose();
-                Prog.ChannelMemberShipChanged = null;
-                DeviceStandInFixture.DropStatusHandlers();
+                DeviceStandInFixture.DisposeMainWindow(window);
             }
         }
     }

@@ -89,6 +89,19 @@ namespace Braletra.Tests
         }
 
         /// <summary>
+        /// Ends a main window of a test: the program forgets it and its routing handler, and
+        /// SerialCom its status bar handlers.
+        /// </summary>
+        public static void DisposeMainWindow(frmMain window)
+        {
+            Prog._mainForm = null;
+            if (window != null)
+                window.Dispose();
+            Prog.ChannelMemberShipChanged = null;
+            DropStatusHandlers();
+        }
+
+        /// <summary>
         /// One search pass of GetComConfig (until found, at most a few passes); the device must be
         /// found on our link, not on another stand-in of this machine.
         /// </summary>

@@ -96,10 +96,7 @@ namespace Braletra.Tests
             }
             finally
             {
-                Prog._mainForm = null;
-                window.Dispose();
-                Prog.ChannelMemberShipChanged = null;
-                DeviceStandInFixture.DropStatusHandlers();
+                DeviceStandInFixture.DisposeMainWindow(window);
             }
         }
 
@@ -235,10 +232,7 @@ namespace Braletra.Tests
             }
             finally
             {
-                Prog._mainForm = null;
-                window.Dispose();
-                Prog.ChannelMemberShipChanged = null;
-                DeviceStandInFixture.DropStatusHandlers();
+                DeviceStandInFixture.DisposeMainWindow(window);
             }
         }
 
