@@ -19,16 +19,33 @@ namespace Braletra.Tests
             File.WriteAllText(Path.Combine(_dir, "news.zip"), "news of 2.1");
             File.WriteAllText(Path.Combine(_dir, "setup.exe"), "setup of 2.1");
 
-            var versions = new Versions();
-            versions.availableVersions.Add(new VersionsInfo("2.1.0.0")
+            _versionsUrl = VersionsUrl("versions.xml", Offer("2.1.0.0", "setup.exe"));
+        }
+
+        private VersionsInfo Offer(string version, string setup)
+        {
+            return new VersionsInfo(version)
             {
-                URL = new Uri(Path.Combine(_dir, "setup.exe")).AbsoluteUri,
+                URL = new Uri(Path.Combine(_dir, setup)).AbsoluteUri,
                 NewsURL = new Uri(Path.Combine(_dir, "news.zip")).AbsoluteUri,
                 minOSVersion = new OSVersion(1, 0)
-            });
-            string versionsFile = Path.Combine(_dir, "versions.xml");
+            };
+        }
+
+        private string VersionsUrl(string name, params VersionsInfo[] offers)
+        {
+            var versions = new Versions();
+            versions.availableVersions.AddRange(offers);
+            string versionsFile = Path.Combine(_dir, name);
             versions.SaveToFile(versionsFile);
-            _versionsUrl = new Uri(versionsFile).AbsoluteUri;
+            return new Uri(versionsFile).AbsoluteUri;
+        }
+
+        private static void WaitForDownload(SelfUpdater updater)
+        {
+            for (int i = 0; i < 100 && !updater.DownloadComplete(); i++)
+                Thread.Sleep(100);
+            Assert.True(updater.DownloadComplete());
         }
 
         public void Dispose()
@@ -49,10 +66,34 @@ namespace Braletra.Tests
 
             string setup;
             Assert.True(updater.DownloadUpdateWithProgress(out setup, (s, e) => { }));
-            for (int i = 0; i < 100 && !updater.DownloadComplete(); i++)
-                Thread.Sleep(100);
-            Assert.True(updater.DownloadComplete());
+            WaitForDownload(updater);
+            Assert.False(updater.DownloadFailed());
             Assert.Equal("setup of 2.1", File.ReadAllText(setup));
+        }
+
+        [Fact]
+        public void TheNewestOfSeveralVersionsForTheOsIsDownloaded()
+        {
+            File.WriteAllText(Path.Combine(_dir, "setup22.exe"), "setup of 2.2");
+            var updater = new SelfUpdater("2.0.5.0", VersionsUrl("two.xml", Offer("2.2.0.0", "setup22.exe"), Offer("2.1.0.0", "setup.exe")));
+
+            Assert.True(updater.NeedUpdate());
+            string setup;
+            Assert.True(updater.DownloadUpdateWithProgress(out setup, (s, e) => { }));
+            WaitForDownload(updater);
+            Assert.Equal("setup of 2.2", File.ReadAllText(setup));
+        }
+
+        [Fact]
+        public void AFailedDownloadIsNotReportedAsAFinishedUpdate()
+        {
+            var updater = new SelfUpdater("2.0.5.0", VersionsUrl("missing.xml", Offer("2.1.0.0", "missing.exe")));
+
+            Assert.True(updater.NeedUpdate());
+            string setup;
+            updater.DownloadUpdateWithProgress(out setup, (s, e) => { });
+            WaitForDownload(updater);
+            Assert.True(updater.DownloadFailed());
         }
 
         [Fact]

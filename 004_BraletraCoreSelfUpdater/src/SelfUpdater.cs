@@ -11,17 +11,19 @@ namespace Braletra.Core.SelfUpdater
     /// DownloadNews // Downloads the news file of the new version
     /// DownloadUpdateWithProgress // Downloads the actual update
     /// DownloadComplete // Tells if the update download has finished
+    /// DownloadFailed // Tells if the finished update download failed
     /// </summary>
     public class SelfUpdater
     {
         private string m_CurrentVersion;
+        private string m_VersionsUrl;
         private string m_Url2Download;
         private string m_newsUrl2Download;
 
         public SelfUpdater(string version, string versionsUrl)
         {
             this.m_CurrentVersion = version;
-            this.m_Url2Download = versionsUrl;
+            this.m_VersionsUrl = versionsUrl;
         }
 
         /// <summary>
@@ -31,7 +33,7 @@ namespace Braletra.Core.SelfUpdater
         /// <returns></returns>
         public bool NeedUpdate()
         {
-            var VersionsFile = UpdateTransfer.DownloadFile(this.m_Url2Download);
+            var VersionsFile = UpdateTransfer.DownloadFile(this.m_VersionsUrl);
             if (VersionsFile != String.Empty)
             {
                 try
@@ -48,6 +50,10 @@ namespace Braletra.Core.SelfUpdater
                 }
                 catch (Exception)
                 {
+                }
+                finally
+                {
+                    CleanupTempFile(VersionsFile);
                 }
             }
             return false;
@@ -112,6 +118,14 @@ namespace Braletra.Core.SelfUpdater
         }
 
         /// <summary>
+        /// Tells if the completed download failed or was cancelled
+        /// </summary>
+        public bool DownloadFailed()
+        {
+            return UpdateTransfer.DownloadFailed();
+        }
+
+        /// <summary>
         /// Always returns true
         /// </summary>
         public bool DoUpdate()
@@ -123,6 +137,7 @@ namespace Braletra.Core.SelfUpdater
     class UpdateTransfer
     {
         private static bool m_DownloadComplete = false;
+        private static bool m_DownloadFailed = false;
 
         public static string DownloadFile(string url)
         {
@@ -134,6 +149,7 @@ namespace Braletra.Core.SelfUpdater
             }
             catch (WebException)
             {
+                File.Delete(FileName);
                 FileName = String.Empty;
             }
             return FileName;
@@ -149,7 +165,9 @@ namespace Braletra.Core.SelfUpdater
         public static string DownloadFileWithProgress(string url, DownloadProgressChangedEventHandler progressHandler)
         {
             WebClient client = new WebClient();
-            string FileName = Path.GetTempFileName() + ".exe";
+            string tempFile = Path.GetTempFileName();
+            string FileName = tempFile + ".exe";
+            File.Move(tempFile, FileName);
             m_DownloadComplete = false;
             try
             {
@@ -172,8 +190,17 @@ namespace Braletra.Core.SelfUpdater
             return m_DownloadComplete;
         }
 
+        /// <summary>
+        /// Tells if the completed download ended with an error or was cancelled
+        /// </summary>
+        public static bool DownloadFailed()
+        {
+            return m_DownloadFailed;
+        }
+
         private static void client_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            m_DownloadFailed = e.Error != null || e.Cancelled;
             m_DownloadComplete = true;
         }
     }

@@ -85,11 +85,12 @@ namespace Braletra.Core.SelfUpdater
                     // check the app version first
                     if (vers.IsVersionGreater(appVersion))
                     {
-                        // now search the right version for the os
-                        if (newestVersion.minOSVersion.IsEqualOrGreater(vers.minOSVersion))
+                        // now search the right version for the os, and the newest one of that os
+                        if (newestVersion.minOSVersion.IsEqualOrGreater(vers.minOSVersion) &&
+                            (!newestVersion.minOSVersion.IsEqual(vers.minOSVersion) || vers.IsVersionGreater(newestVersion)))
                         {
                             downloadURL = vers.URL;
-                            newestVersion.minOSVersion = vers.minOSVersion;
+                            newestVersion = vers;
                             newsURL = vers.NewsURL;
                             newVersionAvailable = true;
                         }

@@ -141,16 +141,16 @@ namespace Braletra.Six2Eight
                                 Application.DoEvents();
                                 System.Threading.Thread.Sleep(100);
                             }
-                            Log.Info("Download complete, starting the setup and closing the app...");
-                            Process.Start(downloadFile);
-                            splashScreen.Close(0);
-                            return;
+                            if (!updater.DownloadFailed())
+                            {
+                                Log.Info("Download complete, starting the setup and closing the app...");
+                                Process.Start(downloadFile);
+                                splashScreen.Close(0);
+                                return;
+                            }
                         }
-                        else
-                        {
-                            Log.Error("Unable to download the new file!");
-                            MessageBox.Show(Resources.DownloadOfUpdatedFailed, Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        }
+                        Log.Error("Unable to download the new file!");
+                        MessageBox.Show(Resources.DownloadOfUpdatedFailed, Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
                         splashScreen.ShowAgain();
