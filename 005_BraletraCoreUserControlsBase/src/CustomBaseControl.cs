@@ -33,14 +33,18 @@ namespace Braletra.Core.UserControls.Base
             var reservedNull = IntPtr.Zero;
             // The window DC covers the non-client area, so the border is drawn over the standard
             // FixedSingle frame instead of inside the client area.
-            using (var g = Graphics.FromHdc(Win32APICalls.GetDCEx(hdc, reservedNull, (DCExFlag.DCX_WINDOW | DCExFlag.DCX_CACHE | DCExFlag.DCX_CLIPSIBLINGS))))
+            var dc = Win32APICalls.GetDCEx(hdc, reservedNull, (DCExFlag.DCX_WINDOW | DCExFlag.DCX_CACHE | DCExFlag.DCX_CLIPSIBLINGS));
+            using (var g = Graphics.FromHdc(dc))
             {
                 // Width-1 and Height-1 keep the right and bottom edges inside the window, since
                 // DrawRectangle spans one pixel past the rectangle's width and height.
                 var r = new Rectangle(0, 0, (Width - 1), (Height - 1));
-                var p = new Pen(_borderColor, 1);
-                g.DrawRectangle(p, r);
+                using (var p = new Pen(_borderColor, 1))
+                {
+                    g.DrawRectangle(p, r);
+                }
             }
+            Win32APICalls.ReleaseDC(hdc, dc);
         }
 
         #endregion

@@ -109,7 +109,7 @@ namespace Braletra.Core.UserControls.Base {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please enter a frequency upto 20000 Hz..
+        ///   Looks up a localized string similar to Please enter a frequency from 1 to 20000 Hz..
         /// </summary>
         internal static string InvalidFrequence {
             get {

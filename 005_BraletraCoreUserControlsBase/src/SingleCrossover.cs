@@ -163,6 +163,9 @@ namespace Braletra.Core.UserControls.Base
         {
             int i = this.cmbType.SelectedIndex;
 
+            // Each resource lookup makes a new bitmap, so the shown one is released first.
+            if (this.pictureBox1.Image != null)
+                this.pictureBox1.Image.Dispose();
             if (i != -1)
             {
                 this.cmbSlewRate.Enabled = true;
@@ -219,7 +222,7 @@ namespace Braletra.Core.UserControls.Base
             }
         }
         /// <summary>
-        /// Accepts whole numbers up to 20000 inclusive. Empty text returns false with no message.
+        /// Accepts whole numbers from 1 up to 20000 inclusive. Empty text returns false with no message.
         /// On error, focus returns to the box.
         /// </summary>
         private bool ValidateFCInput(object sender)
@@ -245,7 +248,7 @@ namespace Braletra.Core.UserControls.Base
                 hasError = true;
             }
 
-            if (hasError || fc > 20000)
+            if (hasError || fc <= 0 || fc > 20000)
             {
                 MessageBox.Show(Resource.ResourceManager.GetString("InvalidFrequence"), Resource.ResourceManager.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 tbInput.Focus();

@@ -11,6 +11,11 @@ namespace Braletra.Core.UserControls.Base
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                _lblFontMid.Dispose();
+                _lblFontSmall.Dispose();
+            }
         }
 
         #region Component Designer generated code
@@ -45,7 +50,7 @@ namespace Braletra.Core.UserControls.Base
             this.scrollBar.SmallChange = 100;
             this.scrollBar.TabIndex = 0;
             this.scrollBar.TabStop = true;
-            this.scrollBar.Value = 1280;
+            this.scrollBar.Value = 1200;
             this.scrollBar.ValueChanged += new System.EventHandler(this.scrollBar_ValueChanged);
             this.scrollBar.Enter += new System.EventHandler(this.scrollBar_Enter);
             this.scrollBar.KeyDown += new System.Windows.Forms.KeyEventHandler(this.scrollBar_KeyDown);

@@ -77,6 +77,9 @@ namespace Braletra.Core.UserControls.Base
         public void SetNextAreaDelegate(OnMove2NextArea myDelegate)
         {
             this._OnMove2NextArea = myDelegate;
+
+            Keys[] myKeys = {Keys.Tab, Keys.Shift | Keys.Tab};
+            scrollBar.RegisterKeys(this.HandleKeysFromControls, myKeys);
         }
 
         public void SetValueChangedDelegator(OnEQChanged onDataChanged)
@@ -125,8 +128,9 @@ namespace Braletra.Core.UserControls.Base
 
             int value = scrollBar.Value;
             // The upper bound is twice the zero position, 2400 by default, rather than
-            // scrollBar.Maximum. This keeps the range symmetric, from +12.0 to -12.0.
-            int max = _ZeroValue * 2;
+            // scrollBar.Maximum. This keeps the range symmetric, from +12.0 to -12.0. With
+            // EnableNegativeOnly the zero position is 0 and the whole bar below it is used.
+            int max = _ZeroValue > 0 ? _ZeroValue * 2 : scrollBar.Maximum;
             int min = scrollBar.Minimum;
 
             if (vSet == ValueSet.Down)
@@ -166,8 +170,11 @@ namespace Braletra.Core.UserControls.Base
         /// </summary>
         public void SetFC(int fc)
         {
+            // As in SetData, reloading the bar is not reported as a user change.
+            _initializing = true;
             this._fc = fc;
             this.LoadDataToControls();
+            _initializing = false;
         }
 
         /// <summary>

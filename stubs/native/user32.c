@@ -1,5 +1,5 @@
 /*
- * user32.c - libuser32.so, a stand-in for the two Windows user32 calls the program makes
+ * user32.c - libuser32.so, a stand-in for the Windows user32 calls the program makes
  * (Braletra.Core.Win32APIWrapper.Win32APICalls), for Mono's X11 WinForms driver.
  * Mono resolves DllImport("user32") to libuser32.so when this folder is on LD_LIBRARY_PATH.
  *
@@ -15,6 +15,7 @@
  *   comes after the control's own painting; without Mono it uses a connection of its own.
  *   The handle of the previous call is released at the next call (callers use it only to
  *   create a Graphics).
+ * ReleaseDC: releases the handle GetDCEx returned.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -155,4 +156,22 @@ void *GetDCEx(intptr_t hWnd, void *hrgnClip, unsigned int flags)
     pthread_mutex_unlock(&_dcLock);
 
     return graphics;
+}
+
+int ReleaseDC(intptr_t hWnd, void *hDC)
+{
+    int released = 0;
+
+    (void)hWnd;
+
+    pthread_mutex_lock(&_dcLock);
+    if (hDC != NULL && hDC == _lastGraphics)
+    {
+        GdipDeleteGraphics(_lastGraphics);
+        _lastGraphics = NULL;
+        released = 1;
+    }
+    pthread_mutex_unlock(&_dcLock);
+
+    return released;
 }

@@ -26,6 +26,9 @@ namespace Braletra.Core.Win32APIWrapper
         [DllImport("user32")]
         public static extern IntPtr GetDCEx(IntPtr hWnd, IntPtr hrgnClip, DCExFlag flags);
 
+        [DllImport("user32")]
+        public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
         [DllImport("shell32", CharSet = CharSet.Ansi)]
         private static extern IntPtr FindExecutable(string lpFile, string lpDirectory, StringBuilder lpResult);
 
