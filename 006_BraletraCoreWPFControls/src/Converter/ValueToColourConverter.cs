@@ -34,14 +34,12 @@ namespace Braletra.Core.WPFControls.Converter
                     // Each band splits into three sub-ranges. Band 0 (-45..-36) gives 3 per
                     // segment, bands 1-6 give 2, and bands 7-8 (0..3) give 1.
                     var rawResult = Math.Abs(maxUVValue - minUVValue)/ 3 ;
+                    // Example: band 2 (-30..-24), segment 1 starts at -28.
                     var minRangeValue = minUVValue + colourIndex * rawResult;
-                    // Example: band 2 (-30..-24), segment 1 gives -28 up to, but not including,
-                    // -26.
-                    var maxRangeValue = minUVValue + (colourIndex + 1) * rawResult;
 
-                    // The upper end is exclusive, so a reading equal to the band maximum lights no
-                    // segment of that band.
-                    if (uvVaue >= minRangeValue && uvVaue < maxRangeValue)
+                    // A segment lights once the reading reaches its start, so the segments below it
+                    // stay lit and a reading equal to the band maximum lights the whole band.
+                    if (uvVaue >= minRangeValue)
                     {
                         return GetColorBasedOnOIndex(indexOfuvVale);
                     }
