@@ -32,5 +32,12 @@ namespace Braletra.Tests
             byte[] frame = { 0x07, 0x80, 0x00, 0x00, 0x38, 0x74, 0x43, 0x61, 0x0D };
             Assert.Equal(0xD7, ByteEncoder.SimpleCheck(frame, 8));
         }
+
+        [Fact]
+        public void Crc8General_OfTheStandardCheckString()
+        {
+            // the reflected CRC-8 with polynomial 0x31 (0x8C) gives A1 for "123456789"
+            Assert.Equal(0xA1, ByteEncoder.Crc8General(Encoding.ASCII.GetBytes("123456789")));
+        }
     }
 }

@@ -91,15 +91,18 @@ namespace Lannotor.Core
 
                     System.Management.SelectQuery selectQuery = new System.Management.SelectQuery("SELECT * FROM Win32_SerialPort");
 
-                    System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(connectionScope, selectQuery);
-                    Log.Debug("Created WMI searcher object");
-                    foreach (System.Management.ManagementObject item in searcher.Get())
+                    using (System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(connectionScope, selectQuery))
+                    using (System.Management.ManagementObjectCollection items = searcher.Get())
                     {
-                        // DeviceID holds the port name, e.g. "COM1". These names are returned
-                        // without the GetFixedName cleanup.
-                        string portName = (item as System.Management.ManagementObject)["DeviceID"].ToString();
-                        Log.InfoFormat("Found com port with name {0}", portName);
-                        comPortList.Add(portName);
+                        Log.Debug("Created WMI searcher object");
+                        foreach (System.Management.ManagementObject item in items)
+                        {
+                            // DeviceID holds the port name, e.g. "COM1". These names are returned
+                            // without the GetFixedName cleanup.
+                            string portName = (item as System.Management.ManagementObject)["DeviceID"].ToString();
+                            Log.InfoFormat("Found com port with name {0}", portName);
+                            comPortList.Add(portName);
+                        }
                     }
                     // Returns an empty array when WMI reports no serial ports.
                     return comPortList.ToArray();

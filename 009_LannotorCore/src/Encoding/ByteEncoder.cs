@@ -56,6 +56,8 @@ namespace Lannotor.Core.Encoding
                     {
                         crc^=0x8C;
                     }
+                    // The next bit of the byte comes next, lowest first.
+                    extract = (byte)(extract >> 1);
                 }
             }
             return (byte)crc;
