@@ -25,7 +25,7 @@ namespace Braletra.Core.CustomControls
             // draw the selected tabpage 
             if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
             {
-                // A new brush is created on every draw and is not disposed here.
+                // A new brush is created on every draw and disposed at its end.
                 TextBrush = new SolidBrush(SystemColors.ControlText);
                 g.FillRectangle(Brushes.LightSteelBlue, _tabBounds);
             }
@@ -48,7 +48,9 @@ namespace Braletra.Core.CustomControls
             _stringFlags.LineAlignment = StringAlignment.Center;
 
             // draw the tabpage titles  e.g. "High-contrast" to centrum
-            g.DrawString(this.TabPages[e.Index].Text, _tabFont, TextBrush, _tabBounds, new StringFormat(_stringFlags));
+            g.DrawString(this.TabPages[e.Index].Text, _tabFont, TextBrush, _tabBounds, _stringFlags);
+            _stringFlags.Dispose();
+            TextBrush.Dispose();
         }
 
 
@@ -75,8 +77,8 @@ namespace Braletra.Core.CustomControls
         /// <param name="disposing"></param>
         protected override void Dispose(bool disposing)
         {
-            // Only the designer container is disposed; brushes made during drawing are not tracked
-            // here.
+            // Only the designer container is disposed; brushes made during drawing are disposed
+            // when each drawing ends.
             if (disposing && (components != null))
             {
                 components.Dispose();
