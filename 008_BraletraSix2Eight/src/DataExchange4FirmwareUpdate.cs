@@ -66,6 +66,11 @@ namespace Braletra.Six2Eight
                         }
                     }
                 }
+                else
+                {
+                    // Without a device no line can be sent.
+                    success = false;
+                }
             }
             catch (Exception e)
             {

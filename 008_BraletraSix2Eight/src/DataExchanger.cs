@@ -445,15 +445,15 @@ namespace Braletra.Six2Eight
         /// <summary>
         /// Sends every filter of every channel pair in order and stores the computed component
         /// index back on each filter. progressUpdater is called once per filter sent successfully.
-        /// A failed send leaves the remaining filters of that pair unsent.
+        /// A failed send stops the run and leaves the remaining filters unsent.
         /// </summary>
         public static bool SendFilters(PresetDefinition preset, UpdateStatusProgress progressUpdater, bool readData)
         {
             bool success = true;
-            for (int i = 0; i < Program._dataSettingsOverview[(int)preset].Filters.ChannelPairSelection.Length; i++)
+            for (int i = 0; success && i < Program._dataSettingsOverview[(int)preset].Filters.ChannelPairSelection.Length; i++)
             {
                 DataFilterChannelPairs channelPairs = Program._dataSettingsOverview[(int)preset].Filters.ChannelPairSelection[i];
-                for (int j = 0; j < channelPairs.PairChannels.Length; j++)
+                for (int j = 0; success && j < channelPairs.PairChannels.Length; j++)
                 {
                     DataFilterSet pair = channelPairs.PairChannels[j];
                     for (int k = 0; k < pair.filterList.Length; k++)

@@ -127,7 +127,10 @@ namespace Braletra.Six2Eight
                     UpdateStatusProgress(b_Success);
                 }
                 // ... thereafter the NC one
-                DataExchanger.SendMixerSettings(next_preset, 4, false);
+                if (b_Success)
+                {
+                    b_Success = DataExchanger.SendMixerSettings(next_preset, 4, false);
+                }
 
                 // Send denoise thresholds
                 if (b_Success)
@@ -326,7 +329,10 @@ namespace Braletra.Six2Eight
                     UpdateStatusProgress(b_Success);
                 }
                 // ... thereafter the NC one
-                DataExchanger.SendMixerSettings(next_preset, 4, false);
+                if (b_Success)
+                {
+                    b_Success = DataExchanger.SendMixerSettings(next_preset, 4, false);
+                }
 
                 // Send denoise thresholds
                 if (b_Success)

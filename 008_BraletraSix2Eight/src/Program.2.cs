@@ -196,12 +196,18 @@ namespace Braletra.Six2Eight
                     dataThread = new Thread(Braletra.Six2Eight.DataExchanger.GetComConfig);
                     dataThread.Start();
 
-                    StartWCFHostIfNeeded();
-
-
-                    Application.EnableVisualStyles();
-                    _mainForm = new frmMain(splashScreen.Close);
-                    Application.Run(_mainForm);
+                    // Automated, the program is of no use without its control interface: it ends
+                    // when the host cannot be started (the error is logged there).
+                    if (StartWCFHostIfNeeded())
+                    {
+                        Application.EnableVisualStyles();
+                        _mainForm = new frmMain(splashScreen.Close);
+                        Application.Run(_mainForm);
+                    }
+                    else
+                    {
+                        splashScreen.Close(0);
+                    }
                 }
                 else
                 {
@@ -380,9 +386,10 @@ namespace Braletra.Six2Eight
             {
                 Log.DebugFormat("Trying to load data from file {0}", videoMappingFile);
                 XmlSerializer SerializerObj = new XmlSerializer(typeof(DataVideoData));
-                StreamReader m_StreamReader = new StreamReader(videoMappingFile);
-                VideoData = (DataVideoData)SerializerObj.Deserialize(m_StreamReader);
-                m_StreamReader.Close();
+                using (StreamReader m_StreamReader = new StreamReader(videoMappingFile))
+                {
+                    VideoData = (DataVideoData)SerializerObj.Deserialize(m_StreamReader);
+                }
                 Log.InfoFormat("Sucuessfully load data from file {0}", videoMappingFile);
             }
             catch (Exception ex)

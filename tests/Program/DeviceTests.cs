@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Braletra.Core.DataStructs.Base;
 using Braletra.Six2Eight;
 using Braletra.Six2Eight.DataExchangeHelper;
 using Braletra.Six2Eight.DataStructs;
+using Braletra.Six2Eight.Helper;
 using Xunit;
 using Prog = Braletra.Six2Eight.Program;
 
@@ -111,6 +113,39 @@ namespace Braletra.Tests
             written.DataMatrix[0].Data[0] = 100;
             read.SetDataFromByteArray(written.GetByteArray(PresetDefinition.Preset1));
             Assert.Equal(100, read.DataMatrix[0].Data[0]);
+
+            // the threshold travels in the same frame, 255 when it is off
+            written.Enabled = true;
+            written.Threshold = 20;
+            read.SetDataFromByteArray(written.GetByteArray(PresetDefinition.Preset1));
+            Assert.Equal(new object[] { true, 20 }, new object[] { read.Enabled, read.Threshold });
+            written.Enabled = false;
+            read.SetDataFromByteArray(written.GetByteArray(PresetDefinition.Preset1));
+            Assert.False(read.Enabled);
+        }
+
+        [Fact]
+        public void MixerFixTableSkipsLinesThatAreNoPair()
+        {
+            // a header and a trailing blank line around the shipped table
+            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MixerFix.csv");
+            string dir = Path.Combine(Path.GetTempPath(), "mixfix" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "MixerFix.csv"), "key;value\n" + File.ReadAllText(shipped) + "\n\n");
+            FieldInfo table = typeof(MixFixHelper).GetField("_data", BindingFlags.Static | BindingFlags.NonPublic);
+            try
+            {
+                Directory.SetCurrentDirectory(dir);
+                table.SetValue(null, null);
+                Assert.Equal(File.ReadAllLines(shipped).Count(l => l.Contains(";")), MixFixHelper.Data.Count);
+                Assert.Equal(1, MixFixHelper.Data[2]);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+                table.SetValue(null, null);
+                Directory.Delete(dir, true);
+            }
         }
 
         /// <summary>

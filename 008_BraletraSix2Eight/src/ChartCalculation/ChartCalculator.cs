@@ -101,12 +101,13 @@ namespace Braletra.Six2Eight.ChartCalculation
 		}
 
 		/// <summary>
-		/// Blocks the caller, polling every 200 ms, until the worker resets the flag on exit.
+		/// Blocks the caller, polling every 200 ms, until the worker resets the flag on exit or
+		/// has already ended.
 		/// </summary>
 		public void StopCalculation()
 		{
 			_stopThread = true;
-			while (_stopThread)
+			while (_stopThread && _calculationThread.IsAlive)
 			{
 				Thread.Sleep(200);
 			}
@@ -299,7 +300,16 @@ namespace Braletra.Six2Eight.ChartCalculation
 						{ 
 							if (!clearAll)
 							{
-								item.ExecuteCalculation();
+								// A failed calculation is logged and the worker goes on with the
+								// next entry.
+								try
+								{
+									item.ExecuteCalculation();
+								}
+								catch (Exception e)
+								{
+									Program.LogChart.ErrorFormat("Failed during chart calculation with error {0}", e.Message);
+								}
 							}
 							else
 							{
@@ -319,7 +329,8 @@ namespace Braletra.Six2Eight.ChartCalculation
 			}
 			catch (Exception e)
 			{
-				// Any exception ends the worker, and later queue entries are never processed.
+				// Any exception outside a calculation ends the worker, and later queue entries are
+				// never processed.
 				Program.LogChart.ErrorFormat("Failed during chart calculation with error {0}", e.Message);
 			}
 			_stopThread = false;
@@ -336,8 +347,11 @@ namespace Braletra.Six2Eight.ChartCalculation
 
 		private void DataChanged(int channelNumber)
 		{
-			if (_channelDataChanged != null)
-				_channelDataChanged (HelpersMisc.GetChannelNumberbyIndex (channelNumber));
+			// The UI thread may unregister the last handler at any time, so one copy is tested and
+			// called.
+			ChannelHasChanged handler = _channelDataChanged;
+			if (handler != null)
+				handler (HelpersMisc.GetChannelNumberbyIndex (channelNumber));
 		}
 
 		/// <summary>

@@ -368,9 +368,9 @@ namespace Braletra.Six2Eight.Communication
                 byte[] dspsocfile = new byte[20];
                 Array.Copy(_revBytes, 4, dspsocfile, 0, dspsocfile.Length);
 
-                _infoWaitHandle.Set();
-
                 _infoData.SetRawInfoData(dspsocfile);
+
+                _infoWaitHandle.Set();
 
             }
             catch (Exception exc)
@@ -413,8 +413,9 @@ namespace Braletra.Six2Eight.Communication
                 Program.LogComm.Debug("Trying to send the line of firmware...");
                 success = SendData(CallID.Firmware, bytes2Send, _firmwareWaitHandle, true);
                 Program.LogComm.DebugFormat("Sending firmware returned {0}.", success.ToString());
+
+                _expectedNumberOfReceivedBytes = 0;
             }
-            _expectedNumberOfReceivedBytes = 0;
             return success;
         }
 
@@ -510,9 +511,10 @@ namespace Braletra.Six2Eight.Communication
                 Program.LogComm.Debug("Trying to send the mixer threshold...");
                 success = SendData(CallID.MixerThreshold, bytes2Send, _mixerThresholdWaitHandle, true);
                 Program.LogComm.DebugFormat("Sending mixer threshold settings returned {0}.", success.ToString());
+
+                _expectedNumberOfReceivedBytes = 0;
+                _requestedRead = false;
             }
-            _expectedNumberOfReceivedBytes = 0;
-            _requestedRead = false;
             return success;
         }
 
@@ -744,9 +746,10 @@ namespace Braletra.Six2Eight.Communication
                 Program.LogComm.Debug("Trying to send the mixer...");
                 success = SendData(CallID.Mixer, bytes2Send, _mixerWaitHandle, true);
                 Program.LogComm.DebugFormat("Sending mixer settigns returned {0}.", success.ToString());
+
+                _expectedNumberOfReceivedBytes = 0;
+                _requestedRead = false;
             }
-            _expectedNumberOfReceivedBytes = 0;
-            _requestedRead = false;
             return success;
         }
 
@@ -1175,6 +1178,8 @@ namespace Braletra.Six2Eight.Communication
                 _comPort.WriteTimeout = 200;
                 _comPort.ReadTimeout = 200;
                 _comPort.DataBits = 8;
+                // The port object is reused, so the handler of an earlier call is removed first.
+                _comPort.DataReceived -= new SerialDataReceivedEventHandler(comPort_DataReceived);
                 _comPort.DataReceived += new SerialDataReceivedEventHandler(comPort_DataReceived);
 
                 Program.LogComm.InfoFormat("Port config: Name={0}, Baudrate={1}, Parity={2}, StopBits={3}", _comPort.PortName, _comPort.BaudRate.ToString(), _comPort.Parity.ToString(), _comPort.StopBits.ToString());
@@ -1379,6 +1384,12 @@ namespace Braletra.Six2Eight.Communication
                 _comPort.DiscardInBuffer();
 
                 _revBytes = null;
+                // A reply that came after an earlier call's timeout may have set the handle; it
+                // must not count as this call's reply.
+                if (handleToWaitFor != null)
+                {
+                    handleToWaitFor.Reset();
+                }
                 _comPort.Write(sendBuffer, 0, sendBuffer.Length);
 
                 //we do the following by ourselves according to the docu
@@ -1459,7 +1470,8 @@ namespace Braletra.Six2Eight.Communication
 
         /// <summary>
         /// Accepts _revBytes as one complete reply to _lastCall. Byte 0 must be 0x07 and byte 1 the
-        /// command echo. The length must equal _expectedNumberOfReceivedBytes unless that is 0. The
+        /// command echo. The length must equal _expectedNumberOfReceivedBytes unless that is 0 (EQ and
+        /// filter replies may also be three bytes longer). The
         /// second-to-last byte must be 13, and the last must be SimpleCheck over all bytes before
         /// it.
         /// </summary>
@@ -1494,7 +1506,8 @@ namespace Braletra.Six2Eight.Communication
                     cmdEcho = 0xF0;
                     break;
                 case CallID.DataRequestGUID:
-                    cmdEcho = 0xE5;
+                    // The GUID reply carries the request's byte 1 (16), see HandleReceivedGUID.
+                    cmdEcho = 16;
                     break;
                 case CallID.PresetChange:
                     cmdEcho = 0xD0;
@@ -1524,7 +1537,10 @@ namespace Braletra.Six2Eight.Communication
 
             // An expected count of 0 accepts any length. SendTimeDelay relies on this because it
             // does not set the count; its handler derives 42 or 7 from the reply's read flag.
-            if ((_revBytes.Length >= 3) && (_revBytes[0] == 0x07) && (_revBytes[1] == cmdEcho) && ((_expectedNumberOfReceivedBytes == 0) || (_expectedNumberOfReceivedBytes == _revBytes.Length)))
+            // EQ and filter replies may also come in the form three bytes longer, which
+            // HandleReceivedData4EQorFilter reads.
+            if ((_revBytes.Length >= 3) && (_revBytes[0] == 0x07) && (_revBytes[1] == cmdEcho) && ((_expectedNumberOfReceivedBytes == 0) || (_expectedNumberOfReceivedBytes == _revBytes.Length) ||
+                (_lastCall == CallID.Filter && _expectedNumberOfReceivedBytes + 3 == _revBytes.Length)))
             {
                 // Only position Length - 2 can pass the test, so a 13 inside the data does not end
                 // the frame early. Example: a 7-byte reply needs 13 at index 5 and the check over
@@ -1868,9 +1884,10 @@ namespace Braletra.Six2Eight.Communication
                 Program.LogComm.Debug("Trying to send the filter...");
                 success = SendData(CallID.Filter, bytes2Send, _filterWaitHandle, true);
                 Program.LogComm.DebugFormat("Sending filter returned {0}.", success.ToString());
+
+                _expectedNumberOfReceivedBytes = 0;
+                _requestedRead = false;
             }
-            _expectedNumberOfReceivedBytes = 0;
-            _requestedRead = false;
             return success;
         }
 
@@ -2380,7 +2397,7 @@ namespace Braletra.Six2Eight.Communication
                 byte[] guidByte = new byte[16];
                 System.Array.Copy(_revBytes, 3, guidByte, 0, 16);
 
-                if (guidByte.Equals(_AmpGuid))
+                if (new Guid(guidByte).Equals(_AmpGuid))
                 {
                     Program.Log.InfoFormat("Connected amplifier has GUID {0} and is already known", guidByte.ToString());
                 }

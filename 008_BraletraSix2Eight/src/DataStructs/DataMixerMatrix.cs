@@ -122,6 +122,9 @@ namespace Braletra.Six2Eight.DataStructs
 				PresetSettings.EQ = byteArray[81] != 255 ? (PresetDefinition)byteArray[81] : PresetDefinition.Undefined;
 				PresetSettings.Filter = byteArray[82] != 255 ? (PresetDefinition)byteArray[82] : PresetDefinition.Undefined;
 				PresetSettings.Delay = byteArray[83] != 255 ? (PresetDefinition)byteArray[83] : PresetDefinition.Undefined;
+				// 255 in byte 86 marks the threshold as disabled.
+				Threshold = byteArray[86];
+				Enabled = Threshold != 255;
 				// Bytes 84 and 85 are only read for firmware 1.6 or later. Otherwise
 				// InputSignalTrigger and BackfadeDelay keep their current values.
 				if (DataExchanger.GetFirmwareVersion() >= 1.6f)

@@ -37,13 +37,15 @@ namespace Braletra.Six2Eight.Helper
                     while (!reader.EndOfStream)
                     {
                         string[] columns = reader.ReadLine().Split(';');
-                        // Each line is "key;value". Only a missing file is caught, so a malformed
-                        // line throws and leaves the table partly filled.
-                        int key = int.Parse(columns[0]);
+                        // Each line is "key;value". A line that is not, e.g. a blank line or a
+                        // header, is skipped.
+                        int key, value;
+                        if (columns.Length < 2 || !int.TryParse(columns[0], out key) || !int.TryParse(columns[1], out value))
+                            continue;
 
                         //Do not add key again
                         if (!_data.ContainsKey(key))
-                            _data.Add(key, int.Parse(columns[1]));
+                            _data.Add(key, value);
                     }
                 }
             }

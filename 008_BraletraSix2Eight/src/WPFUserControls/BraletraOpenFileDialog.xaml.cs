@@ -158,6 +158,7 @@ namespace Braletra.Six2Eight.WPFUserControls
                 // files.
                 InitialDirectory = (string)lastFolderSelection;
             }
+            currentUser.Close();
         }
 
         /// <summary>
@@ -179,6 +180,7 @@ namespace Braletra.Six2Eight.WPFUserControls
             object showExtendedCopyInformation = currentUser.GetValue("ShowExtendedCopyInformation");
             // The value is stored as a DWord, so it is read back as int; any nonzero value means
             // true. A missing value defaults to true.
+            currentUser.Close();
             if (showExtendedCopyInformation == null)
             {
                 // default is true
