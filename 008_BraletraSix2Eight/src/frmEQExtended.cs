@@ -538,10 +538,10 @@ namespace Braletra.Six2Eight
             {
                 q += 0.1;
             }
-            // The stepped value must lie in 1.0 to 40.0, or the text stays as it is and nothing is
-            // reported. For example, 2.000 goes to 2.100, but 1.000 stepped down gives 0.9 and is
-            // ignored.
-            if (q >= 1.0 && q <= 40.0)
+            // The stepped value must lie in 0.5 to 40.0, as ValidateQ accepts, or the text stays
+            // as it is and nothing is reported. For example, 2.000 goes to 2.100, but 0.500
+            // stepped down gives 0.4 and is ignored.
+            if (q >= 0.5 && q <= 40.0)
             {
                 txtQl.Text = q.ToString("0.000");
                 DataHasChanged(ControlPosition.LeftGain, _index);
@@ -591,7 +591,7 @@ namespace Braletra.Six2Eight
             {
                 q += 0.1;
             }
-            if (q >= 1.0 && q <= 40.0)
+            if (q >= 0.5 && q <= 40.0)
             {
                 txtQr.Text = q.ToString("0.000");
                 DataHasChanged(ControlPosition.RightGain, _index);

@@ -1159,8 +1159,11 @@ namespace Braletra.Six2Eight
                     }
 
                     XmlSerializer xmlSerializer = new XmlSerializer(typeof(DataSettingsOverview));
-                    FileStream xmlRead = new FileStream(fileName, FileMode.Open);
-                    DataSettingsOverview tempSettings = (DataSettingsOverview)xmlSerializer.Deserialize(xmlRead);
+                    DataSettingsOverview tempSettings;
+                    using (FileStream xmlRead = new FileStream(fileName, FileMode.Open))
+                    {
+                        tempSettings = (DataSettingsOverview)xmlSerializer.Deserialize(xmlRead);
+                    }
                     this.CopyData(tempSettings, (int)_currentPreset, selectionData);
 
                     // Caps each delay at 12 / (1000 / sample frequency), truncated to an int. For
@@ -1180,7 +1183,6 @@ namespace Braletra.Six2Eight
                     // only the current one.
                     Program.SetMixerVolumeAdaption4AllPresets(Program._dataSettingsOverview[(int)_currentPreset].mixer.VolumeAdaption);
 
-                    xmlRead.Close();
                     Program.Log.InfoFormat("Sucuessfully load data from file {0}", fileName);
                     this.SetPresetDefinition4AllControls(this._currentPreset);
                     if (DataExchanger.IsInitialized())
@@ -2008,7 +2010,7 @@ namespace Braletra.Six2Eight
 
         private void btnFactoryDefaults_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(Resources.ResourceManager.GetString("WarningFactoryDefaults"), Resources.ResourceManager.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK)
+            if (MessageBox.Show(Resources.ResourceManager.GetString("WarningFactoryDefaults"), Resources.ResourceManager.GetString("Warning"), MessageBoxButtons.OKCancel, MessageBoxIcon.Error) == DialogResult.OK)
             {
                 Program.Log.Error("Sending factory defaults!!!!");
                 var activePreset = DataExchanger.GetPreset();
@@ -2063,6 +2065,7 @@ namespace Braletra.Six2Eight
             if (cuKey == null)
             {// Key does not exist => Create it
                 cuKey = Registry.CurrentUser.CreateSubKey(regKeyPath);
+                cuKey.Close();
             }
             else
             {

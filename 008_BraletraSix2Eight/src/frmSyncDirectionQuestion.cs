@@ -77,8 +77,9 @@ namespace Braletra.Six2Eight
 
 		private void btn2Amp_Click(object sender, System.EventArgs e)
 		{
-			// CheckPWD applies any PIN change before the warning, so answering No leaves the
-			// dialog open with that change already passed to Program.SetDevicePWD.
+			// CheckPWD applies any PIN change before the warning, so answering No restores the
+			// PIN the dialog started with.
+			string storedPWD = Program.GetDevicePWD();
 			if (this.CheckPWD())
 			{
 				string sCaption = Braletra.Six2Eight.Localization.Resources.ResourceManager.GetString ("Question");
@@ -88,6 +89,10 @@ namespace Braletra.Six2Eight
 				{
 					this.DialogResult = DialogResult.No;
 					Close();
+				}
+				else
+				{
+					Program.SetDevicePWD(storedPWD, false);
 				}
 			}
 		}
@@ -188,6 +193,8 @@ namespace Braletra.Six2Eight
 			}
 			else
 			{
+				// A PIN change is part of the protection only, so switching it off drops it.
+				this.chkChangePIN.Checked = false;
 				this.chkChangePIN.Enabled = false; 
 
 				if (storedPWD == string.Empty)

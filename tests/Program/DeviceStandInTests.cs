@@ -164,6 +164,11 @@ namespace Braletra.Tests
             return result;
         }
 
+        private static void Click(Form form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
         private static string Xml(DataSettingsOverview settings)
         {
             var writer = new StringWriter();
@@ -272,6 +277,23 @@ namespace Braletra.Tests
                 Assert.True((bool)checkPwd.Invoke(question, null));
             }
 
+            // a new PIN is kept only when the push is confirmed, and switching the protection off
+            // drops it
+            Prog.SetDevicePWD(string.Empty);
+            using (var question = new frmSyncDirectionQuestion())
+            {
+                ((RadioButton)question.Controls.Find("radioActivated", true).Single()).Checked = true;
+                question.Controls.Find("txtNewPIN1", true).Single().Text = "1357";
+                question.Controls.Find("txtNewPIN2", true).Single().Text = "1357";
+                Assert.Equal(1, ModalDialogs.CloseDialogsWhile(() => Click(question, "btn2Amp_Click")));
+                Assert.Equal(string.Empty, Prog.GetDevicePWD());
+
+                ((RadioButton)question.Controls.Find("radioDeActivated", true).Single()).Checked = true;
+                Assert.Equal(0, ModalDialogs.CloseDialogsWhile(() => Click(question, "btn2App_Click")));
+                Assert.Equal(DialogResult.Yes, question.DialogResult);
+                Assert.Equal(string.Empty, Prog.GetDevicePWD());
+            }
+
             // protection off again: the block reads back as no PIN
             Prog.SetDevicePWD(string.Empty);
             Assert.True(DataExchanger.SendMixerSettings(preset, 4, false));
@@ -307,6 +329,12 @@ namespace Braletra.Tests
             var progress = new System.Collections.Generic.List<int>();
             int max = 0;
 
+            // without a device no line is sent, which ends as a failure
+            DataExchanger.UnconnectDevice();
+            DataExchangeBase offline = NewExchange("DataExchange4FirmwareUpdate", file);
+            Assert.Equal(1, RunTransfer(end => offline.SendDataAsynchron(s => { }, p => { }, m => { }, end, false), 10));
+            _fixture.Connect();
+
             DataExchangeBase update = NewExchange("DataExchange4FirmwareUpdate", file);
             Assert.Equal(0, RunTransfer(end => update.SendDataAsynchron(s => { }, p => progress.Add(p), m => max = m, end, false), 60));
             Assert.Equal((int)new FileInfo(file).Length, max);
@@ -320,17 +348,22 @@ namespace Braletra.Tests
     }
 
     /// <summary>
-    /// Closes every form an action opens modally (message boxes included) after a moment.
+    /// Closes every form an action opens modally (message boxes included) after a moment, and
+    /// tells how many it closed.
     /// </summary>
     internal static class ModalDialogs
     {
-        public static void CloseDialogsWhile(Action action)
+        public static int CloseDialogsWhile(Action action)
         {
+            int closed = 0;
             var timer = new System.Windows.Forms.Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
                     form.Close();
+                    closed++;
+                }
             };
             timer.Start();
             try
@@ -341,6 +374,7 @@ namespace Braletra.Tests
             {
                 timer.Dispose();
             }
+            return closed;
         }
     }
 }

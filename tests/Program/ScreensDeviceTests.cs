@@ -166,6 +166,9 @@ namespace Braletra.Tests
             CustomNumericTextBox fc = Field<CustomNumericTextBox>(filter, "txtFC");
             fc.Text = "1200";
             Call(filter, "txtFC_Leave", fc, EventArgs.Empty);
+            // the EQ type has no subtype: choosing it is the whole edit
+            SingleParaEQ eq = Field<SingleParaEQ[]>(pair, "_leftChannel")[4];
+            Field<ComboBox>(eq, "cmbType").SelectedIndex = 6;
 
             DataSettingsOverview s = FreshEditor(PresetDefinition.Preset4);
             Assert.True(DataExchanger.SendFilters(PresetDefinition.Preset4, null, true));
@@ -173,6 +176,9 @@ namespace Braletra.Tests
             Assert.True(read.enabled);
             Assert.Equal(DataSingleBiQuad.FilterType.LowPass, read.filterType);
             Assert.Equal(1200, read.iFrequence);
+            read = s.Filters.ChannelPairSelection[2].PairChannels[0].filterList[4];
+            Assert.True(read.enabled);
+            Assert.Equal(DataSingleBiQuad.FilterType.EQ, read.filterType);
         }
 
         [Fact]
@@ -187,7 +193,10 @@ namespace Braletra.Tests
                 var control = new TimeDelay(CustomUserControls.OutControl, step.Item1);
                 control.SetPreset(PresetDefinition.Preset2);
                 control.DePopulateData();
-                Field<SingleTimeDelay[]>(control, "_delays")[2].ChangeValue(step.Item2);
+                SingleTimeDelay slot = Field<SingleTimeDelay[]>(control, "_delays")[2];
+                slot.ChangeValue(step.Item2);
+                // leaving the box asks nothing, the phase box at 180 degrees included
+                Assert.Equal(0, ModalDialogs.CloseDialogsWhile(() => Call(slot, "txtMS_Leave", null, EventArgs.Empty)));
             }
             DataSettingsOverview s = Prog._dataSettingsOverview[1];
             int[] delays = s.timeDelay.channels.ToArray();
@@ -253,10 +262,9 @@ namespace Braletra.Tests
             s.gainLevel.Mute(1);
             Assert.True(DataExchanger.SendChanges4DelayOrGain(active, SingleTimeDelay.DisplayMode.Level), "levels");
 
-            // SerialCom lets the caller go on before it hands the reply to the data
+            // the reply is in the data when the read returns
             var info = new DeviceInformationData();
             Assert.True(DataExchanger.SendDSPInfo(active, info), "info");
-            SpinWait.SpinUntil(() => info.DelayPresetActive, 2000);
             Assert.True(info.TriggerCh5Enabled);
             Assert.False(info.MainMixerEnabled);
             Assert.Equal(new[] { 3, 4, 2 }, new[] { info.MainEQPreset, info.FilterPreset, info.DelayPreset });

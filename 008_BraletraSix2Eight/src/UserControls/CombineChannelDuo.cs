@@ -51,6 +51,12 @@ namespace Braletra.Six2Eight.UserControls
             int top = 0;
 
             chanelDescription = Braletra.Six2Eight.Localization.Resources.ChannelGroupDescription;
+            // The caption follows the parent's display mode, as in CreateChildControls.
+            SingleTimeDelay.DisplayMode mode = this._ourParent != null ? this._ourParent.GetDisplayMode() : SingleTimeDelay.DisplayMode.Delay;
+            if (mode == SingleTimeDelay.DisplayMode.Delay)
+                captionText = Braletra.Six2Eight.Localization.Resources.GroupDelayCaption;
+            else if (mode == SingleTimeDelay.DisplayMode.Level || mode == SingleTimeDelay.DisplayMode.Phase)
+                captionText = Braletra.Six2Eight.Localization.Resources.ResourceManager.GetString(mode == SingleTimeDelay.DisplayMode.Level ? "ChannelGroupLevelDescription" : "ChannelGroupPhaseDescription");
             lblCaption.Text = captionText;
 
             _combinedChangeLeftSmall.SetButtonText(  String.Format(Braletra.Six2Eight.Localization.Resources.GroupButton,1));

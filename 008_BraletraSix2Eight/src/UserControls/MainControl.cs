@@ -78,6 +78,7 @@ namespace Braletra.Six2Eight.UserControls
             {
                 _onOffButtons[i].Text = Braletra.Six2Eight.Localization.Resources.btnEQonoff;
                 _resetButtons[i].Text = Braletra.Six2Eight.Localization.Resources.btnReset;
+                _resetLevelButtons[i].Text = Braletra.Six2Eight.Localization.Resources.btnLevelReset;
             }
         }
         private void AdaptControlText()

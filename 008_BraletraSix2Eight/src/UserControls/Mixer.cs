@@ -114,6 +114,9 @@ namespace Braletra.Six2Eight.UserControls
                     Button btnNext = (Button)tabMixer.TabPages[i].Controls["btn2"];
                     btnPrev.Text = Resources.ButtonPrevious;
                     btnNext.Text = Resources.ButtonNext;
+                    _onOffButtons.Text = Resources.btnEQonoff;
+                    _resetButtons.Text = Resources.btnReset;
+                    _resetLevelButtons.Text = Resources.btnLevelReset;
 
                     for (int j = 0; j < _EQChannel.Length; j++)
                     {
@@ -136,7 +139,7 @@ namespace Braletra.Six2Eight.UserControls
                 {
                     // Resource names are 1-based, so tab 0 reads MixerDesc1.
                     _Mixers[i].SetDescriptionText(Resources.ResourceManager.GetString("MixerDesc" + (i + 1).ToString()));
-                    _Mixers[i].SetCheckBoxText(Resources.MixerChkBox);
+                    _Mixers[i].SetCheckBoxText(Resources.ResourceManager.GetString("MixerChkBox" + (i + 1).ToString()));
 
                 }
             }
@@ -299,11 +302,13 @@ namespace Braletra.Six2Eight.UserControls
                 }
             }
             tabMixer.SelectedIndex = newTab;
-            if (newTab >= tabMixer.TabCount - 3)
+            // As in tabMixer_SelectedIndexChanged: the EQ page opens on its first channel pair,
+            // the delay page needs no activation, every other page activates its mixer.
+            if (newTab == _tabIndexInEQ)
             {
-                _EQChannel[3 - (tabMixer.TabCount - newTab)].Activate();
+                _EQChannel[0].Activate();
             }
-            else
+            else if (newTab != _tabIndexInDelay)
             {
                 _Mixers[newTab].Activate();
             }
@@ -621,6 +626,7 @@ namespace Braletra.Six2Eight.UserControls
             bool hasToSkipTabSetting = false;
             for (int i = 0; i < tabMixer.TabCount; i++)
             {
+                hasToSkipTabSetting = false;
                 if (i == _tabIndexInEQ)
                 {
                     strTabHeaderText = Resources.TabTextMixerEQ;

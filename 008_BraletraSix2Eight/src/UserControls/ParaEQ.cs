@@ -341,6 +341,7 @@ namespace Braletra.Six2Eight.UserControls
 
 			frmChannelUsageQuestion ask = new frmChannelUsageQuestion();
 			DialogResult result = ask.ShowDialog();
+			ask.Dispose();
 			switch (result)
 			{
 				// Yes takes the right side, No the left, and anything else gives -1.

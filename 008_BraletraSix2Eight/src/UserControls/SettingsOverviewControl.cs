@@ -146,7 +146,7 @@ namespace Braletra.Six2Eight.UserControls
             if (MessageBox.Show(
                 Resources.ResourceManager.GetString("WarningFactoryDefaults"),
                 Resources.ResourceManager.GetString("Warning"),
-                MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK)
+                MessageBoxButtons.OKCancel, MessageBoxIcon.Error) == DialogResult.OK)
             {
                 Program.Log.Error("Sending factory defaults!!!!");
                 DataExchanger.SendFactoryDefaults(PresetDefinition.Preset1);

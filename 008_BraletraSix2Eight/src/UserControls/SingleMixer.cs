@@ -304,9 +304,9 @@ namespace Braletra.Six2Eight.UserControls
                         {
                             if (y < tablePanel1.RowCount - 2)
                             {
-                                // Input row labels are numbered 1, 3, 5, … for table rows 2, 3, 4,
-                                // ….
-                                HandleLabelToTable(template, (y - 2) * 2 + 1, x, y, true);
+                                // Input row labels are numbered 1, 2, 3, … for table rows 2, 3, 4,
+                                // …, as LocalizeControls numbers them.
+                                HandleLabelToTable(template, y - 1, x, y, true);
                             }
                             else
                             {

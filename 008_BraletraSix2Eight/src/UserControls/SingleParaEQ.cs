@@ -720,6 +720,8 @@ namespace Braletra.Six2Eight.UserControls
                     ModifyQFields(true);
 
                     SetAccess4EQ((TypeIndex)previousType);
+                    // EQ has no subtype, so the host is notified here.
+                    DataHasChanged();
                     break;
                 case TypeIndex.Allpass:
                     this.pictureBox1.Image = (Image)Resources.ResourceManager.GetObject("AllPass");

@@ -201,8 +201,8 @@ namespace Braletra.Six2Eight.UserControls
 
                 case DisplayMode.InDelay:
                     // A quarter of the Delay range: 600 steps at 192000. The InDelay limits in
-                    // CalculateDelay are likewise a quarter of Delay's: 3 ms, 125 cm and 49.2125
-                    // inch against 12, 500 and 196.85.
+                    // CalculateDelay are likewise a quarter of Delay's: 3 ms, 102.9 cm and 40.51
+                    // inch against 12, 411.6 and 162.05.
                     _MaxValue = (int)(600 / (192000 / DataExchanger.GetSampleFrequence()));
                     _manualScollbarChange = true;
                     vScrollBar1.Maximum = _MaxValue + 9;
@@ -664,7 +664,7 @@ namespace Braletra.Six2Eight.UserControls
                     if (_DisplayMode == DisplayMode.Delay)
                     {
                         //Prevent invalid entries, depending if we are a signal stage or a speaker stage
-                        if (cmValue < 0 || cmValue > 500) //every box is linked with others...
+                        if (cmValue < 0 || cmValue > 411.6) //every box is linked with others...
                         {
                             hasError = true;
                             throw new FormatException(Resources.ResourceManager.GetString("InvalidDistance"));
@@ -674,7 +674,7 @@ namespace Braletra.Six2Eight.UserControls
                     if (_DisplayMode == DisplayMode.InDelay)
                     {
                         //Prevent invalid entries, depending if we are a signal stage or a speaker stage
-                        if (cmValue < 0 || cmValue > 125) //every box is linked with others...
+                        if (cmValue < 0 || cmValue > 102.9) //every box is linked with others...
                         {
                             hasError = true;
                             throw new FormatException(Resources.ResourceManager.GetString("InvalidInDistance"));
@@ -717,7 +717,7 @@ namespace Braletra.Six2Eight.UserControls
                     if (_DisplayMode == DisplayMode.Delay)
                     {
                         //Prevent invalid entries, depending if we are a signal stage or a speaker stage
-                        if (dValue < 0 || dValue > 196.85) //every box is linked with others...
+                        if (dValue < 0 || dValue > 162.05) //every box is linked with others...
                         {
                             hasError = true;
                             throw new FormatException(Resources.ResourceManager.GetString("InvalidDistance"));
@@ -727,7 +727,7 @@ namespace Braletra.Six2Eight.UserControls
                     if (_DisplayMode == DisplayMode.InDelay)
                     {
                         //Prevent invalid entries, depending if we are a signal stage or a speaker stage
-                        if (dValue < 0 || dValue > 49.2125) //every box is linked with others...
+                        if (dValue < 0 || dValue > 40.51) //every box is linked with others...
                         {
                             hasError = true;
                             throw new FormatException(Resources.ResourceManager.GetString("InvalidInDistance"));
@@ -747,7 +747,7 @@ namespace Braletra.Six2Eight.UserControls
                     }
                     else
                     {
-                        txtINCH.Text = dValue.ToString("000.0");
+                        txtCM.Text = cmValue.ToString("000.0");
                         txtMS.Text = msValue.ToString("00.00");
                     }
 
@@ -802,7 +802,8 @@ namespace Braletra.Six2Eight.UserControls
                 if (validControl == MasterValue.Undefined)
                 {
                     /// there is no index for undefined so checked directly from the controlling textbox which should be master text box
-                    double level = Convert.ToDouble(txtMS.Text);
+                    // An empty box counts as 0.
+                    double level = txtMS.Text == "" ? 0 : Convert.ToDouble(txtMS.Text);
 
                     // Two ranges: -128 to 0 dB in other modes, and -122 to 6 dB in Mode6to7 and
                     // ModeD24.
@@ -995,8 +996,9 @@ namespace Braletra.Six2Eight.UserControls
             if (_DisplayMode == DisplayMode.Level)
             {
                 // The low byte holds half-dB steps: -3.5 dB gives 7 (0x07). A high byte of 0xff
-                // marks mute, giving 0xff07.
-                storeValue = ((int)Math.Round(-(_boxValue * 2))) & 0xff;
+                // marks mute, giving 0xff07. -128 dB would give 256, so it is clamped to 255, the
+                // bottom of the bar, as in UpdateScrollbarManually.
+                storeValue = Math.Min((int)Math.Round(-(_boxValue * 2)), 255) & 0xff;
                 if (chkMute.Checked == true)
                 {
                     storeValue |= 0xff00; //preset if muted
@@ -1080,9 +1082,10 @@ namespace Braletra.Six2Eight.UserControls
             {
                 ok = CalculateDelay(mVal);
             }
-            else
+            else if (_DisplayMode == DisplayMode.Level)
             {
-                // Level and Phase have no choice of master box, so Undefined is passed.
+                // Level has no choice of master box, so Undefined is passed. The phase box is
+                // read-only and set from the bar alone.
                 ok = CalculateDelay(MasterValue.Undefined);
             }
 
