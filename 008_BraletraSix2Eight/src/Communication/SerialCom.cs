@@ -1470,10 +1470,9 @@ namespace Braletra.Six2Eight.Communication
 
         /// <summary>
         /// Accepts _revBytes as one complete reply to _lastCall. Byte 0 must be 0x07 and byte 1 the
-        /// command echo. The length must equal _expectedNumberOfReceivedBytes unless that is 0 (EQ and
-        /// filter replies may also be three bytes longer). The
-        /// second-to-last byte must be 13, and the last must be SimpleCheck over all bytes before
-        /// it.
+        /// command echo. The length must equal _expectedNumberOfReceivedBytes unless that is 0 (EQ
+        /// and filter replies may also be three bytes longer). The second-to-last byte must be 13,
+        /// and the last must be SimpleCheck over all bytes before it.
         /// </summary>
         private bool CheckifValid()
         {
