@@ -34,31 +34,6 @@ namespace Braletra.Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        /// <summary>
-        /// Runs action while every form it opens modally (message boxes included) is closed again
-        /// after a moment.
-        /// </summary>
-        private static void CloseDialogsWhile(Action action)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    form.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-        }
-
         private static frmMain NewMainWindow(RunningMode mode, SplashScreen splash)
         {
             Prog.InitLogging();
@@ -246,7 +221,7 @@ namespace Braletra.Tests
             {
                 log.Clear();
                 // the test host's start-up folder has no mapping files: the message names the one read
-                CloseDialogsWhile(() => Prog.ShowVideoOrPdfTutorial(index));
+                ModalDialogs.CloseDialogsWhile(() => Prog.ShowVideoOrPdfTutorial(index));
                 return string.Join("\n", log.GetEvents().Select(e => e.RenderedMessage));
             };
             Assert.Contains("pdftutorials.xml", mappingRead((int)HelpIndex.MixerOptPdf));
