@@ -29,11 +29,10 @@ namespace Braletra.Core.UserControls.Base
             // frame.
             if (!(_useSpecificBorderColor && BorderStyle == BorderStyle.FixedSingle)) return;
 
-            var hdc = Handle;
-            var reservedNull = IntPtr.Zero;
+            var hWnd = Handle;
             // The window DC covers the non-client area, so the border is drawn over the standard
             // FixedSingle frame instead of inside the client area.
-            var dc = Win32APICalls.GetDCEx(hdc, reservedNull, (DCExFlag.DCX_WINDOW | DCExFlag.DCX_CACHE | DCExFlag.DCX_CLIPSIBLINGS));
+            var dc = Win32APICalls.GetDCEx(hWnd, IntPtr.Zero, (DCExFlag.DCX_WINDOW | DCExFlag.DCX_CACHE | DCExFlag.DCX_CLIPSIBLINGS));
             using (var g = Graphics.FromHdc(dc))
             {
                 // Width-1 and Height-1 keep the right and bottom edges inside the window, since
@@ -44,7 +43,7 @@ namespace Braletra.Core.UserControls.Base
                     g.DrawRectangle(p, r);
                 }
             }
-            Win32APICalls.ReleaseDC(hdc, dc);
+            Win32APICalls.ReleaseDC(hWnd, dc);
         }
 
         #endregion
