@@ -213,7 +213,7 @@ namespace Braletra.Core.UserControls.Base
                 this.cmbSubType.Enabled = true;
                 // Index 2 is Butterworth (Q=0.707). Selecting it fires the subtype handler, which
                 // enables the frequency box and fills in Q.
-                this.cmbSubType.SelectedIndex = 2;
+                this.cmbSubType.SelectedIndex = (int)DataSingleBiQuad.QSelection.Butterworth;
             }
             else
             {
