@@ -19,12 +19,12 @@ namespace Lannotor.Core.Encoding
         /// </summary>
         public static byte SimpleCheck(byte[] input, int numberOfBytes2Check)
         {
-            byte onesCompliment = 0;
+            byte checksum = 0;
             for(int i = 0; i < numberOfBytes2Check; i++)
             {
-                onesCompliment += input[i];
+                checksum += input[i];
             }
-            return (byte)onesCompliment;
+            return checksum;
         }
 
         public static byte Crc8General(byte[] input)
@@ -45,14 +45,14 @@ namespace Lannotor.Core.Encoding
             for (int i=0;i<bytes2Check;i++)
             {
                 extract=input[i];
-                for (int tempI=8;tempI>0;tempI--)
+                for (int bit=8;bit>0;bit--)
                 {
                     // Low bit of extract XOR crc decides whether the polynomial is applied after
                     // the shift.
-                    int sum2=((0x01 & (extract ^crc))); //0 or 1
+                    int lowBit=((0x01 & (extract ^crc))); //0 or 1
                     // Right shift by one; crc always stays within 0..0xFF.
                     crc = ((crc/2) & 0xFF);
-                    if (sum2 != 0)
+                    if (lowBit != 0)
                     {
                         crc^=0x8C;
                     }
