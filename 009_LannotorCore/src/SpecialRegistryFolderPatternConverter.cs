@@ -13,9 +13,9 @@ namespace Lannotor.Core
             // Option is the text after the pattern name, matched case-insensitively, so
             // "commonapplicationdata" gives CommonApplicationData. A null or unknown name throws
             // from Enum.Parse.
-            Environment.SpecialFolder @enum = (Environment.SpecialFolder)Enum.Parse(typeof(Environment.SpecialFolder), this.Option, true);
+            Environment.SpecialFolder folder = (Environment.SpecialFolder)Enum.Parse(typeof(Environment.SpecialFolder), this.Option, true);
             // Writes the resolved folder path with no trailing separator.
-            writer.Write(Environment.GetFolderPath(@enum));
+            writer.Write(Environment.GetFolderPath(folder));
         }
     }
 }
