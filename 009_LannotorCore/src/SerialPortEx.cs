@@ -99,7 +99,7 @@ namespace Lannotor.Core
                         {
                             // DeviceID holds the port name, e.g. "COM1". These names are returned
                             // without the GetFixedName cleanup.
-                            string portName = (item as System.Management.ManagementObject)["DeviceID"].ToString();
+                            string portName = item["DeviceID"].ToString();
                             Log.InfoFormat("Found com port with name {0}", portName);
                             comPortList.Add(portName);
                         }
