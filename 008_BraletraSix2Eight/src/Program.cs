@@ -290,15 +290,15 @@ namespace Braletra.Six2Eight
                 CultureInfo provider = CultureInfo.CreateSpecificCulture("en-EN");
                 var parser = new FileIniDataParser();
                 IniData data = parser.ReadFile(versionsFile);
-                string tmp = string.Format("{0}{1}Version", _runningMode.ToString().Replace("Mode", ""), data.SectionKeySeparator);
+                string versionKey = string.Format("{0}{1}Version", _runningMode.ToString().Replace("Mode", ""), data.SectionKeySeparator);
 
-                if (!data.TryGetKey(tmp, out string key))
+                if (!data.TryGetKey(versionKey, out string versionText))
                 {
-                    Log.ErrorFormat("Unable to find firmware versions information for key {0}", tmp);
+                    Log.ErrorFormat("Unable to find firmware versions information for key {0}", versionKey);
                     return; 
                 }
 
-                if (float.TryParse(key, styles, provider, out FirmwareVersion))
+                if (float.TryParse(versionText, styles, provider, out FirmwareVersion))
                 {
                     var file = data[_runningMode.ToString().Replace("Mode", "")]["File"];
 
@@ -377,9 +377,9 @@ namespace Braletra.Six2Eight
 
             if (!File.Exists(videoMappingFile))
             {
-                string tmpString = string.Format(Resources.VideoConfigFileNotFound, videoMappingFile);
-                Log.Fatal(tmpString);
-                MessageBox.Show(tmpString, Resources.Fatal, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                string message = string.Format(Resources.VideoConfigFileNotFound, videoMappingFile);
+                Log.Fatal(message);
+                MessageBox.Show(message, Resources.Fatal, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             try
