@@ -54,12 +54,12 @@ namespace Braletra.Six2Eight.DataStructs
             {
                 for (int j = 0; j < DataMatrix.Length; j++)
                 {
-                    int absValue = DataMatrix[j].Data[i];
+                    int value = DataMatrix[j].Data[i];
                     // Magnitude is scaled by 0.635 into the low 7 bits and the sign goes into bit
                     // 7. Example: 50 gives round(31.75) = 32, and -50 gives 32 | 128 = 160.
                     // Magnitudes up to 200 stay within 7 bits.
-                    retval[byteArrayPosition] = (byte)Math.Round((Math.Abs(absValue) * 0.635f));
-					if (absValue < 0) // negative values, set bit
+                    retval[byteArrayPosition] = (byte)Math.Round((Math.Abs(value) * 0.635f));
+					if (value < 0) // negative values, set bit
 					{
 						retval[byteArrayPosition] |= 128;
 					}
