@@ -103,7 +103,7 @@ namespace Braletra.Six2Eight.DataStructs
 
                         // A matching entry in MixFixHelper.Data replaces the decoded magnitude
                         // before the sign is applied.
-                        if (MixFixHelper.Data.TryGetValue((int)value, out result))
+                        if (MixFixHelper.Data.TryGetValue(value, out result))
                         {
                             value = result;
                         }
