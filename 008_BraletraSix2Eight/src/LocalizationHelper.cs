@@ -12,7 +12,7 @@ namespace Braletra.Six2Eight
         /// <summary>
         /// Combo boxes that are not logged when no localized list is found.
         /// </summary>
-        public static List<String> IgnoreCmdObjectNames = new List<string>()
+        public static List<String> IgnoreCmbObjectNames = new List<string>()
         {
             "cmbBackFade", 
             "cmbTiggerChannel", 
@@ -68,7 +68,7 @@ namespace Braletra.Six2Eight
                     }
                     else
                     {
-                        if (!IgnoreCmdObjectNames.Contains(item.Name))
+                        if (!IgnoreCmbObjectNames.Contains(item.Name))
                         {
                             Program.Log.ErrorFormat("!!! Failed to get content for combo box {0} !!! This might cause an app crash", item.Name);
                         }
