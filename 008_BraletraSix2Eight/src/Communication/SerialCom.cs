@@ -139,7 +139,7 @@ namespace Braletra.Six2Eight.Communication
                     throw new Exception(string.Format("Expected {0} bytes from the com port, but did receive {1} bytes", expectedBytes, _revBytes.Length));
                 }
 
-                int errorState = (int)_revBytes[4];
+                int errorState = _revBytes[4];
 
                 // An error reply does not set the handle, so the sender learns of it only through
                 // its timeout. The preset is still reported to listeners below.
@@ -436,7 +436,7 @@ namespace Braletra.Six2Eight.Communication
                     throw new Exception(string.Format("Received wrong command or first byte. Expected 0x07 and 0xB0 and got {0} and {1}", _revBytes[0].ToString("X2"), _revBytes[1].ToString("X2")));
                 }
 
-                int errorState = (int)_revBytes[4];
+                int errorState = _revBytes[4];
 
                 if (errorState != 0)
                 {
@@ -533,7 +533,7 @@ namespace Braletra.Six2Eight.Communication
                 int expectedBytes = _expectedNumberOfReceivedBytes;
 
                 //the component number is within the first buffer position but only valid if Readdata was set
-                int componentID = (int)_revBytes[2];
+                int componentID = _revBytes[2];
 
                 if (statusByte.IsFlagReadData() || _requestedRead)
                 {
@@ -559,7 +559,7 @@ namespace Braletra.Six2Eight.Communication
                     Program.LogComm.DebugFormat("Received data after read request! Details below\r\n\t\t\t\t\t\tComponent Number: {0}\r\n\t\t\t\t\t\tStatus Byte: {1}\r\n\t\t\t\t\t\tData: {2}", componentID.ToString(), statusByte.GetStatusByte().ToString(), DumpBytes2String(receivedData));
                     for (int i = 0; i < mixerMatrixSize; i++)
                     {
-                        int value = (int)receivedData[i];
+                        int value = receivedData[i];
                         Program.LogComm.DebugFormat("Received data for Mixer {0} threshold settings, value {1}", i.ToString(), value.ToString("X2"));
                         Program._dataSettingsOverview[statusByte.GetPresetNumber()].mixer.MixerMatrix[i].Threshold = value;
                         if (i == 0) // the first value also holds the delay
@@ -585,7 +585,7 @@ namespace Braletra.Six2Eight.Communication
                 }
                 else
                 {
-                    int errorState = (int)_revBytes[4];
+                    int errorState = _revBytes[4];
                     if (errorState != 0)
                     {
                         Program.LogComm.ErrorFormat("Amplifier reported an error while sending the mixer threshold. Error={0}, component ID={1}, preset={2}", errorState.ToString(), componentID.ToString(), statusByte.GetFlagPreset().ToString());
@@ -674,7 +674,7 @@ namespace Braletra.Six2Eight.Communication
 
                 Program.LogComm.Debug("HandleReceivedData4FactoryDefaults: Last command commit answer...");
 
-                int errorState = (int)_revBytes[4];
+                int errorState = _revBytes[4];
                 if (errorState != 0)
                 {
                     Program.LogComm.ErrorFormat("Amplifier reported an error while sending the factory defaults request. Error={0}, preset={1}", errorState.ToString(), statusByte.GetFlagPreset().ToString());
@@ -768,7 +768,7 @@ namespace Braletra.Six2Eight.Communication
                 int expectedBytes = _expectedNumberOfReceivedBytes;
 
                 //the component number is within the first buffer position but only valid if Readdata was set
-                int componentID = (int)_revBytes[2];
+                int componentID = _revBytes[2];
 
                 if (statusByte.IsFlagReadData() || _requestedRead)
                 {
@@ -837,7 +837,7 @@ namespace Braletra.Six2Eight.Communication
                 }
                 else
                 {
-                    int errorState = (int)_revBytes[4];
+                    int errorState = _revBytes[4];
                     if (errorState != 0)
                     {
                         Program.LogComm.ErrorFormat("Amplifier reported an error while sending the mixer settings. Error={0}, component ID={1}, preset={2}", errorState.ToString(), componentID.ToString(), statusByte.GetFlagPreset().ToString());
@@ -1684,7 +1684,7 @@ namespace Braletra.Six2Eight.Communication
                     throw new Exception(string.Format("Received wrong command. Expected 0x07 and 0xD0 and got {0} and {1}", _revBytes[0].ToString("X2"), _revBytes[1].ToString("X2")));
                 }
 
-                int errorState = (int)_revBytes[4];
+                int errorState = _revBytes[4];
 
                 if (errorState != 0)
                 {
@@ -1787,22 +1787,22 @@ namespace Braletra.Six2Eight.Communication
 
                 if (statusByte.IsFlagReadData())
                 {
-                    int value = (int)_revBytes[4];
+                    int value = _revBytes[4];
                     // A little-endian 16-bit mask with bit i for channel i; only bits 0 to 11 are
                     // used. Example: bytes 0x05, 0x08 give 0x0805, so channels 0, 2 and 11 are set
                     // to 1.
-                    value += ((int)_revBytes[5] << 8) & 0xff00;
+                    value += (_revBytes[5] << 8) & 0xff00;
                     Program.LogComm.InfoFormat("Received phase shift value {0}", value.ToString());
                     for (int i = 0; i < 12; i++)
                     {
-                        Program._dataSettingsOverview[statusByte.GetPresetNumber()].phaseShift.channels[i] = (((int)value & (int)Math.Pow(2, i)) >> i);
+                        Program._dataSettingsOverview[statusByte.GetPresetNumber()].phaseShift.channels[i] = ((value & (int)Math.Pow(2, i)) >> i);
                     }
 
                     _phaseShiftWaitHandle.Set();
                 }
                 else
                 {
-                    int errorState = (int)_revBytes[4];
+                    int errorState = _revBytes[4];
                     if (errorState != 0)
                     {
                         Program.LogComm.ErrorFormat("Amplifier reported an error while sending the phase shift. Error={0}, preset={1}", errorState.ToString(), statusByte.GetFlagPreset().ToString());
@@ -1905,7 +1905,7 @@ namespace Braletra.Six2Eight.Communication
                 int expectedBytes = _expectedNumberOfReceivedBytes;
 
                 //the component number is within the first buffer position but only valid if rawdata was set
-                int componentID = (int)_revBytes[2];
+                int componentID = _revBytes[2];
 
                 if (statusByte.IsFlagRawData() || _requestedRead)
                 {
@@ -1982,7 +1982,7 @@ namespace Braletra.Six2Eight.Communication
                 else
                 {
                     _fatalDataError = false;
-                    int errorState = (int)_revBytes[4];
+                    int errorState = _revBytes[4];
                     if (errorState != 0)
                     {
                         Program.LogComm.ErrorFormat("Amplifier reported an error while sending the filter. Error={0}, component ID={1}, preset={2}", errorState.ToString(), _revBytes[2].ToString(), statusByte.GetFlagPreset().ToString());
@@ -2106,8 +2106,8 @@ namespace Braletra.Six2Eight.Communication
                     int raw = 0;
                     for (int counter = 0; counter < 12; counter++)
                     {
-                        value = (int)_revBytes[4 + counter];
-                        raw = (int)_revBytes[16 + counter];
+                        value = _revBytes[4 + counter];
+                        raw = _revBytes[16 + counter];
                         // When both bytes are 255 the channel is stored as level 255 and left
                         // unmuted.
                         if (value == 255 && value != raw) // was muted 
@@ -2127,7 +2127,7 @@ namespace Braletra.Six2Eight.Communication
                 else
                 {
                     Program.LogComm.Debug("HandleReceivedData4GainLevel: Last command commit answer...");
-                    int errorState = (int)_revBytes[4];
+                    int errorState = _revBytes[4];
                     if (errorState != 0)
                     {
                         Program.LogComm.ErrorFormat("Amplifier reported an error while sending the gain level. Error={0}, preset={1}", errorState.ToString(), statusByte.GetFlagPreset().ToString());
@@ -2235,8 +2235,8 @@ namespace Braletra.Six2Eight.Communication
                     {
                         // Example: bytes 0x01, 0x40 give 320, which the division below turns into
                         // 80.
-                        int value = (int)_revBytes[4 + (i * 2)] << 8;
-                        value += (int)_revBytes[4 + (i * 2) + 1];
+                        int value = _revBytes[4 + (i * 2)] << 8;
+                        value += _revBytes[4 + (i * 2) + 1];
                         // Values are stored only when identification reported a sample frequency.
                         // With Undefined the channels keep their old values, but the handle is
                         // still set.
@@ -2262,7 +2262,7 @@ namespace Braletra.Six2Eight.Communication
                 }
                 else
                 {
-                    int errorState = (int)_revBytes[4];
+                    int errorState = _revBytes[4];
                     if (errorState != 0)
                     {
                         Program.LogComm.ErrorFormat("Amplifier reported an error while sending the time delay. Error={0}, preset={1}", errorState.ToString(), statusByte.GetFlagPreset().ToString());
