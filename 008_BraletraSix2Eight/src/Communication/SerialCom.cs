@@ -1966,7 +1966,7 @@ namespace Braletra.Six2Eight.Communication
 
                         FILTERTYPE filterType;
                         // 'b' marks EQ data; every other command is stored as a filter.
-                        if (_lastCommandSent == 'b')
+                        if (_lastCommandSent == (byte)CommandIDs.CMDEQ)
                         {
                             filterType = FILTERTYPE.EQ;
                         }
