@@ -365,10 +365,10 @@ namespace Braletra.Six2Eight.Communication
 
                 _requestedRead = false;
 
-                byte[] dspsocfile = new byte[20];
-                Array.Copy(_revBytes, 4, dspsocfile, 0, dspsocfile.Length);
+                byte[] rawInfoData = new byte[20];
+                Array.Copy(_revBytes, 4, rawInfoData, 0, rawInfoData.Length);
 
-                _infoData.SetRawInfoData(dspsocfile);
+                _infoData.SetRawInfoData(rawInfoData);
 
                 _infoWaitHandle.Set();
 
