@@ -152,7 +152,7 @@ namespace Braletra.Six2Eight.ChartCalculation
 					biQCalc.CalculateCoefficients (
 						FilterHelper.ConvertFilterTypes (data.filterType, data.slewRate),
 						data.fGain,
-						(double)data.iFrequence,
+						data.iFrequence,
 						data.dQ)
 				);
 			}
@@ -377,7 +377,7 @@ namespace Braletra.Six2Eight.ChartCalculation
 					p = _filterCoefficients [i];				
 					// w0 is the normalized angle for z^-1 = e^(-j w0). Example: 1000 Hz at a 48000
 					// Hz sample rate gives about -0.131 rad.
-					double w0 = -2 * Math.PI * ((double)frequence / (double)DataExchanger.GetSampleFrequence ());
+					double w0 = -2 * Math.PI * ((double)frequence / DataExchanger.GetSampleFrequence ());
 					double w1 = 2 * w0;
 					double Rz = Math.Cos (w0);
 					double Rn = Math.Cos (w1);
