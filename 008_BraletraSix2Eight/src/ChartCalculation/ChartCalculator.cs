@@ -367,7 +367,7 @@ namespace Braletra.Six2Eight.ChartCalculation
 			}
 			Program.LogChart.InfoFormat ("Calculating Absorption for preset {2}, channel {0} and frequence {1}", 
 				channelNumber.ToString (), frequence.ToString (), _preset.ToString ());
-			double absorptionLocal = 0;
+			double absorptionSum = 0;
 			FilterCoefficients p = null;
 			for (int i = 0; i < _filterCount; i++) 
 			{
@@ -397,24 +397,24 @@ namespace Braletra.Six2Eight.ChartCalculation
 					// Zero magnitude is skipped, where Log10 would give negative infinity.
 					if (Hn != 0) {
 						localAbsorption = 20.0 * Math.Log10 (Hn);
-						absorptionLocal += localAbsorption;
+						absorptionSum += localAbsorption;
 					} else
 						localAbsorption = 0;
 					Program.LogChart.DebugFormat (
 						"Calculation details: A1={0} A2={1} B0={2} B1={3} B2={4} w0={5} w1={6} Rz={7} Rn={8} Lz={9} Ln={10} fractionR={11} fractionI={12} Hn={13} absorptionLocal={14} absorptionSum={15}", 
 						p.A1.ToString (), p.A2.ToString (), p.B0.ToString (), p.B1.ToString (), p.B2.ToString (), w0.ToString (), w1.ToString (), 
 						zaehlerR.ToString (), nennerR.ToString (), zaehlerI.ToString (), nennerI.ToString (), fractionR.ToString (), 
-						fractionI.ToString (), Hn.ToString (), localAbsorption.ToString (), absorptionLocal.ToString ());
+						fractionI.ToString (), Hn.ToString (), localAbsorption.ToString (), absorptionSum.ToString ());
 				}
 			}
 			// The stored level is halved: a value of 12 lowers the curve by 6 dB.
-			absorptionLocal -= Program._dataSettingsOverview [(int)_preset].gainLevel.GetValue (channelNumber) / 2.0;
+			absorptionSum -= Program._dataSettingsOverview [(int)_preset].gainLevel.GetValue (channelNumber) / 2.0;
 
 			// In this mode the whole curve is shifted up by 6 dB.
 			if (Program.GetRunningMode () == RunningMode.Mode8to12AS)
-				absorptionLocal += 6.0;
+				absorptionSum += 6.0;
 
-			return absorptionLocal;
+			return absorptionSum;
 		}
 	}
 }
