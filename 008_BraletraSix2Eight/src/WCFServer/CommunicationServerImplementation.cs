@@ -111,7 +111,7 @@ namespace Braletra.Six2Eight.WCFServer
                 Program.LogAutomation.DebugFormat("EQ will be set for channelPair {0}, pairIndex {1}, and index {2} with q={3}, gain={4} and frequence={5}", channelPairIndex, pairIndex, index, qFactor, gainLevel, frequence);
                 // The indices select the channel pair, the channel within that pair and the EQ
                 // band. The entry is edited in place, and then only that band is sent.
-                DataSingleBiQuad eq = (DataSingleBiQuad)Program._dataSettingsOverview[(int)Program.GetCurrentPreset()].EQs.ChannelPairSelection[channelPairIndex].PairChannels[pairIndex].EQList[index];
+                DataSingleBiQuad eq = Program._dataSettingsOverview[(int)Program.GetCurrentPreset()].EQs.ChannelPairSelection[channelPairIndex].PairChannels[pairIndex].EQList[index];
                 eq.dQ = qFactor;
                 eq.iFrequence = frequence;
                 eq.fGain = gainLevel;
