@@ -8,7 +8,6 @@ using Braletra.Six2Eight.DataExchangeHelper;
 using Braletra.Six2Eight.DataStructs;
 using Braletra.Six2Eight.Localization;
 using Braletra.Six2Eight.UserControls;
-using Res = Braletra.Core.Helper.StatusProgressDialog;
 
 namespace Braletra.Six2Eight
 {
@@ -288,7 +287,7 @@ namespace Braletra.Six2Eight
             // error box only appears after that.
             EventWaitHandle endEvent = new EventWaitHandle(false, EventResetMode.AutoReset);
             string statusText = Resources.ResourceManager.GetString("StatusPresetChanging");
-            new Res(1, statusText, ref endEvent, sender, Resources.ResourceManager.GetString("Done")).Show();
+            new StatusProgressDialog(1, statusText, ref endEvent, sender, Resources.ResourceManager.GetString("Done")).Show();
 
             try
             {
