@@ -316,9 +316,9 @@ namespace Braletra.Six2Eight
             endEvent.WaitOne();
             if (!success)
             {
-                string caption = Resources.ResourceManager.GetString("PresetChangeFailed");
-                string text = Resources.ResourceManager.GetString("Error");
-                MessageBox.Show(null, caption, text,
+                string text = Resources.ResourceManager.GetString("PresetChangeFailed");
+                string caption = Resources.ResourceManager.GetString("Error");
+                MessageBox.Show(null, text, caption,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
