@@ -140,9 +140,7 @@ namespace Braletra.Six2Eight
             }
             else
             {
-                RunningMode dflt = Program.GetRunningMode();
-
-                switch (dflt)
+                switch (Program.GetRunningMode())
                 {
                     case RunningMode.SLBMode:
                         return 192000d;
@@ -602,8 +600,7 @@ namespace Braletra.Six2Eight
                     DataSingleEQ singleEQ =
                         Program._dataSettingsOverview[(int)preset].EQs.ChannelPairSelection[channelPairIndex]
                             .PairChannels[pairIndex].EQList[index];
-                    BiQuadCalculator.FilterType type = BiQuadCalculator.FilterType.Notch;
-                    eqSettings = calculator.CalculateBiQuads(type, singleEQ.fGain, singleEQ.iFrequence, singleEQ.dQ,
+                    eqSettings = calculator.CalculateBiQuads(BiQuadCalculator.FilterType.Notch, singleEQ.fGain, singleEQ.iFrequence, singleEQ.dQ,
                         singleEQ.enabled);
                     eqValues = calculator.CalculateRealValuesOfBiquads(singleEQ);
                 }
