@@ -64,7 +64,6 @@ namespace Braletra.Six2Eight
             // stored_preset is the preset selected before the sync. It is reselected and unmuted
             // at the end, but only on success.
             PresetDefinition stored_preset = DataExchanger.GetPreset();
-            PresetDefinition temp = stored_preset;
 
             // Reset PresetDefinition
             PresetDefinition next_preset = PresetDefinition.Undefined;
@@ -221,8 +220,6 @@ namespace Braletra.Six2Eight
                     b_Success = false;
                 }
                 UpdateStatusProgress(b_Success);
-
-                temp = next_preset;
             }
 
             if (b_Success)
