@@ -349,8 +349,6 @@ namespace Braletra.Six2Eight.Communication
                     statusByte.SetStatusByte(_revBytes[3]);
                 }
 
-                var preset = statusByte.GetFlagPreset();
-
                 int expectedBytes = _expectedNumberOfReceivedBytes;
 
                 if (_revBytes.Length != expectedBytes)
@@ -623,8 +621,7 @@ namespace Braletra.Six2Eight.Communication
             {
                 WaitForNextCall();
 
-                byte[] dataBytes = null;
-                dataBytes = new byte[7];
+                byte[] dataBytes = new byte[7];
                 _expectedNumberOfReceivedBytes = 7;
 
                 dataBytes[0] = 0x07;
@@ -2445,8 +2442,7 @@ namespace Braletra.Six2Eight.Communication
         private bool SetGUID()
         {
             bool success = false;
-            Guid setGUID = new Guid();
-            setGUID = Guid.NewGuid();
+            Guid setGUID = Guid.NewGuid();
 
             StatusByteCalculation statusbyte = new StatusByteCalculation(_AmpPreset);
             statusbyte.RemoveFlagReadData();
