@@ -1027,7 +1027,7 @@ namespace Braletra.Six2Eight
             // The Out control's gain control calls back ChangeMuteStateOnButton, which keeps the
             // mute buttons in step with mute changes made there.
             var outControl = new OutControl(CallChildWindowDelegate, CustomUserControls.OverviewSettingsControl);
-            ((OutControl)outControl).GetGainControl().RegisterMuteDelegate(this.ChangeMuteStateOnButton);
+            outControl.GetGainControl().RegisterMuteDelegate(this.ChangeMuteStateOnButton);
             _usercontrols[(int)CustomUserControls.OutControl] = outControl;
             _usercontrols[(int)CustomUserControls.MainControl] = new MainControl(this.CallChildWindowDelegate, CustomUserControls.OverviewSettingsControl);
         }
@@ -1494,7 +1494,7 @@ namespace Braletra.Six2Eight
                         {
                             // Alt+1 to Alt+8 toggle data channels 0 to 7; for example, Alt+3 gives
                             // index 2. Channels with index 8 to 11 have no shortcut.
-                            this.MuteButtonsClick((int)(e.KeyCode - Keys.D1));
+                            this.MuteButtonsClick(e.KeyCode - Keys.D1);
                             break;
                         }
                     case Keys.L:
