@@ -988,7 +988,6 @@ namespace Braletra.Six2Eight
             // Stops the COM port search, then marks the status bar offline and clears the preset
             // text.
             SerialCom.RequestDisableComPortSearch();
-            string comPort = Resources.ResourceManager.GetString("OfflineMode");
             this.UpdateConnectionStatusBar(Braletra.Core.Helper.Delegates.ConnectionStatus.OfflineMode);
             this.UpdatePresetChangeStatus(PresetDefinition.Undefined);
         }
@@ -1850,7 +1849,6 @@ namespace Braletra.Six2Eight
                 {
                     DataExchanger.DSPMuted = true;
                     DataExchanger.SendPresetChange((PresetDefinition)targetPreset, this);
-                    int presetStore = targetPreset;
                     Program._mainForm.Enabled = false;
                     Program.Log.Info("Sending all data to the connected amp...");
                     using (frmStatus statusMsgDlg = new frmStatus(Program._mainForm, Resources.ResourceManager.GetString("Done")))
@@ -1871,9 +1869,9 @@ namespace Braletra.Six2Eight
                         }
                     }
                     Program._mainForm.Enabled = true;
-                    Program.SetPreset4AllControls((PresetDefinition)presetStore, this);
+                    Program.SetPreset4AllControls((PresetDefinition)targetPreset, this);
                     DataExchanger.DSPMuted = false;
-                    DataExchanger.SendPresetChange((PresetDefinition)presetStore, this, true);
+                    DataExchanger.SendPresetChange((PresetDefinition)targetPreset, this, true);
                 }
             }
         }
