@@ -1203,7 +1203,7 @@ namespace Braletra.Six2Eight
                                 new SignalEnd(dlg.HandleEndSignal),
                                 true);
 
-                            DialogResult dlgResult = dlg.ShowIt(); ;
+                            DialogResult dlgResult = dlg.ShowIt();
                             if (dlgResult == DialogResult.No)
                             {
                                 MessageBox.Show(Resources.ResourceManager.GetString("FailedSendingAllData"), Resources.ResourceManager.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1862,7 +1862,7 @@ namespace Braletra.Six2Eight
                             new SignalEnd(statusMsgDlg.HandleEndSignal),
                             true);
 
-                        DialogResult dlgResult = statusMsgDlg.ShowIt(); ;
+                        DialogResult dlgResult = statusMsgDlg.ShowIt();
                         if (dlgResult == DialogResult.No)
                         {
                             MessageBox.Show(Resources.ResourceManager.GetString("FailedSendingAllData"), Resources.ResourceManager.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
