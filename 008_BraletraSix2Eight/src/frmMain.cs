@@ -700,7 +700,7 @@ namespace Braletra.Six2Eight
             int pos2Initial = 440;
             int pos3Initial = 585;
 
-            int motherLeftModifier = 0;
+            int pairIndexShift = 0;
             int topRowModifier = 3;
 
             int ch11Selection = 0;
@@ -743,15 +743,15 @@ namespace Braletra.Six2Eight
             // places the pair one row higher and shortens the panel offsets by 24 and 48 pixels.
             if (Program.GetRunningMode() == RunningMode.Mode6to8AS)
             {
-                motherLeftModifier = 2;
+                pairIndexShift = 2;
                 topRowModifier = 2;
                 pos = pos - 24;
                 pos2Initial = pos2Initial - 24;
                 pos3Initial = pos3Initial - 48;
             }
 
-            CustomIndexedButton btnCan7 = _muteButtons[6 - motherLeftModifier];
-            CustomIndexedButton btnCan8 = _muteButtons[7 - motherLeftModifier];
+            CustomIndexedButton btnCan7 = _muteButtons[6 - pairIndexShift];
+            CustomIndexedButton btnCan8 = _muteButtons[7 - pairIndexShift];
 
             if (level4Out12Enabled)
             {   // Bring Out11 and Out12 to the first panel
@@ -773,7 +773,7 @@ namespace Braletra.Six2Eight
                     splitContainer1.Panel1.Controls["grpBoxNormalInput"].Controls["panelChGroup2"].Controls.Remove(btnCan8);
                     if (Program.GetRunningMode() != RunningMode.Mode6to8AS)
                     {
-                        _muteButtons[9 - (2 * motherLeftModifier)].Top = _topPositionBase;
+                        _muteButtons[9 - (2 * pairIndexShift)].Top = _topPositionBase;
                     }
                     else
                     { // In Mode6to8AS we never see this button
@@ -824,12 +824,12 @@ namespace Braletra.Six2Eight
                 splitContainer1.Panel1.Controls["grpBoxNormalInput"].Controls["panelChGroup3"].Top = pos3Initial - (btnCan7.Height + _distanceBetweenButtons);
 
                 // Back in panel 2 the pair takes the first row and CH9/CH10 (indices 8 and 9) move
-                // one row down below it. _muteButtons[6 - motherLeftModifier] is btnCan7 itself.
+                // one row down below it. _muteButtons[6 - pairIndexShift] is btnCan7 itself.
                 if (splitContainer1.Panel1.Controls["grpBoxNormalInput"].Controls["panelChGroup2"].Controls.Find(btnCan7.Name, false).Length == 0)
                 {
                     if (Program.GetRunningMode() != RunningMode.Mode6to8AS)
                     {
-                        _muteButtons[6 - motherLeftModifier].Top = _topPositionBase;
+                        _muteButtons[6 - pairIndexShift].Top = _topPositionBase;
                         _muteButtons[8].Top = _topPositionBase + (btnCan7.Height + _distanceBetweenButtons);
                     }
                     else
@@ -844,7 +844,7 @@ namespace Braletra.Six2Eight
                 {
                     if (Program.GetRunningMode() != RunningMode.Mode6to8AS)
                     {
-                        _muteButtons[7 - motherLeftModifier].Top = _topPositionBase;
+                        _muteButtons[7 - pairIndexShift].Top = _topPositionBase;
                         _muteButtons[9].Top = _topPositionBase + (btnCan8.Height + _distanceBetweenButtons);
                     }
                     else
