@@ -875,7 +875,7 @@ namespace Braletra.Six2Eight
         private void StartDataSync()
         {
             string information;
-            string tempString;
+            string caption;
 
             // Just to make the prest 1 visible in the preset selection field until mixer and delay settings are received
             DataExchanger.SendMixerSettings((this._currentPreset == PresetDefinition.Undefined ? PresetDefinition.Preset1 : this._currentPreset), 4, true);
@@ -921,8 +921,8 @@ namespace Braletra.Six2Eight
                 if (!Program.RunAutomated)
                 {
                     information = Resources.ResourceManager.GetString("InformationPresetSelection");
-                    tempString = Resources.ResourceManager.GetString("Information");
-                    MessageBox.Show(this, information, tempString, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    caption = Resources.ResourceManager.GetString("Information");
+                    MessageBox.Show(this, information, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
 
                 // After a transfer the preset reported by the device becomes the window's preset.
@@ -931,8 +931,8 @@ namespace Braletra.Six2Eight
             else
             {
                 information = Resources.ResourceManager.GetString("WorkingOffline");
-                tempString = Resources.ResourceManager.GetString("Warning");
-                MessageBox.Show(this, information, tempString, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                caption = Resources.ResourceManager.GetString("Warning");
+                MessageBox.Show(this, information, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
             this.Focus();
@@ -940,7 +940,7 @@ namespace Braletra.Six2Eight
 
         private void GetAllDataFromDSP(InitialDataExchange dataExchanger)
         {
-            string tempString;
+            string message;
 
             Program.Log.Info("Requesting all data from the connected amp...");
             using (frmStatus dlg = new frmStatus(this, Resources.ResourceManager.GetString("Done")))
@@ -958,18 +958,18 @@ namespace Braletra.Six2Eight
                     // instead, so both sides hold the same settings.
                     case DialogResult.Retry:
                         {
-                            tempString = Resources.ResourceManager.GetString("CorruptDataReceived");
+                            message = Resources.ResourceManager.GetString("CorruptDataReceived");
                             string warning = Resources.ResourceManager.GetString("Error");
-                            MessageBox.Show(tempString, warning, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(message, warning, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                             SendAllData2DSP(dataExchanger);
                             break;
                         }
                     case DialogResult.No:
                         {
-                            tempString = Resources.ResourceManager.GetString("FailedReceivingAllData");
+                            message = Resources.ResourceManager.GetString("FailedReceivingAllData");
                             string warning = Resources.ResourceManager.GetString("Error");
-                            MessageBox.Show(tempString, warning, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(message, warning, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             break;
                         }
                     default:
