@@ -116,8 +116,8 @@ namespace Braletra.Six2Eight.UserControls
                 Program._dataSettingsOverview[(int)_currentPreset].mixer.MixerMatrix[_index].Threshold = 45 + scrollThreshold.Value;
 
 
-                // Copies each preset choice, from EQ up to the enum value 2.
-                for (var i = PresetEnum.EQ; (int)i <= 2; i = i + 1)
+                // Copies each preset choice, from EQ up to Delay.
+                for (var i = PresetEnum.EQ; i <= PresetEnum.Delay; i = i + 1)
                 {
                     Program._dataSettingsOverview[(int)_currentPreset].mixer.MixerMatrix[_index].PresetSettings.SetData(i, mixerPresetSettingsxtox.GetData(i));
                 }
