@@ -347,7 +347,7 @@ namespace Braletra.Six2Eight.UserControls
 
 
                             ctrl.SetValue(0);
-                            tablePanel1.Controls.Add((Control) ctrl, x, y);
+                            tablePanel1.Controls.Add(ctrl, x, y);
                             ctrl.Anchor = AnchorStyles.None;
                             _mixerEditFields[x - 1, y - 2] = ctrl;
                         }
