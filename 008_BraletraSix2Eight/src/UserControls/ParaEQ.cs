@@ -138,8 +138,7 @@ namespace Braletra.Six2Eight.UserControls
 				CustomIndexedButton button = new CustomIndexedButton(i, new ButtonClicked(IndexedButtonClicked));
 				button.Text = Resources.LeftUnEqualRight;
 				// For example, an 8.25 pt font becomes 6.6 pt.
-				Font tempFont = new Font(button.Font.FontFamily, button.Font.Size * 0.8f, button.Font.Style);
-				button.Font = tempFont;
+				button.Font = new Font(button.Font.FontFamily, button.Font.Size * 0.8f, button.Font.Style);
 				_equalButtons[i] = button;
 				tableLayoutPanel.Controls.Add(button, i + 1, 1);
 				button.Anchor = AnchorStyles.None;

@@ -395,8 +395,7 @@ namespace Braletra.Six2Eight.UserControls
                 lbl.TextAlign = ContentAlignment.MiddleRight;
                 lbl.AutoSize = false;
 
-                Font txtFont = new Font(lbl.Font, FontStyle.Bold);
-                lbl.Font = txtFont;
+                lbl.Font = new Font(lbl.Font, FontStyle.Bold);
 
             }
             else
