@@ -644,19 +644,19 @@ namespace Braletra.Six2Eight.UserControls
 
         private void cmbType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var previousType = cmbType.SelectedIndex;
+            var selectedType = cmbType.SelectedIndex;
             // FillCombos clears the subtype selection, which can run the subtype handler's None
             // branch. The SetAccess helper called below then replaces its 500 Hz with the type's
-            // default. previousType holds the newly selected index.
-            FillCombos((TypeIndex)previousType);
+            // default.
+            FillCombos((TypeIndex)selectedType);
             // if we are part of a pair: set mode for the other channel
             if (_RightChannel != null)
                 _RightChannel.cmbType.SelectedIndex = cmbType.SelectedIndex;
 
             // GetData needs this property to know how stuff is set
-            _currentMode = (TypeIndex)previousType;
+            _currentMode = (TypeIndex)selectedType;
 
-            switch ((TypeIndex)previousType)
+            switch ((TypeIndex)selectedType)
             {
                 case TypeIndex.None:
                 case TypeIndex.Flat:
@@ -684,28 +684,28 @@ namespace Braletra.Six2Eight.UserControls
                     this.pictureBox1.Image = (Image)Resources.ResourceManager.GetObject("HighShelf");
                     ModifyQFields(true);
 
-                    SetAccess4Shelf((TypeIndex)previousType);
+                    SetAccess4Shelf((TypeIndex)selectedType);
                     DataHasChanged();
                     break;
                 case TypeIndex.LowShelf:
                     this.pictureBox1.Image = (Image)Resources.ResourceManager.GetObject("LowShelf");
                     ModifyQFields(true);
 
-                    SetAccess4Shelf((TypeIndex)previousType);
+                    SetAccess4Shelf((TypeIndex)selectedType);
                     DataHasChanged();
                     break;
                 case TypeIndex.Notch:
                     this.pictureBox1.Image = (Image)Resources.ResourceManager.GetObject("Notch");
                     ModifyQFields(false);
 
-                    SetAccess4Notch((TypeIndex)previousType);
+                    SetAccess4Notch((TypeIndex)selectedType);
                     DataHasChanged();
                     break;
                 case TypeIndex.HP:
                     this.pictureBox1.Image = (Image)Resources.ResourceManager.GetObject("HighPass");
                     ModifyQFields(true);
 
-                    SetAccess4HLPass((TypeIndex)previousType);
+                    SetAccess4HLPass((TypeIndex)selectedType);
                     // No report here. For high-pass, low-pass and all-pass,
                     // cmbSubType_SelectedIndexChanged notifies the host once a subtype is chosen.
                     break;
@@ -713,13 +713,13 @@ namespace Braletra.Six2Eight.UserControls
                     this.pictureBox1.Image = (Image)Resources.ResourceManager.GetObject("LowPass");
                     ModifyQFields(true);
 
-                    SetAccess4HLPass((TypeIndex)previousType);
+                    SetAccess4HLPass((TypeIndex)selectedType);
                     break;
                 case TypeIndex.EQ:
                     this.pictureBox1.Image = (Image)Resources.ResourceManager.GetObject("EQ");
                     ModifyQFields(true);
 
-                    SetAccess4EQ((TypeIndex)previousType);
+                    SetAccess4EQ((TypeIndex)selectedType);
                     // EQ has no subtype, so the host is notified here.
                     DataHasChanged();
                     break;
@@ -727,7 +727,7 @@ namespace Braletra.Six2Eight.UserControls
                     this.pictureBox1.Image = (Image)Resources.ResourceManager.GetObject("AllPass");
                     ModifyQFields(true);
 
-                    SetAccess4AllPass((TypeIndex)previousType);
+                    SetAccess4AllPass((TypeIndex)selectedType);
                     break;
             }
         }
