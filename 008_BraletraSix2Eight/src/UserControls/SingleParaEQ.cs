@@ -896,9 +896,9 @@ namespace Braletra.Six2Eight.UserControls
         private void SetAccess4HLPass(TypeIndex index)
         {
             int defaultFrequency = 500;
-            int gain = 0;
+            int bw = 0;
             float q = 0;
-            GetParametersOfFilterType(index, out defaultFrequency, out q, out gain);
+            GetParametersOfFilterType(index, out defaultFrequency, out q, out bw);
 
             if (_usesLeftChannel == false)
             {
@@ -926,7 +926,7 @@ namespace Braletra.Six2Eight.UserControls
             int gain = 0;
             float q = 4.0f;
             int bw = 0;
-            GetParametersOfFilterType(index, out defaultFrequency, out q, out gain);
+            GetParametersOfFilterType(index, out defaultFrequency, out q, out bw);
 
             if (_usesLeftChannel == false)
             {
@@ -944,8 +944,8 @@ namespace Braletra.Six2Eight.UserControls
                 this.cmbSubType.SelectedIndex = -1;
                 txtQ.Text = q.ToString("0.000");
                 txtFC.Text = ((int)defaultFrequency).ToString();
-                txtGain.Text = ((float)bw).ToString("0.0");
-                AdaptGainValueToScrollbar((float)bw);
+                txtGain.Text = ((float)gain).ToString("0.0");
+                AdaptGainValueToScrollbar((float)gain);
             }
         }
 
