@@ -851,9 +851,9 @@ namespace Braletra.Six2Eight.UserControls
 
             if (!_initializing)
             {
-                txtBW.Text = ((int)bw).ToString();
+                txtBW.Text = bw.ToString();
                 txtQ.Text = "";
-                txtFC.Text = ((int)defaultFrequency).ToString();
+                txtFC.Text = defaultFrequency.ToString();
                 txtGain.Text = gain.ToString();
                 AdaptGainValueToScrollbar((float)gain);
             }
@@ -883,11 +883,11 @@ namespace Braletra.Six2Eight.UserControls
             if (!_initializing)
             {
                 if (bw > 0)
-                    txtBW.Text = ((int)bw).ToString();
+                    txtBW.Text = bw.ToString();
                 else
                     txtBW.Text = "";
                 txtQ.Text = "";
-                txtFC.Text = ((int)defaultFrequency).ToString();
+                txtFC.Text = defaultFrequency.ToString();
                 txtGain.Text = gain.ToString();
                 AdaptGainValueToScrollbar((float)gain);
             }
@@ -915,7 +915,7 @@ namespace Braletra.Six2Eight.UserControls
             if (!_initializing)
             {
                 txtQ.Text = q.ToString("0.000");
-                txtFC.Text = ((int)defaultFrequency).ToString();
+                txtFC.Text = defaultFrequency.ToString();
                 txtGain.Text = "";
             }
         }
@@ -943,7 +943,7 @@ namespace Braletra.Six2Eight.UserControls
             {
                 this.cmbSubType.SelectedIndex = -1;
                 txtQ.Text = q.ToString("0.000");
-                txtFC.Text = ((int)defaultFrequency).ToString();
+                txtFC.Text = defaultFrequency.ToString();
                 txtGain.Text = ((float)gain).ToString("0.0");
                 AdaptGainValueToScrollbar((float)gain);
             }
@@ -971,7 +971,7 @@ namespace Braletra.Six2Eight.UserControls
             if (!_initializing)
             {
                 txtQ.Text = q.ToString("0.000");
-                txtFC.Text = ((int)defaultFrequency).ToString();
+                txtFC.Text = defaultFrequency.ToString();
                 txtGain.Text = "";
                 txtBW.Text = "";
             }
@@ -992,7 +992,7 @@ namespace Braletra.Six2Eight.UserControls
 
                 this.GetParametersOfFilterType(index, out fc, out q, out bw);
 
-                txtFC.Text = ((int)fc).ToString();
+                txtFC.Text = fc.ToString();
                 txtGain.Text = "";
             }
 
