@@ -185,11 +185,10 @@ namespace Braletra.Six2Eight.UserControls
                 data.enabled = true;
                 data.qSelection = DataSingleBiQuad.QSelection.VariableQ;
 
-                // Raw positions: subtype 5 is VariableQ, -1 is no subtype, type 6 is EQ and type 7
-                // is Allpass, so both all-pass subtypes also land here. These take Q from txtQ, or
-                // 0 if it will not parse. Named subtypes take the fixed Q of their family. The
-                // switch below may still overwrite dQ.
-                if ((cmbSubType.SelectedIndex == 5 || cmbSubType.SelectedIndex == -1 || cmbType.SelectedIndex == 6 || cmbType.SelectedIndex == 7))
+                // Subtype VariableQ, no subtype, type EQ and type Allpass (so both all-pass
+                // subtypes) take Q from txtQ, or 0 if it will not parse. Named subtypes take the
+                // fixed Q of their family. The switch below may still overwrite dQ.
+                if ((cmbSubType.SelectedIndex == (int)TypeSubTypeIndex.VariableQ || cmbSubType.SelectedIndex == (int)TypeSubTypeIndex.None || cmbType.SelectedIndex == (int)TypeIndex.EQ || cmbType.SelectedIndex == (int)TypeIndex.Allpass))
                 {
                     // VariableQ or an eq or an allpass
                     if (double.TryParse(txtQ.Text, out result) == false)
@@ -1018,7 +1017,7 @@ namespace Braletra.Six2Eight.UserControls
                 txtBW.Enabled = false;
 
                 // Subtype 0 in the all-pass list is first order, which has no Q.
-                if (cmbSubType.SelectedIndex == 0)
+                if (cmbSubType.SelectedIndex == (int)TypeSubTypeIndex.AllPass1st)
                 {
                     // first order filter
                     txtQ.Enabled = false;
