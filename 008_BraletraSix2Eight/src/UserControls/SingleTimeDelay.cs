@@ -267,11 +267,11 @@ namespace Braletra.Six2Eight.UserControls
             txtINCH.RegisterKeys4KeyDown(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[2] { Keys.Down, Keys.Up }); //prenvets from input
             // Tab, Shift+Tab and Escape go to the same handler, to leave the area or close the
             // control.
-            txtMS.RegisterKeys(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[3] { Keys.Tab, Keys.Shift | Keys.Back | Keys.LButton, Keys.Escape });
-            txtCM.RegisterKeys(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[3] { Keys.Tab, Keys.Shift | Keys.Back | Keys.LButton, Keys.Escape });
-            txtINCH.RegisterKeys(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[3] { Keys.Tab, Keys.Shift | Keys.Back | Keys.LButton, Keys.Escape });
+            txtMS.RegisterKeys(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[3] { Keys.Tab, Keys.Shift | Keys.Tab, Keys.Escape });
+            txtCM.RegisterKeys(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[3] { Keys.Tab, Keys.Shift | Keys.Tab, Keys.Escape });
+            txtINCH.RegisterKeys(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[3] { Keys.Tab, Keys.Shift | Keys.Tab, Keys.Escape });
             vScrollBar1.RegisterKeys4KeyDown(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[2] { Keys.Left, Keys.Right }); //prevent from beeping
-            vScrollBar1.RegisterKeys(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[3] { Keys.Tab, Keys.Shift | Keys.Back | Keys.LButton, Keys.Escape });
+            vScrollBar1.RegisterKeys(new OnProcessKey(this.HandleKeysFromControls), new System.Windows.Forms.Keys[3] { Keys.Tab, Keys.Shift | Keys.Tab, Keys.Escape });
 
             //Saving the old color for further refrence
             _oldColor = btn1.BackColor;
@@ -388,9 +388,8 @@ namespace Braletra.Six2Eight.UserControls
                         this.Move2NextArea(Direction.Forward);
                         break;
 
-                    // Keys.Back | Keys.LButton has the same value as Keys.Tab (8 | 1 = 9), so this
-                    // case matches Shift+Tab and moves to the previous area.
-                    case Keys.Shift | Keys.Back | Keys.LButton:
+                    // Shift+Tab moves to the previous area.
+                    case Keys.Shift | Keys.Tab:
                         this.Move2NextArea(Direction.Back);
                         break;
 
@@ -415,7 +414,7 @@ namespace Braletra.Six2Eight.UserControls
                         break;
 
                     // As above, this combination is Shift+Tab.
-                    case Keys.Shift | Keys.Back | Keys.LButton:
+                    case Keys.Shift | Keys.Tab:
                         this.Move2NextArea(Direction.Back);
                         break;
 
