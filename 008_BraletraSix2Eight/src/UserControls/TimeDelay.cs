@@ -468,14 +468,14 @@ namespace Braletra.Six2Eight.UserControls
         {
             // Looked up by its Name, so the "lblPresent" name set in InitializeComponent must stay
             // unchanged.
-            Control card = this.Controls["lblPresent"];
+            Control presetLabel = this.Controls["lblPresent"];
             if (_DisplayMode == SingleTimeDelay.DisplayMode.InDelay)
             {
-                card.Text = String.Empty;
+                presetLabel.Text = String.Empty;
             }
             else
             {
-                card.Text = HeaderLoader.GetPresentText(_presetDefinition);
+                presetLabel.Text = HeaderLoader.GetPresentText(_presetDefinition);
             }
         }
  
