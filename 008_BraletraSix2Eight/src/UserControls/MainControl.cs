@@ -55,7 +55,7 @@ namespace Braletra.Six2Eight.UserControls
             // open dialog.
             foreach (var eqChannel in _eqChannels)
                 result |= eqChannel.HasControlModalDialogsOpen();
-            return result; ;
+            return result;
         }
 
         public override bool CloseModalDialog()
@@ -128,18 +128,18 @@ namespace Braletra.Six2Eight.UserControls
 
             if (stereo)
             {
-                ((TabControl)tabControl1).TabPages[0].Text = string.Format("{0}\n{1}-{2}",
+                tabControl1.TabPages[0].Text = string.Format("{0}\n{1}-{2}",
                 Braletra.Six2Eight.Localization.Resources.ChannelTab1,
                  string.Format(Braletra.Six2Eight.Localization.Resources.ChannelGroupDescription, 1),
                  (8 - adapt));
                 if (Program.GetRunningMode() == RunningMode.Mode6to8AS)
                 {
-                    ((TabControl)tabControl1).TabPages[1].Text = string.Format("{0}\n-", Braletra.Six2Eight.Localization.Resources.ChannelTab2);
+                    tabControl1.TabPages[1].Text = string.Format("{0}\n-", Braletra.Six2Eight.Localization.Resources.ChannelTab2);
 
                 }
                 else
                 {
-                    ((TabControl)tabControl1).TabPages[1].Text = string.Format("{0}\n{1}-10",
+                    tabControl1.TabPages[1].Text = string.Format("{0}\n{1}-10",
                     Braletra.Six2Eight.Localization.Resources.ChannelTab2,
                      string.Format(Braletra.Six2Eight.Localization.Resources.ChannelGroupDescription, 9 - adapt));
 
@@ -147,11 +147,11 @@ namespace Braletra.Six2Eight.UserControls
             }
             else // with outputs configured as channel 1/2 3/4 ... mapping changes!
             {
-                ((TabControl)tabControl1).TabPages[0].Text = string.Format("{0}\n{1}-{2}",
+                tabControl1.TabPages[0].Text = string.Format("{0}\n{1}-{2}",
                    Braletra.Six2Eight.Localization.Resources.ChannelTab1,
                     string.Format(Braletra.Six2Eight.Localization.Resources.ChannelGroupDescription, 1),
                     6 - adapt);
-                ((TabControl)tabControl1).TabPages[1].Text = string.Format("{0}\n{1}-{2}",
+                tabControl1.TabPages[1].Text = string.Format("{0}\n{1}-{2}",
                    Braletra.Six2Eight.Localization.Resources.ChannelTab2,
                     string.Format(Braletra.Six2Eight.Localization.Resources.ChannelGroupDescription, 7 - adapt),
                    10 - adapt * 2);
@@ -165,7 +165,7 @@ namespace Braletra.Six2Eight.UserControls
 
             string strRoutePinToXDesc = string.Format("{0}/{1}", strChannelto8, strChannel12);
 
-            ((TabControl)tabControl1).TabPages[2].Text = strRoutePinToXDesc;
+            tabControl1.TabPages[2].Text = strRoutePinToXDesc;
 
         }
 
@@ -173,17 +173,17 @@ namespace Braletra.Six2Eight.UserControls
         {
             // These controls actually only need to be created once
             if (_eqChannels == null)
-                _eqChannels = new EQ2Channel[((TabControl)tabControl1).TabCount];
+                _eqChannels = new EQ2Channel[tabControl1.TabCount];
             if (_onOffButtons == null)
-                _onOffButtons = new Button[((TabControl)tabControl1).TabCount];
+                _onOffButtons = new Button[tabControl1.TabCount];
             if (_resetButtons == null)
-                _resetButtons = new Button[((TabControl)tabControl1).TabCount];
+                _resetButtons = new Button[tabControl1.TabCount];
             if (_resetLevelButtons == null)
-                _resetLevelButtons = new Button[((TabControl)tabControl1).TabCount];
+                _resetLevelButtons = new Button[tabControl1.TabCount];
             // For better readability
             int tabWidth = tabControl1.ClientRectangle.Width;
             int tabHeigth = tabControl1.ClientRectangle.Height;
-            for (int i = 0; i < ((TabControl)tabControl1).TabCount; i++)
+            for (int i = 0; i < tabControl1.TabCount; i++)
             {
                 // The tab index is cast to ChannelSelection, so the tab order has to match that
                 // enum's order. The click handlers use the same index for ChannelPairSelection.
@@ -226,8 +226,8 @@ namespace Braletra.Six2Eight.UserControls
         public void PreSelectTab(int index)
         {
             // An index at or beyond TabCount is ignored and the current tab stays selected.
-            if (index < ((TabControl)tabControl1).TabCount)
-                ((TabControl)tabControl1).SelectedIndex = index;
+            if (index < tabControl1.TabCount)
+                tabControl1.SelectedIndex = index;
         }
 
         #endregion
@@ -276,16 +276,16 @@ namespace Braletra.Six2Eight.UserControls
         {
             // just toggle the enabled state of the selected channel
             bool enabled =
-                _eqChannels[((TabControl)tabControl1).SelectedIndex].Enabled;
-            _eqChannels[((TabControl)tabControl1).SelectedIndex].Enabled = !enabled;
+                _eqChannels[tabControl1.SelectedIndex].Enabled;
+            _eqChannels[tabControl1.SelectedIndex].Enabled = !enabled;
             // ... then populate the data tree
             for (int j = 0;
-                j < EQ2Channel.GetEQCount((DataBase.ChannelSelection)((TabControl)tabControl1).SelectedIndex);
+                j < EQ2Channel.GetEQCount((DataBase.ChannelSelection)tabControl1.SelectedIndex);
                 j++)
             {
-                ((DataSingleBiQuad)Program._dataSettingsOverview[(int)_presetDefinition].EQs.ChannelPairSelection[((TabControl)tabControl1).SelectedIndex].PairChannels[0].EQList[j])
+                Program._dataSettingsOverview[(int)_presetDefinition].EQs.ChannelPairSelection[tabControl1.SelectedIndex].PairChannels[0].EQList[j]
                     .enabled = !enabled;
-                ((DataSingleBiQuad)Program._dataSettingsOverview[(int)_presetDefinition].EQs.ChannelPairSelection[((TabControl)tabControl1).SelectedIndex].PairChannels[1].EQList[j])
+                Program._dataSettingsOverview[(int)_presetDefinition].EQs.ChannelPairSelection[tabControl1.SelectedIndex].PairChannels[1].EQList[j]
                     .enabled = !enabled;
             }
 
@@ -296,7 +296,7 @@ namespace Braletra.Six2Eight.UserControls
             if (DataExchanger.IsInitialized())
             {
                 var stuffer =
-                    new DataExchange4EQonAndoff(_presetDefinition, (DataBase.ChannelSelection)((TabControl)tabControl1).SelectedIndex);
+                    new DataExchange4EQonAndoff(_presetDefinition, (DataBase.ChannelSelection)tabControl1.SelectedIndex);
                 var frm = new frmStatus(Program._mainForm, Braletra.Six2Eight.Localization.Resources.ResourceManager.GetString("Done"));
                 stuffer.SendDataAsynchron(new Core.Helper.Delegates.SendStatusMessage(frm.SetMessageText),
                                         new Core.Helper.Delegates.SendProgress(frm.SetProgress),
@@ -328,7 +328,7 @@ namespace Braletra.Six2Eight.UserControls
             {
                 // true resets the EQ values. The level-reset button passes false instead. Nothing
                 // changes unless the user answers Yes.
-                _eqChannels[((TabControl)tabControl1).SelectedIndex].Reset(true);
+                _eqChannels[tabControl1.SelectedIndex].Reset(true);
             }
         }
         private void btnLevelReset_Click(object sender, EventArgs e)
@@ -341,7 +341,7 @@ namespace Braletra.Six2Eight.UserControls
                 MessageBoxIcon.Question);
             if (reply == DialogResult.Yes)
             {
-                _eqChannels[((TabControl)tabControl1).SelectedIndex].Reset(false);
+                _eqChannels[tabControl1.SelectedIndex].Reset(false);
             }
         }
         #endregion
