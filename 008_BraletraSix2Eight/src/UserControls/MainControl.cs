@@ -94,8 +94,8 @@ namespace Braletra.Six2Eight.UserControls
             lblPres.Left = (this.Width - lblPres.Width) / 2;
     
             // get routing from corresponding data
-            int loutroutstereomono = 0;
-            int lout12routgroupleft = 1;
+            int output11Index = 0;
+            int output12Index = 1;
             bool stereo = true;
 
             if (_presetDefinition != PresetDefinition.Undefined)
@@ -110,8 +110,8 @@ namespace Braletra.Six2Eight.UserControls
                 // Bits 1-2 and bits 3-4 each give a 0..3 index into the semicolon-separated output
                 // lists below. For example, 0x0B gives mono, index (0x0B & 0x06)>>1 = 1 and index
                 // (0x0B & 0x18)>>3 = 1.
-                loutroutstereomono = (lRouting & 0x06)>>1; // extract routing to channel group 1 and 2
-                lout12routgroupleft = (lRouting & 0x018)>>3; // extract routing to channel group 1 and 2
+                output11Index = (lRouting & 0x06)>>1; // extract routing to channel group 1 and 2
+                output12Index = (lRouting & 0x018)>>3; // extract routing to channel group 1 and 2
 
             }
             // Mode6to8AS shifts the channel numbers down. Stereo labels become 1-6 and "-" instead
@@ -160,8 +160,8 @@ namespace Braletra.Six2Eight.UserControls
 
             // Both indices must exist in the resource lists, or Split(';')[...] throws
             // IndexOutOfRangeException.
-            string strChannelto8 = Braletra.Six2Eight.Localization.Resources.cmbOutput_11_values.Split(';')[loutroutstereomono];
-            string strChannel12 =  Braletra.Six2Eight.Localization.Resources.cmbOutput_12_values.Split(';')[lout12routgroupleft];
+            string strChannelto8 = Braletra.Six2Eight.Localization.Resources.cmbOutput_11_values.Split(';')[output11Index];
+            string strChannel12 =  Braletra.Six2Eight.Localization.Resources.cmbOutput_12_values.Split(';')[output12Index];
 
             string strRoutePinToXDesc = string.Format("{0}/{1}", strChannelto8, strChannel12);
 
