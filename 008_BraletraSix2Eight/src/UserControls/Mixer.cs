@@ -482,14 +482,14 @@ namespace Braletra.Six2Eight.UserControls
             controlEQChannel.Left = 0;
 
             Label lblHeader = new Label();
-            lblHeader.Text = string.Format(Resources.lblInEQDescription, inEQCount * 2 + 1, inEQCount * 2 + 2); ;
+            lblHeader.Text = string.Format(Resources.lblInEQDescription, inEQCount * 2 + 1, inEQCount * 2 + 2);
             lblHeader.Font = new Font(lblHeader.Font.FontFamily, 12, FontStyle.Bold);
             lblHeader.BackColor = SystemColors.ControlDark;
 
             lblHeader.AutoSize = false;
             // Read after the size is set, so the header spans the panel's client area inside its
             // border.
-            lblHeader.Width = (int)pnl.ClientRectangle.Width;
+            lblHeader.Width = pnl.ClientRectangle.Width;
             lblHeader.Height = 50;
             lblHeader.TextAlign = ContentAlignment.MiddleCenter;
             lblHeader.Top = 0;
@@ -513,7 +513,7 @@ namespace Braletra.Six2Eight.UserControls
                 _onOffButtons.Top = pnl.Top + pnl.Height + 40;
                 // The three buttons form a centred row with 20 px gaps. At width 1086 the centre
                 // is 543, so the buttons start at 355, 487 and 619 and end at 467, 599 and 731.
-                _onOffButtons.Left = (int)(maxClientW / 2) - (_onOffButtons.Width * 3 / 2) - 20;
+                _onOffButtons.Left = (maxClientW / 2) - (_onOffButtons.Width * 3 / 2) - 20;
                 _onOffButtons.Text = Resources.btnEQonoff;
 
                 _resetButtons = new Button();
@@ -522,7 +522,7 @@ namespace Braletra.Six2Eight.UserControls
                 _resetButtons.Width = _onOffButtons.Width;
                 _resetButtons.Height = _onOffButtons.Height;
                 _resetButtons.Top = pnl.Top + pnl.Height + 40;
-                _resetButtons.Left = (int)(maxClientW / 2) - (_resetButtons.Width / 2);
+                _resetButtons.Left = (maxClientW / 2) - (_resetButtons.Width / 2);
                 _resetButtons.Text = Resources.btnReset;
                 
                 
@@ -532,7 +532,7 @@ namespace Braletra.Six2Eight.UserControls
                 _resetLevelButtons.Width = _resetButtons.Width;
                 _resetLevelButtons.Height = _resetButtons.Height;
                 _resetLevelButtons.Top = pnl.Top + pnl.Height + 40;
-                _resetLevelButtons.Left = (int)(maxClientW / 2) + (_onOffButtons.Width / 2) + 20;
+                _resetLevelButtons.Left = (maxClientW / 2) + (_onOffButtons.Width / 2) + 20;
                 _resetLevelButtons.Text = Resources.btnLevelReset;
                 
 
