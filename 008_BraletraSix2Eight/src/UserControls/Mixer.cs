@@ -463,7 +463,7 @@ namespace Braletra.Six2Eight.UserControls
         private void CreateInEQControls(int tabIndex, int maxClientW, int maxClientH, int inEQCount)
         {
             // Channel selections start at 3, so the three EQ controls get 3, 4 and 5.
-            EQ2Channel controlEQChannel = new EQ2Channel((DataBase.ChannelSelection)(3 + inEQCount), new OnMove2NextInEQ(this.OnMove2NexInEQ));
+            EQ2Channel controlEQChannel = new EQ2Channel(DataBase.ChannelSelection.ChEQIn12 + inEQCount, new OnMove2NextInEQ(this.OnMove2NexInEQ));
 
             Panel pnl = new Panel();
 
