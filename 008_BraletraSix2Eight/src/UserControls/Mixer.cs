@@ -576,9 +576,9 @@ namespace Braletra.Six2Eight.UserControls
                     dataEx.SendDataAsynchron(frmStat.SetMessageText, frmStat.SetProgress, frmStat.SetMaxProgressLevel, frmStat.HandleEndSignal);
                     if (frmStat.ShowIt() == DialogResult.No)
                     {
-                        string t1 = Resources.FailedSendingEQData;
-                        string t2 = Resources.Error;
-                        MessageBox.Show(t1, t2, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        string msg = Resources.FailedSendingEQData;
+                        string caption = Resources.Error;
+                        MessageBox.Show(msg, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                 }
                
@@ -589,10 +589,10 @@ namespace Braletra.Six2Eight.UserControls
 
         private void btnReset_Click(object sender, EventArgs e)
         {
-            string t1 = Resources.ResetValues;
-            string t2 = Resources.Question;
+            string msg = Resources.ResetValues;
+            string caption = Resources.Question;
             // Nothing is reset unless the user answers Yes.
-            if (MessageBox.Show(this, t1, t2, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (MessageBox.Show(this, msg, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 foreach (EQ2Channel control in _EQChannel)
                 {
@@ -605,9 +605,9 @@ namespace Braletra.Six2Eight.UserControls
 
         private void btnLevelReset_Click(object sender, EventArgs e)
         {
-            string t1 = Resources.ResetLevelValues;
-            string t2 = Resources.Question;
-            if (MessageBox.Show(this, t1, t2, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            string msg = Resources.ResetLevelValues;
+            string caption = Resources.Question;
+            if (MessageBox.Show(this, msg, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 foreach (EQ2Channel control in _EQChannel)
                 {
