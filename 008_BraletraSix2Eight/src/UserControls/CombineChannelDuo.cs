@@ -429,18 +429,18 @@ namespace Braletra.Six2Eight.UserControls
                     {
                         //we check the size of the big labels calculate the center and can adjust hte left of the two
                         //custom controls in the middle
-                        int smallestTop = this._combinedChangeLeftSmall.Left + this._combinedChangeLeftSmall.Width;
+                        int gapStart = this._combinedChangeLeftSmall.Left + this._combinedChangeLeftSmall.Width;
                         SizeF sf = e.Graphics.MeasureString(_lblSmall.Text, _lblSmall.Font);
                         // The label is centred in the gap between the two small controls. Example:
                         // the gap runs from 129 to 158 and the text is 20 wide, so Left = 129 +
                         // (29 - 20) / 2 = 133.
                         _lblSmall.Left = 
-                            smallestTop + (int)((this._combinedChangeRightSmall.Left - smallestTop) - sf.Width) /2;
+                            gapStart + (int)((this._combinedChangeRightSmall.Left - gapStart) - sf.Width) /2;
                         _lblSmall.Top = this._combinedChangeLeftSmall.Top + (int)(this._combinedChangeLeftSmall.Height - sf.Height) / 2;
 
                         sf = e.Graphics.MeasureString(_lblBig.Text, _lblBig.Font);
                         _lblBig.Left= 
-                            smallestTop + (int)((this._combinedChangeRightSmall.Left - smallestTop) - sf.Width) /2;
+                            gapStart + (int)((this._combinedChangeRightSmall.Left - gapStart) - sf.Width) /2;
                         _lblBig.Top = this._combinedChangeLeftBig.Top + (int)(this._combinedChangeLeftBig.Height - sf.Height) / 2;
                     } 
                 }
