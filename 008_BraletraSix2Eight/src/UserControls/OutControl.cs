@@ -63,11 +63,11 @@ namespace Braletra.Six2Eight.UserControls
         {
             // The resource holds one line per settings tab, in tab order. CR is stripped so CRLF
             // text works, and fewer lines than tabs throws IndexOutOfRangeException.
-            var toolTipSplitted = Resources.ResourceManager.GetString("OutControlTabText").Split('\n');
+            var tabTexts = Resources.ResourceManager.GetString("OutControlTabText").Split('\n');
             int splitIndex = 0;
             foreach (TabPage tab in tabSettings.TabPages)
             {
-                tab.Text = toolTipSplitted[splitIndex].Replace("\r", "");
+                tab.Text = tabTexts[splitIndex].Replace("\r", "");
                 splitIndex++;
             }
         }
@@ -157,9 +157,9 @@ namespace Braletra.Six2Eight.UserControls
             _timeDelayControls.Add(AbsDelayControl);
 
             // TimeDelay
-            TimeDelay delayControl = new TimeDelay(CustomUserControls.OutControl, SingleTimeDelay.DisplayMode.Level);
-            tabSettings.TabPages[_tabIndexLevel].Controls.Add(delayControl);
-            _timeDelayControls.Add(delayControl);
+            TimeDelay levelControl = new TimeDelay(CustomUserControls.OutControl, SingleTimeDelay.DisplayMode.Level);
+            tabSettings.TabPages[_tabIndexLevel].Controls.Add(levelControl);
+            _timeDelayControls.Add(levelControl);
 
             TimeDelay PhaseControl = new TimeDelay(CustomUserControls.OutControl, SingleTimeDelay.DisplayMode.Phase);
             tabSettings.TabPages[_tabIndexPhase].Controls.Add(PhaseControl);
