@@ -165,15 +165,15 @@ namespace Braletra.Six2Eight.UserControls
 
         private void btnHelp_Click(object sender, EventArgs e)
         {
-            HelpPictureWindow hig = new HelpPictureWindow();
+            HelpPictureWindow helpWindow = new HelpPictureWindow();
 
             // Owning the WPF window by this control's handle keeps the modal help dialog above the
             // form that holds this control.
-            WindowInteropHelper helper = new WindowInteropHelper(hig);
+            WindowInteropHelper helper = new WindowInteropHelper(helpWindow);
             helper.Owner = Handle;
 
-            hig.SetImage("/Rensazo;component/Resources/new_features_mixer.png");
-            hig.ShowDialog();
+            helpWindow.SetImage("/Rensazo;component/Resources/new_features_mixer.png");
+            helpWindow.ShowDialog();
         }
     }
 
