@@ -125,7 +125,7 @@ namespace Braletra.Six2Eight.UserControls
             // Without a navigation delegate, the click does nothing.
             if (_childWndDelegate != null)
             {
-                CustomUserControl c = (CustomUserControl)_childWndDelegate(this, nextControl);
+                CustomUserControl c = _childWndDelegate(this, nextControl);
 
                 // -1 opens the screen on its default tab; a tab is preselected only when the
                 // returned screen implements ITabPreSelection.
