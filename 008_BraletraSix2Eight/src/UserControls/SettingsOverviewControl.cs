@@ -68,9 +68,9 @@ namespace Braletra.Six2Eight.UserControls
             // the argument.
             base.SetPreset(preset);
 
-            int i = (int) _presetDefinition; i++;
+            int currentPreset = (int) _presetDefinition; currentPreset++;
 
-            AdjustControls(i);
+            AdjustControls(currentPreset);
         }
 
         public override void Activate()
