@@ -196,9 +196,6 @@ namespace Braletra.Six2Eight.UserControls
             this.btnInEQ = new Braletra.Core.CustomControls.CustomIndexedButton(4, new Braletra.Core.CustomControls.ButtonClicked(this.InChannelButtonClicked));
             this.btnMixer = new Braletra.Core.CustomControls.CustomIndexedButton(0, new Braletra.Core.CustomControls.ButtonClicked(this.InChannelButtonClicked));
             this.btnInputAdjusting = new System.Windows.Forms.Button();
-            this.btnEQFront = new Braletra.Core.CustomControls.CustomIndexedButton(0, new Braletra.Core.CustomControls.ButtonClicked(this.MainButtonClicked));
-            this.btnEQCh11_12 = new Braletra.Core.CustomControls.CustomIndexedButton(2, new Braletra.Core.CustomControls.ButtonClicked(this.MainButtonClicked));
-            this.btnEQRear = new Braletra.Core.CustomControls.CustomIndexedButton(1, new Braletra.Core.CustomControls.ButtonClicked(this.MainButtonClicked));
             this.panel1.SuspendLayout();
             this.panelDSP.SuspendLayout();
             this.panelIn.SuspendLayout();
@@ -414,39 +411,6 @@ namespace Braletra.Six2Eight.UserControls
             this.btnInputAdjusting.Text = "&In";
             this.btnInputAdjusting.UseVisualStyleBackColor = true;
             this.btnInputAdjusting.Click += new System.EventHandler(this.btnInputAdjusting_Click);
-            // 
-            // btnEQFront
-            // 
-            this.btnEQFront.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte) (0)));
-            this.btnEQFront.ForeColor = System.Drawing.SystemColors.HotTrack;
-            this.btnEQFront.Location = new System.Drawing.Point(53, 109);
-            this.btnEQFront.Name = "btnEQFront";
-            this.btnEQFront.Size = new System.Drawing.Size(101, 49);
-            this.btnEQFront.TabIndex = 34;
-            this.btnEQFront.Text = "button1";
-            this.btnEQFront.UseVisualStyleBackColor = true;
-            // 
-            // btnEQCh11_12
-            // 
-            this.btnEQCh11_12.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte) (0)));
-            this.btnEQCh11_12.ForeColor = System.Drawing.SystemColors.HotTrack;
-            this.btnEQCh11_12.Location = new System.Drawing.Point(53, 254);
-            this.btnEQCh11_12.Name = "btnEQCh11_12";
-            this.btnEQCh11_12.Size = new System.Drawing.Size(101, 49);
-            this.btnEQCh11_12.TabIndex = 35;
-            this.btnEQCh11_12.Text = "button1";
-            this.btnEQCh11_12.UseVisualStyleBackColor = true;
-            // 
-            // btnEQRear
-            // 
-            this.btnEQRear.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte) (0)));
-            this.btnEQRear.ForeColor = System.Drawing.SystemColors.HotTrack;
-            this.btnEQRear.Location = new System.Drawing.Point(53, 180);
-            this.btnEQRear.Name = "btnEQRear";
-            this.btnEQRear.Size = new System.Drawing.Size(101, 49);
-            this.btnEQRear.TabIndex = 36;
-            this.btnEQRear.Text = "button1";
-            this.btnEQRear.UseVisualStyleBackColor = true;
             // 
             // SettingsOverviewControl
             // 
