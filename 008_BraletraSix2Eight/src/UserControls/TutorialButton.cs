@@ -31,8 +31,7 @@ namespace Braletra.Six2Eight.UserControls
         {
             SetIndexAndClickHandler((int)index, Program.ShowVideoOrPdfTutorial);
             // A bold copy of the current font keeps its family and size.
-            Font tempFont = new Font(this.Font, FontStyle.Bold);
-            this.Font = tempFont;
+            this.Font = new Font(this.Font, FontStyle.Bold);
             this.ForeColor = Color.FromArgb(0xFF, 0x00, 0x00, 0xC0);
         }
     }
